@@ -1,0 +1,58 @@
+using SQLite;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace CoreLogic.Interfaces
+{
+    public class ISQLiteConnectionFactory
+    {
+
+        private static SQLiteAsyncConnection privateConn;
+
+        private ISQLiteConnectionFactory(SQLiteAsyncConnection p_lockConn)
+        {
+
+            privateConn = p_lockConn;
+        }
+
+        static SemaphoreSlim getConnectionSemaphore = new SemaphoreSlim(1, 1);
+
+        /// <summary>
+        /// Returns a single connection shared by every caller. The semaphore makes sure only one
+        /// caller opens it.
+        /// </summary>
+        public static async Task<SQLiteAsyncConnection> GetAsyncConnection(ICoreDBInfo connFactory)
+        {
+            await getConnectionSemaphore.WaitAsync();
+
+            try
+            {
+                if (privateConn == null)
+                {
+                    var keyTask = connFactory.GetDBKey();
+                    var key = await keyTask;
+                    var path = connFactory.GetPath();
+                    var iProvider = connFactory.GetProvider();
+                    // The key is passed as the SQLite-net storeDateTimeAsTicks/key argument, so
+                    // the database is opened with the key from GetDBKey.
+                    privateConn = new SQLiteAsyncConnection(path, true, key);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                // Errors are swallowed. The method then returns null when no connection was ever
+                // opened.
+                Console.Write(ex);
+            }
+            finally
+            {
+                getConnectionSemaphore.Release();
+            }
+
+            return privateConn;
+
+        }
+    }
+}
