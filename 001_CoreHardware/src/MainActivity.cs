@@ -17,7 +17,7 @@ using Java.Lang;
 using Android.Views;
 using Android.Widget;
 using Android.Net;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 
 namespace CoreHardware
 {

@@ -18,7 +18,7 @@ using System.Timers;
 using Android.Gms.Wearable;
 using COREShared;
 using CorePortable.Helpers;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 using static Android.Manifest;
 using CoreAngular.Models;
 using SQLitePCL;
@@ -127,7 +127,7 @@ namespace CoreHardware
             return;
         }
 
-        private async Task BindDevice(CoreValue.Device device)
+        private async Task BindDevice(Device device)
         {
             if (!CoreDevices.ContainsKey(device))
             {
@@ -174,7 +174,7 @@ namespace CoreHardware
             SensorLog.Send(this.ApplicationContext, "ReadSensorService CheckEmptyEvents");
         }
 
-        private async Task StopOngoingReadings(CoreValue.Device stopDeviceKey = Device.All)
+        private async Task StopOngoingReadings(Device stopDeviceKey = Device.All)
         {
             await SensorReadingSemaphoreSlim.WaitAsync();
             try

@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
 using COREShared;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 
 namespace CoreHardware
 {

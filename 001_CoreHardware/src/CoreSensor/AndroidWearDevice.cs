@@ -4,7 +4,7 @@ using Android.Gms.Common.Data;
 using Android.Gms.Wearable;
 using Android.OS;
 using CoreLogic.Helpers;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 using COREShared.Helpers;
 using Java.Interop;
 using Java.Util.Concurrent;

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 using Xamarin.Essentials;
 
 namespace CoreHardware.CoreSensor

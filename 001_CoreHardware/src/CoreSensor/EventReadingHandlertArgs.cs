@@ -1,4 +1,4 @@
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 using CoreLogic.Models.Sensors;
 using System;
 using System.Collections.Generic;

@@ -5,6 +5,7 @@ using CoreLogic.Models;
 using CoreLogic.Models.Data;
 using CoreLogic.ViewModels;
 using COREShared;
+using CoreValue = COREShared.CoreValue;
 using COREShared.Helpers;
 using COREShared.Models;
 using Newtonsoft.Json;

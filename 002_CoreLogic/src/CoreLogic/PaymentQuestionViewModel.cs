@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using CoreLogic.Models.Data;
 using COREShared;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 using System.Net.Http;
 using COREShared.Models;
 using Xamarin.Forms;
@@ -72,7 +72,7 @@ namespace CoreLogic
                 var paymentQuestionSettingStr = Question.QuestionSettings.FirstOrDefault(x => x.SettingId == 18);
                 var paymentQuestionSetting = JsonConvert.DeserializeAnonymousType(paymentQuestionSettingStr.SettingValue, new PaymentQuestionSetting());
                 var paymentSchedules = await dbContext.GetPaymentSchedulesByGroup(paymentQuestionSetting.PaymentScheduleGroupId);
-                var status = CoreValue.GetEnumName(CoreValue.PaymentStatus.created);
+                var status = CoreValue.GetEnumName(PaymentStatus.created);
                 var reset = string.IsNullOrEmpty(paymentQuestionSetting.ResetFormula) ? false : await PaymentProcessingService.EvaluateFormula(paymentQuestionSetting.ResetFormula, ScheduledEventAltId, dbContext);
                 var previousEvent = await dbContext.GetPreviousEventScheduleScheduledEvent(ScheduledEventAltId);
                 PaymentSchedule nextPaymentSchedule;
@@ -84,7 +84,7 @@ namespace CoreLogic
 
                     if (reset)
                     {
-                        status = CoreValue.GetEnumName(CoreValue.PaymentStatus.ineligible);
+                        status = CoreValue.GetEnumName(PaymentStatus.ineligible);
                     }
                 }
                 else
@@ -146,7 +146,7 @@ namespace CoreLogic
             catch (Exception ex)
             {
                 // Failures are logged, not rethrown, so the caller never sees them.
-                await dbContext.AddCoreLog(CoreValue.LogType.error, $"Error Creating Payment: {ex.ToString()}");
+                await dbContext.AddCoreLog(LogType.error, $"Error Creating Payment: {ex.ToString()}");
             }
         }
 
@@ -158,8 +158,8 @@ namespace CoreLogic
 
 
             var allPayments = await dbContext.GetPayments();
-            var finalStatus = CoreValue.GetEnumName(CoreValue.PaymentStatus.created);
-            var ineligible = CoreValue.GetEnumName(CoreValue.PaymentStatus.ineligible);
+            var finalStatus = CoreValue.GetEnumName(PaymentStatus.created);
+            var ineligible = CoreValue.GetEnumName(PaymentStatus.ineligible);
             var lastPayment = allPayments.Where(x => x.Status == finalStatus || x.Status == ineligible)
                                           .Where(x => x.PaymentScheduleGroupId == paymentScheduleGroupId)
                                           .OrderByDescending(x => x.CreatedDate)
@@ -178,7 +178,7 @@ namespace CoreLogic
             var lastPayment = allPayments.Where(x => x.ScheduledEventAltId == scheduledEventAltId)
                                            .OrderBy(x => x.CreatedDate)
                                            .ToList()
-                                           .Any(x => x.Status == CoreValue.GetEnumName(CoreValue.PaymentStatus.cancelled) || x.Status == CoreValue.GetEnumName(CoreValue.PaymentStatus.ineligible));
+                                           .Any(x => x.Status == CoreValue.GetEnumName(PaymentStatus.cancelled) || x.Status == CoreValue.GetEnumName(PaymentStatus.ineligible));
 
             return lastPayment;
         }

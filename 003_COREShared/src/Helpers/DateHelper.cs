@@ -3,14 +3,14 @@ using static COREShared.Helpers.DateHelper;
 
 namespace COREShared.Helpers
 {
-    public class DateHelper
+    public static class DateHelper
     {
 
          /// <summary>
          /// Adds whole days in UTC, then corrects the result so the local hour on the machine
          /// matches the start's local hour. The result depends on the machine's local time zone.
          /// </summary>
-         public static DateTime DSTSafeDateAdd(DateTime startDateTimeInUTC, int durationInDays)
+         public static DateTime DSTSafeDateAdd(this DateTime startDateTimeInUTC, int durationInDays)
         {
             DateTime newDateTimeInUTC = startDateTimeInUTC.AddDays(durationInDays);            
             int lastDateDST = startDateTimeInUTC.ToLocalTime().Hour;
@@ -70,7 +70,7 @@ namespace COREShared.Helpers
             }
         }
 
-        public static bool DatesAreClose(DateTime date1, DateTime date2)
+        public static bool DatesAreClose(this DateTime date1, DateTime date2)
         {
             // The check is symmetric, and a gap of exactly one second is not close.
             return Math.Abs(date1.Subtract(date2).TotalSeconds) < 1;

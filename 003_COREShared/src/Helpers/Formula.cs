@@ -613,7 +613,7 @@ namespace COREShared.Helpers
                 }
 
                 var e = new Expression(ReplaceDateDiff(expressionString, replaceMissingValuesWithFalse));
-                e.EvaluateFunctionAsync += async (name, args) =>
+                e.EvaluateFunction += (name, args) =>
                 {
                     switch (name)
                     {
@@ -644,14 +644,14 @@ namespace COREShared.Helpers
 								// fetchDBVal defaults to null, so calling GetStepsPerMinute
 								// without it throws. The window covers the last minutesBefore
 								// minutes in UTC.
-								var stepsPerMinute = await fetchDBVal.GetStepsPerMinute(startDate, endDate);
+								var stepsPerMinute = fetchDBVal.GetStepsPerMinute(startDate, endDate).GetAwaiter().GetResult();
 								args.Result = stepsPerMinute;
 							}
 							break;
 					}
                 };
 
-                var outcome = await e.EvaluateAsync();
+                var outcome = e.Evaluate();
                 // Null outcomes are skipped, so the result list can be shorter than the number of
                 // combinations.
                 if (outcome != null)

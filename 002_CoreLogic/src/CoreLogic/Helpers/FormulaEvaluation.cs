@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using NCalc;
-using static COREShared.CoreValue;
+using COREShared.CoreValue;
 
 namespace CoreLogic.Helpers
 {

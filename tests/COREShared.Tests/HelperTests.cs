@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using COREShared.Helpers;
+using Xunit;
+
+namespace COREShared.Tests
+{
+    public class HelperTests
+    {
+        [Fact]
+        public async Task FormulaFillsFieldValueAndDateDiff()
+        {
+            var data = new List<Formula.Datum>
+            {
+                new Formula.Datum { field = "mood", value = "3", timestamp = DateTime.UtcNow },
+            };
+
+            var result = await Formula.EvaluateFormula(data, "[mood] * 2 + datediff('2020-01-01', '2020-01-11', 'd', 'ymd')");
+
+            Assert.Equal(new List<string> { "16" }, result);
+        }
+
+        [Fact]
+        public void DSTSafeDateAddKeepsTheLocalHourAcrossADaylightSavingChange()
+        {
+            var zone = TimeZoneInfo.FindSystemTimeZoneById("America/New_York");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                // 9:00 local on the Saturday before the March 2021 change, 9:00 local a week later.
+                var start = new DateTime(2021, 3, 13, 14, 0, 0, DateTimeKind.Utc);
+
+                var added = start.DSTSafeDateAdd(7);
+
+                Assert.Equal(9, TimeZoneInfo.ConvertTimeFromUtc(added, zone).Hour);
+                Assert.Equal(new DateTime(2021, 3, 20, 13, 0, 0, DateTimeKind.Utc), added);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Theory]
+        [InlineData("5", true)]
+        [InlineData("10", true)]
+        [InlineData("4.99", false)]
+        [InlineData("10.01", false)]
+        [InlineData("many", false)]
+        public void MetGoalIncludesItsBounds(string value, bool met)
+        {
+            Assert.Equal(met, GoalHelper.MetGoal(value, 5, 10));
+        }
+    }
+}
