@@ -1,5 +1,4 @@
 using System;
-using CoreShared.Enums;
 using SQLite;
 
 namespace CoreAngular.Models

@@ -1,4 +1,3 @@
-using CoreShared.Service;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,9 @@
+namespace CoreAngular.Models
+{
+	public class RegexValidation : SQLiteTable, ISQLiteFromServer
+    {
+        [SQLite.PrimaryKey]
+        public int Id { get; set; }
+        public System.DateTime ModifiedDate { get; set; }
+    }
+}
