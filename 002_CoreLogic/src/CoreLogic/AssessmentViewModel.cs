@@ -30,7 +30,7 @@ namespace CoreLogic
         private bool _IsBackArrowVisible;
         private bool _IsForwardArrowVisible;
         private bool _ShowNavigationAndProgress;
-        private Timer timer;
+        private System.Timers.Timer timer;
         public string ScheduledEventAltId;
         public string scheduledEventtAltId;
         public ScheduledEvent thisScheduledEvent;
@@ -270,7 +270,7 @@ namespace CoreLogic
                 {
                     // Elapsed runs on a thread-pool thread, so the Time change notifications are
                     // raised off the UI thread.
-                    this.timer = new Timer
+                    this.timer = new System.Timers.Timer
                     {
                         Interval = 1000,
                         AutoReset = true,

@@ -15,6 +15,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin;
 using CoreLogic.Models.Data;
+using Feature = CoreAngular.Models.Feature;
+using Setting = CoreAngular.Models.Setting;
 
 namespace CoreLogic
 {
@@ -46,7 +48,7 @@ namespace CoreLogic
         /// connection. The arguments are used only on the first call; later calls return the
         /// existing instance and ignore them.
         /// </summary>
-        public static async Task<CoreDBContext> GetCoreDBContext(IAuthStorage _credentialStorage, ICoreDBInfo p_connFactory, ICoreInsights p_coreInsights)
+        public static async Task<CoreDBContext> GetCoreDBContext(IAuthStorage _credentialStorage, ICoreDBInfo p_connFactory, ICoreInsights p_coreInsights = null)
         {
             await getContextSemaphore.WaitAsync();
             try
@@ -429,7 +431,7 @@ namespace CoreLogic
         {
             string[] eventschedulesTypesToRepeat = new string[] { "Sensor Data" };
 
-            var sensorEventScheduleSettings = (await GetEventScheduleSettings(Setting.SensorData)).Select(ess => ess.EventScheduleId).Distinct().ToArray();
+            var sensorEventScheduleSettings = (await GetEventScheduleSettings(COREShared.CoreValue.Setting.SensorData)).Select(ess => ess.EventScheduleId).Distinct().ToArray();
             // When excludeArchived is false, the first clause is always true, so archived
             // schedules are kept.
             var eventSchedule = await conn.Table<EventSchedule>().Where(x => (!x.Archived || !excludeArchived) && (eventschedulesTypesToRepeat.Contains(x.ScheduleType) || sensorEventScheduleSettings.Contains(x.Id))).ToListAsync();
@@ -1131,7 +1133,7 @@ namespace CoreLogic
             return await conn.Table<Question>().Where(qItem => qItem.RedcapFieldName == redcapFieldName).ToListAsync();
         }
 
-        public async Task<(List<Question>, List<ParticipantRespons>)> GetQuestionsAndResponses(List<string> redcapFieldNames)
+        public async Task<(List<Question> Questions, List<ParticipantRespons> Responses)> GetQuestionsAndResponses(List<string> redcapFieldNames)
         {
             var questionsQuery = await conn.Table<Question>().Where(qItem => redcapFieldNames.Contains(qItem.RedcapFieldName)).ToListAsync();
             var questionIds = questionsQuery.Select(qItem => qItem.Id).Distinct().ToList();
@@ -1451,7 +1453,7 @@ namespace CoreLogic
         /// <summary>
         /// The enum value is the SettingId stored in the table.
         /// </summary>
-        public async Task<List<EventScheduleSetting>> GetEventScheduleSettings(Setting setting, int eventScheduleId = 0)
+        public async Task<List<EventScheduleSetting>> GetEventScheduleSettings(COREShared.CoreValue.Setting setting, int eventScheduleId = 0)
         {
             int eventScheduleSettingInt = (int)setting;
             var query = conn.Table<EventScheduleSetting>().Where(ess => ess.SettingId == eventScheduleSettingInt);

@@ -54,9 +54,10 @@ namespace CoreLogic {
         /// </summary>
         public const Environment CurrentEnvironment = Environment.Prod;
         public static string BaseURL {
-            // Always returns the Prod address whatever CurrentEnvironment holds; every route below
-            // is built from this value.
-            get { return Urls[EnvironmentConstants.Environment.Prod]; }
+            // The CORE_BASE_URL environment variable, when set, points every route below at
+            // another server; otherwise the Prod address is used whatever CurrentEnvironment holds.
+            // The routes read it once, when the class is first used.
+            get { return System.Environment.GetEnvironmentVariable("CORE_BASE_URL") ?? Urls[EnvironmentConstants.Environment.Prod]; }
         }
         public static string FirebaseAndroidApplicationId {
             get { return FBDroidAppIds[EnvironmentConstants.Environment.Prod]; }

@@ -7,13 +7,11 @@ using System.Threading.Tasks;
 using COREShared;
 using COREShared.CoreValue;
 using CoreAngular.Models;
-using CoreLogic.BridgeStorage;
 using CoreLogic.Helpers;
 using CoreLogic.Models;
-using CoreLogic.Services.DataSyncService;
+using static CoreLogic.Services.DataSyncService;
 using COREShared.Models;
 using Newtonsoft.Json;
-using PCLStorage;
 
 namespace CoreLogic
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CoreAngular.Models;
-using COREShared.DataAccessObjects;
 using Newtonsoft.Json;
 using COREShared.CoreValue;
 using COREShared.Models;

@@ -7,7 +7,6 @@ using COREShared.CoreValue.DBModels;
 
 using CoreAngular.Models;
 using CoreLogic.Interfaces;
-using CoreLogic.ORMTables;
 using CoreLogic.Helpers;
 
 namespace CoreLogic

@@ -4,7 +4,6 @@ using CoreAngular.Models;
 using CoreLogic;
 using CoreLogic.Helpers;
 using CoreLogic.Models.Data;
-using CoreLogic.Resources;
 using CoreLogic.Services;
 using CoreLogic.ViewModels;
 using Newtonsoft.Json;
@@ -15,11 +14,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static CoreAngular.Models.MobileResponse.Questions.HealthKitResponse;
-using static CoreLogic.Keyword;
 using static CoreLogic.Models.CoreOSBridge;
-using static CoreLogic.Services.LocationSharingService;
-using static CoreLogic.Services.MessagingService;
 using static COREShared.CoreValue.MobileCoreSetting;
 
 #endregion

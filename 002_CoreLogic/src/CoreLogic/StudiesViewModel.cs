@@ -8,7 +8,6 @@ using CoreLogic.ViewModels;
 using CoreLogic.Services;
 using static CoreLogic.Models.CoreOSBridge;
 
-using CoreLogic.Resources;
 
 using CoreAngular.Models;
 using CoreLogic.Models;

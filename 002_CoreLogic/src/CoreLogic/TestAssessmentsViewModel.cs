@@ -11,7 +11,6 @@ using static CoreLogic.Models.CoreOSBridge;
 using CoreLogic.Models.Data;
 using System.Linq;
 
-using CoreLogic.Resources;
 using CoreLogic.Helpers;
 using System.Threading.Tasks;
 

@@ -1,7 +1,6 @@
 using CoreAngular.Models;
 using CoreLogic.ViewModels;
 using COREShared.CoreValue;
-using PCLStorage;
 using System;
 using System.Collections.Generic;
 

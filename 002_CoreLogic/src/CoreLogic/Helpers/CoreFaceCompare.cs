@@ -93,7 +93,7 @@ namespace CoreLogic.Helpers
         }
 
         //returns the results and the confidence (if a success)
-        public async Task<(coreFaceCompareResults, double)> ComparePictures(string picturePath1, string picturePath2)
+        public async Task<(coreFaceCompareResults result, double comparisonResult)> ComparePictures(string picturePath1, string picturePath2)
         {
             //Does the first photo exist?!
             if (!System.IO.File.Exists(picturePath1))

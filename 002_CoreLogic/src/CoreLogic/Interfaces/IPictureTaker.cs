@@ -1,6 +1,5 @@
 using System;
 using COREShared.CoreValue;
-using CoreLogic.CXCoreSensors;
 
 namespace CoreLogic.Interfaces
 {

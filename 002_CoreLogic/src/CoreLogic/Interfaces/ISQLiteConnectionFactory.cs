@@ -1,5 +1,6 @@
 using SQLite;
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -34,9 +35,16 @@ namespace CoreLogic.Interfaces
                     var key = await keyTask;
                     var path = connFactory.GetPath();
                     var iProvider = connFactory.GetProvider();
-                    // The key is passed as the SQLite-net storeDateTimeAsTicks/key argument, so
-                    // the database is opened with the key from GetDBKey.
-                    privateConn = new SQLiteAsyncConnection(path, true, key);
+                    // SQLite-net's static constructor sets its own provider, so it runs first and
+                    // the platform's provider is put in force after it.
+                    RuntimeHelpers.RunClassConstructor(typeof(SQLiteConnection).TypeHandle);
+                    if (iProvider != null)
+                    {
+                        SQLitePCL.raw.SetProvider(iProvider);
+                    }
+                    // The key goes in the connection string, so the database is opened with the
+                    // key from GetDBKey.
+                    privateConn = new SQLiteAsyncConnection(new SQLiteConnectionString(path, true, key: key));
                 }
 
             }

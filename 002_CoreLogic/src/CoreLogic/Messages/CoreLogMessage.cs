@@ -10,5 +10,9 @@ namespace CoreLogic.Messages
         public LogType LogType { get; set; }
         public string Message { get; set; }
         public int? ParticipantId { get; set; }
+        public enum CoreLogMessageEnum
+        {
+            AddCoreLog
+        }
     }
 }

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CoreLogic.Helpers;
 using COREShared.Models;
+using Feature = CoreAngular.Models.Feature;
 
 namespace CoreLogic.Services
 {
@@ -626,7 +627,7 @@ namespace CoreLogic.Services
             protected override async Task FetchData()
             {
                 ServerValue.AddRange(await this.WebServiceContext.GetStudyParticipantQuestions(CurrentCoreSettingVals.SelectedStudyId.Value, CurrentCoreSettingVals.SelectedParticipantId.Value));
-                PhoneValue.AddRange(await CoreContext.GetQuestions(participantSpecific: false));
+                PhoneValue.AddRange(await CoreContext.GetQuestions(excludeArchived: false));
             }
 
             protected override Task<List<Question>> UpdateToServer(List<Question> values)
@@ -1690,7 +1691,7 @@ namespace CoreLogic.Services
             protected override async Task FetchData()
             {
                 ServerValue.AddRange(await this.WebServiceContext.GetStudyStages(CurrentCoreSettingVals.SelectedStudyId.Value));
-                PhoneValue.AddRange(await CoreContext.GetStudyStages(CurrentCoreSettingVals.SelectedStudyId.Value, ignoreAppointments: true));
+                PhoneValue.AddRange(await CoreContext.GetStudyStages(CurrentCoreSettingVals.SelectedStudyId.Value, excludeArchived: false));
             }
 
             protected override Task<List<StudyStage>> UpdateToServer(List<StudyStage> values)

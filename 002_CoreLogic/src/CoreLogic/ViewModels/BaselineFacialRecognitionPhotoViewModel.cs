@@ -1,5 +1,4 @@
 using CoreAngular.Models;
-using CoreAngular.Models.File;
 using CoreLogic.Helpers;
 using CoreLogic.Models;
 using CoreLogic.Models.Data;

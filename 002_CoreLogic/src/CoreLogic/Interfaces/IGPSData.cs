@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+
+namespace CoreLogic.Interfaces
+{
+    /// <summary>
+    /// The platform's location reader: one fix for a scheduled event.
+    /// </summary>
+    public interface IGPSData
+    {
+        Task<IGPSLocationData> GetGPS(string scheduledEventAltId);
+    }
+}
