@@ -45,10 +45,7 @@ namespace CoreLogic.Tests
             Assert.Equal(7, setting.SelectedStudyId);
             Assert.Equal(11, setting.SelectedParticipantId);
 
-            var header = new byte[16];
-            using (var file = File.Open(TestStore.Info.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                file.Read(header, 0, header.Length);
-            Assert.NotEqual("SQLite format 3\0", Encoding.ASCII.GetString(header));
+            Assert.NotEqual("SQLite format 3\0", Encoding.ASCII.GetString(File.ReadAllBytes(TestStore.Info.Path), 0, 16));
             Assert.ThrowsAny<SQLiteException>(() => new SQLiteConnection(new SQLiteConnectionString(TestStore.Info.Path, true, key: "wrong-key")).ExecuteScalar<int>("select count(*) from sqlite_master"));
         }
     }
