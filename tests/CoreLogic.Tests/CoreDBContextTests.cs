@@ -9,6 +9,9 @@ using SQLite;
 using SQLitePCL;
 using Xunit;
 
+// CoreDBContext is one per process: the tests that share it run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CoreLogic.Tests
 {
     /// <summary>
