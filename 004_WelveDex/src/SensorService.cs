@@ -10,6 +10,7 @@ using Android.OS;
 using Android.Runtime;
 using COREShared.CoreValue;
 using Newtonsoft.Json;
+using Sensor = Android.Hardware.Sensor;
 
 namespace WelveDex
 {
