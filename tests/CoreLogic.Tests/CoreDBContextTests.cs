@@ -41,8 +41,10 @@ namespace CoreLogic.Tests
         public async Task OpensKeyedStoreWithTablesAndReadsMobileSettingUnderAnyName()
         {
             var db = await TestStore.Db;
-            Assert.Equal(0, (await db.GetRecordCounts())[typeof(StudyStage).ToString()]);
+            Assert.True((await db.GetRecordCounts()).ContainsKey(typeof(StudyStage).ToString()));
 
+            // Other tests share the store: the row written here must be the first one read.
+            await db.PurgeTable<CoreSetting>();
             await db.AddCoreSetting(CoreSettingEnum.MobileApp, new MobileCoreSetting { SelectedStudyId = 7, SelectedParticipantId = 11 });
             var setting = await db.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.GENERAL_SETTING);
             Assert.Equal(7, setting.SelectedStudyId);

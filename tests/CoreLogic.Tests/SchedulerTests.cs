@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CoreAngular.Models;
+using CoreLogic.Interfaces;
+using COREShared.CoreValue;
+using COREShared.Models;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace CoreLogic.Tests
+{
+    /// <summary>
+    /// The study app's ICoreContext: records what the library asks of the platform.
+    /// </summary>
+    public class StudyJobContext : ICoreContext
+    {
+        public readonly ConcurrentQueue<(ScheduledEvent Event, int? RepeatMinutes)> Alarms = new ConcurrentQueue<(ScheduledEvent, int?)>();
+        public readonly ConcurrentQueue<string> Asked = new ConcurrentQueue<string>();
+        public void ScheduleEvent(ScheduledEvent scheduledEvent) => Alarms.Enqueue((scheduledEvent, null));
+        public void ScheduleEvent(ScheduledEvent scheduledEvent, int repeatMinutes) => Alarms.Enqueue((scheduledEvent, repeatMinutes));
+        public void CancelAlarm(ScheduledEvent scheduledEvent) => Asked.Enqueue($"CancelAlarm {scheduledEvent.AltId}");
+        public void LogGPS(string scheduledEventAltId) => Asked.Enqueue($"LogGPS {scheduledEventAltId}");
+        public void ScheduleCheckForStageChange(bool forceReschedule) => Asked.Enqueue($"ScheduleCheckForStageChange {forceReschedule}");
+        public void ScheduleAlarms(bool forceReschedule) => Asked.Enqueue($"ScheduleAlarms {forceReschedule}");
+        public void ScheduleDataSync(List<Type> dataTypes, bool midatecSync, bool updateDebugLog, bool allowPullFromCore, bool allowPushToCore) => Asked.Enqueue($"ScheduleDataSync {string.Join(",", dataTypes.Select(t => t.Name))} push:{allowPushToCore} pull:{allowPullFromCore}");
+        public void SendEmail(Communication email) => Asked.Enqueue($"SendEmail {email.To}");
+    }
+
+    /// <summary>
+    /// The study app's IAuthStorage: a persisted store and a separate in-memory one.
+    /// </summary>
+    public class StudyJobAuthStorage : IAuthStorage
+    {
+        readonly Dictionary<string, string> saved = new Dictionary<string, string>(), inMemory = new Dictionary<string, string>();
+        public void SaveLogin(string userName, string password, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved)[userName] = password;
+        public void DeleteLogin(string userName, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved).Remove(userName);
+        public string GetUserName() => saved.Keys.FirstOrDefault();
+        public string GetPassword(string userName, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved).TryGetValue(userName, out var p) ? p : null;
+        public bool LoginExists() => saved.Any();
+    }
+
+    /// <summary>
+    /// Rows as a sync leaves them, for the study jobs' tests.
+    /// </summary>
+    public static class StudyJobSeed
+    {
+        /// <summary>
+        /// Selects the study and participant in the one mobile setting row, and clears the stage
+        /// history: the stage check reads the whole ParticipantStage table as the participant's.
+        /// </summary>
+        public static async Task<CoreDBContext> Select(int studyId, int participantId)
+        {
+            var db = await TestStore.Db;
+            var setting = new MobileCoreSetting { SelectedStudyId = studyId, SelectedParticipantId = participantId };
+            if (await db.EditCoreSetting(CoreSettingEnum.Mobile, setting) < 0)
+            {
+                await db.AddCoreSetting(CoreSettingEnum.Mobile, setting);
+            }
+            await db.PurgeTable<ParticipantStage>();
+            return db;
+        }
+
+        public static async Task Stages(CoreDBContext db, int studyId, params StudyStage[] stages)
+        {
+            foreach (var stage in stages)
+            {
+                stage.StudyId = studyId;
+                stage.Archived = false;
+                stage.ModifiedDate = DateTime.UtcNow;
+                await db.InsertDbItem(stage);
+            }
+        }
+
+        /// <summary>
+        /// The participant in one group, the schedules linked to it, and wake 08:00 / sleep 22:00
+        /// local on every weekday.
+        /// </summary>
+        public static async Task ParticipantSchedules(CoreDBContext db, int studyId, int participantId, int groupId, params EventSchedule[] schedules)
+        {
+            await db.InsertDbItem(new GroupMembership { Id = groupId, StudyId = studyId, ParticipantId = participantId, GroupId = groupId, ModifiedDate = DateTime.UtcNow });
+            foreach (var schedule in schedules)
+            {
+                schedule.ModifiedDate = DateTime.UtcNow;
+                await db.InsertDbItem(schedule);
+                await db.InsertDbItem(new GroupEventSchedule { Id = schedule.Id, StudyId = studyId, EventScheduleId = schedule.Id, GroupId = groupId, ModifiedDate = DateTime.UtcNow });
+            }
+            foreach (var day in Enum.GetNames(typeof(DayOfWeek)))
+            {
+                await db.InsertDbItem(new ParticipantTime { AltId = Guid.NewGuid().ToString(), ParticipantId = participantId, WeekDay = day, ModifiedDate = DateTime.UtcNow, WakeTime = DateTime.Today.AddHours(8).ToUniversalTime(), SleepTime = DateTime.Today.AddHours(22).ToUniversalTime() });
+            }
+        }
+
+        public static async Task Answer(CoreDBContext db, int questionId, string field, string value, string scheduledEventAltId = null)
+        {
+            if ((await db.GetQuestionByRedcapFieldName(field)).All(q => q.Id != questionId))
+            {
+                await db.InsertDbItem(new Question { Id = questionId, RedcapFieldName = field, ModifiedDate = DateTime.UtcNow });
+            }
+            await db.InsertDbItem(new ParticipantRespons { AltId = Guid.NewGuid().ToString(), QuestionId = questionId, ResponseValue = value, ScheduledEventAltId = scheduledEventAltId, ModifiedDate = DateTime.UtcNow });
+        }
+    }
+
+    public class SchedulerTests
+    {
+        [Fact]
+        public async Task ParticipantEntersStageOnePlansWakeWindowAsksAlarmsAndMovesOnWhenDurationEnds()
+        {
+            var db = await StudyJobSeed.Select(7101, 7111);
+            await StudyJobSeed.Stages(db, 7101, new StudyStage { Id = 7121, StageNumber = 1, DurationInDays = 2 }, new StudyStage { Id = 7122, StageNumber = 2 });
+            var days = new EventSchedule { Id = 7131, StageId = 7121, ScheduleType = "Fixed", ContentType = "EventSchedule", DayType = "RelativeDays", FixedTimeType = "Wake_Time", TimeOffset = 60, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
+            var random = new EventSchedule { Id = 7132, StageId = 7121, ScheduleType = "Random", ContentType = "EventSchedule", DayType = "RelativeDays", OccurencesPerDate = 3, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
+            await StudyJobSeed.ParticipantSchedules(db, 7101, 7111, 7141, days, random);
+            var ctx = new StudyJobContext();
+            var scheduler = new SchedulerService(db);
+            var now = DateTime.UtcNow;
+
+            Assert.Equal((true, false, true), await scheduler.CheckForStageChange(ctx, now));
+
+            var stage1 = Assert.Single(await db.GetParticipantStages(7111));
+            Assert.True(stage1.IsActive);
+            Assert.Equal(7121, stage1.StageId);
+            Assert.Equal(now.AddDays(2), stage1.EndDate.Value, TimeSpan.FromSeconds(1));
+            var planned = (await db.GetScheduledEvents(now.AddDays(-1), now.AddDays(3))).Where(e => e.EventScheduleId == 7131 || e.EventScheduleId == 7132).ToList();
+            // A two-day stage holds the daily wake-time event twice, one hour after waking.
+            Assert.Equal(2, planned.Count(e => e.EventScheduleId == 7131));
+            Assert.All(planned.Where(e => e.EventScheduleId == 7131), e => Assert.Equal(TimeSpan.FromHours(9), e.ScheduledTime.ToLocalTime().TimeOfDay));
+            Assert.All(planned, e => Assert.InRange(e.ScheduledTime.ToLocalTime().TimeOfDay, TimeSpan.FromHours(8), TimeSpan.FromHours(22)));
+            Assert.All(planned, e => Assert.InRange(e.ScheduledTime, now, stage1.EndDate.Value));
+            Assert.All(planned.GroupBy(e => (e.EventScheduleId, e.ScheduledTime.ToLocalTime().Date)), day => Assert.InRange(day.Count(), 1, 3));
+
+            await scheduler.AddScheduledEventAlarms(null, ctx);
+            var due = planned.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => e.AltId).OrderBy(a => a);
+            Assert.Equal(due, ctx.Alarms.Where(a => a.Event.EventScheduleId == 7131 || a.Event.EventScheduleId == 7132).Select(a => a.Event.AltId).OrderBy(a => a));
+
+            Assert.Equal((true, true, true), await scheduler.CheckForStageChange(ctx, stage1.EndDate.Value.AddMinutes(1)));
+            var stages = await db.GetParticipantStages(7111);
+            Assert.False(stages.Single(s => s.StageId == 7121).IsActive);
+            var stage2 = stages.Single(s => s.IsActive);
+            Assert.Equal(7122, stage2.StageId);
+            Assert.Equal(stage1.EndDate, stage2.StartDate);
+        }
+
+        [Fact]
+        public async Task StageEndsWhenItsFormulaHoldsAndBranchesByStageSetting()
+        {
+            var db = await StudyJobSeed.Select(7201, 7211);
+            await StudyJobSeed.Stages(db, 7201, new StudyStage { Id = 7221, StageNumber = 1, EndDateFormula = "[stagedone] = 1" }, new StudyStage { Id = 7222, StageNumber = 2 }, new StudyStage { Id = 7223, StageNumber = 3 });
+            await db.InsertDbItem(new StageSetting { Id = 7231, StageId = 7221, StudyId = 7201, SettingId = 23, SettingValue = JsonConvert.SerializeObject(new StageSettingBranchingLogic { StageId = 7223, BranchingLogic = "[stagedone] = 1" }), ModifiedDate = DateTime.UtcNow });
+            var ctx = new StudyJobContext();
+            var scheduler = new SchedulerService(db);
+
+            Assert.Equal((true, false, true), await scheduler.CheckForStageChange(ctx, DateTime.UtcNow));
+            // Unanswered, the formula does not hold: the stage stays open.
+            Assert.Equal((false, false, false), await scheduler.CheckForStageChange(ctx, DateTime.UtcNow));
+            Assert.Equal(7221, (await db.GetParticipantStages(7211)).Single(s => s.IsActive).StageId);
+
+            await StudyJobSeed.Answer(db, 7241, "stagedone", "1");
+            Assert.Equal((true, true, true), await scheduler.CheckForStageChange(ctx, DateTime.UtcNow));
+            Assert.Equal(7223, (await db.GetParticipantStages(7211)).Single(s => s.IsActive).StageId);
+        }
+    }
+}
