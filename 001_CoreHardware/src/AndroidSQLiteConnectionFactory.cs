@@ -25,7 +25,7 @@ namespace CoreHardware
 
         public ISQLite3Provider GetProvider() 
         {
-            ISQLite3Provider sqlcp = new SQLite3Provider_sqlcipher();
+            ISQLite3Provider sqlcp = new SQLite3Provider_sqlite3mc();
             raw.SetProvider(sqlcp);
             Batteries_V2.Init();
 

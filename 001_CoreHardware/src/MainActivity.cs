@@ -17,6 +17,7 @@ using Java.Lang;
 using Android.Views;
 using Android.Widget;
 using Android.Net;
+using Core.Droid.Belnovel;
 using COREShared.CoreValue;
 
 namespace CoreHardware

@@ -17,7 +17,6 @@ using System.Threading.Tasks;
 using System.Timers;
 using Android.Gms.Wearable;
 using COREShared;
-using CorePortable.Helpers;
 using COREShared.CoreValue;
 using static Android.Manifest;
 using CoreAngular.Models;
@@ -83,7 +82,7 @@ namespace CoreHardware
             await SensorReadingSemaphoreSlim.WaitAsync();
             try
             {
-                Notification notification = new NotificationCompat.Builder(this, insightChannelId)
+                Android.App.Notification notification = new NotificationCompat.Builder(this, insightChannelId)
                     .SetContentTitle("Belnovel Sensor Reading")
                     .SetContentText("fetching background data")
                     .SetOngoing(true)
