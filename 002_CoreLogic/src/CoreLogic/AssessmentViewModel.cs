@@ -354,7 +354,7 @@ namespace CoreLogic
                 // and saved while its Id still points at it. Then Id is set to 0 and the AltId is
                 // replaced so the insert creates a fresh row. The copied answers move to that new
                 // row.
-                if (this.LoadParticipantResponses && !string.IsNullOrEmpty(this.scheduledEventtAltId))
+                if (this.LoadParticipantResponses && !string.IsNullOrEmpty(this.ScheduledEventAltId))
                 {
                     List<ParticipantRespons> participantResponses = await this.COREViewModel.COREContext.GetParticipantResponsesByScheduledEvent(this.ScheduledEventAltId);
 
@@ -495,7 +495,7 @@ namespace CoreLogic
             if (UpdateScheduledEventTask != null)
                 await UpdateScheduledEventTask;
 
-            this.coreOSBridge.coreContext.LogGPS(scheduledEventtAltId);
+            this.coreOSBridge.coreContext.LogGPS(ScheduledEventAltId);
         }
 
         public void QuestionChanged()
@@ -806,6 +806,7 @@ namespace CoreLogic
                 await task;
             }
             await this.UpdateEventMetaData();
+            this.IsBusy = false;
         }
 
         public async Task PostResponses()
