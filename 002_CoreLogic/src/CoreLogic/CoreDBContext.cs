@@ -1064,7 +1064,8 @@ namespace CoreLogic
 
         /// <summary>
         /// By default, this leaves out created payments whose scheduled event already has an
-        /// initiated or cancelled payment, so each event is paid at most once.
+        /// initiated or cancelled payment, or the queued or not-processed one a processing pass
+        /// writes, so each event is paid at most once.
         /// </summary>
         public async Task<List<Payment>> GetCreatedPayments(bool excludeInitiatedAndCancelled = true)
         {
@@ -1074,8 +1075,10 @@ namespace CoreLogic
             {
                 var initiated = PaymentStatus.Initiated.GetEnumName();
                 var cancelled = PaymentStatus.Cancelled.GetEnumName();
+                var queued = PaymentStatus.Queued.GetEnumName();
+                var notProcessed = PaymentStatus.Not_Processed.GetEnumName();
 
-                var includedIds = (await conn.Table<Payment>().Where(x => x.Status == initiated || x.Status == cancelled).ToListAsync()).Select(x => x.ScheduledEventAltId).ToList(); ;
+                var includedIds = (await conn.Table<Payment>().Where(x => x.Status == initiated || x.Status == cancelled || x.Status == queued || x.Status == notProcessed).ToListAsync()).Select(x => x.ScheduledEventAltId).ToList(); ;
 
 
                 return (await conn.Table<Payment>().Where(x => x.Status == created && !includedIds.Contains(x.ScheduledEventAltId)).OrderBy(x => x.CreatedDate).ToListAsync()).ToList();

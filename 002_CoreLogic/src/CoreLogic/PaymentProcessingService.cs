@@ -89,25 +89,19 @@ namespace CoreLogic
                                     if (!await EvaluateFormula(paymentQuestionSetting.ProcessFormula, createdPayment.ScheduledEventAltId, coreOSBridge.CoreDBContext))
                                     {
                                         status = PaymentStatus.Not_Processed.GetEnumName();
-                                        // Not awaited, because the method is async void; its
-                                        // updates can still be running when the next payment is
-                                        // handled, and its exceptions do not reach the catch
-                                        // below.
-                                        ResetQueuedPayments(createdPayment);
+                                        await ResetQueuedPayments(createdPayment);
                                     }
                                 }
                             }
                         }
                       
-                        // Also async void: the insert and log may complete after the semaphore is
-                        // released, and a failure here is not caught by this method.
-                        CreateNewPayment(createdPayment, status);
+                        await CreateNewPayment(createdPayment, status);
                     }
 
                     if(createdPayments.Count > 0)
                     {
                         // Sync is started only when at least one created payment was found.
-                        Sync();
+                        await Sync();
                     }
                 }
             }
@@ -172,10 +166,13 @@ namespace CoreLogic
             foreach (System.Text.RegularExpressions.Match match in re.Matches(formula))
             {
                 var participantRespons = await COREContext.GetParticipantResponseByScheduledEventAndFieldName(scheduledEventAltId, match.Groups[1].Value);
+                // A field with no stored response adds no data, so the formula is not met.
+                if (participantRespons == null)
+                {
+                    continue;
+                }
                 responses.Add(participantRespons);
 
-                // A reference with no stored response yields null here, and reading QuestionId
-                // from it throws.
                 var question = await COREContext.GetQuestion(participantRespons.QuestionId);
                 questions.Add(question);
             }
@@ -197,7 +194,7 @@ namespace CoreLogic
             return false;
         }
 
-        private async void CreateNewPayment(Payment createdPayment, string status)
+        private async Task CreateNewPayment(Payment createdPayment, string status)
         {
             DateTime now = DateTime.UtcNow;
             Payment newPayment = new Payment()
@@ -221,7 +218,7 @@ namespace CoreLogic
             await coreOSBridge.CoreDBContext.AddCoreLog(LogType.Information, "Initiate Payment Complete; Payment Alt Id: " + newPayment.AltId, newPayment.ParticipantId, "");
         }
 
-        private async void ResetQueuedPayments(Payment cancelledPayment)
+        private async Task ResetQueuedPayments(Payment cancelledPayment)
         {
             // Selects payments in the same schedule group created after the cancelled one, oldest
             // first, so each takes the next schedule slot.
@@ -247,12 +244,12 @@ namespace CoreLogic
             }
         }
 
-        private async void Sync()
+        private async Task Sync()
         {
             await Task.Delay(0);
             // A stored value other than DateTime.MinValue's string form means an assessment holds
             // the lock, and the sync is skipped.
-            var assessmentStateLocking = coreOSBridge.authStorage.GetPassword("lordeNia_assessmentState", false);
+            var assessmentStateLocking = coreOSBridge.authStorage.GetPassword("lordeNia_assessmentState", true);
             if (assessmentStateLocking != DateTime.MinValue.ToString())
             {
                 return;

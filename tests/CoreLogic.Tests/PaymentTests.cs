@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CoreAngular.Models;
+using CoreLogic.Models;
+using CoreLogic.Models.Data;
+using COREShared.CoreValue;
+using COREShared.Models;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace CoreLogic.Tests
+{
+    public class PaymentTests
+    {
+        /// <summary>
+        /// A payment question paying from a group of two schedules (5, then 10) when its process
+        /// formula holds, and the participant's confirmed card.
+        /// </summary>
+        static async Task<(CoreDBContext Db, MobileQuestion Question)> PaymentStudy(int baseId, string processFormula)
+        {
+            var db = await StudyJobSeed.Select(baseId, baseId + 11);
+            await db.InsertDbCollection(new List<PaymentSchedule> {
+                new PaymentSchedule { Id = baseId + 31, StudyId = baseId, PaymentScheduleGroupId = baseId + 21, Order = 1, Amount = 5, ModifiedDate = DateTime.UtcNow },
+                new PaymentSchedule { Id = baseId + 32, StudyId = baseId, PaymentScheduleGroupId = baseId + 21, Order = 2, Amount = 10, ModifiedDate = DateTime.UtcNow } });
+            var setting = new QuestionTemplateSetting { Id = baseId + 41, QuestionTemplateId = baseId + 41, SettingId = 18, SettingValue = JsonConvert.SerializeObject(new PaymentQuestionSetting { PaymentScheduleGroupId = baseId + 21, ProcessFormula = processFormula }), ModifiedDate = DateTime.UtcNow };
+            await db.InsertDbItem(setting);
+            var question = new Question { Id = baseId + 51, AssessmentId = baseId + 52, QuestionTemplateId = baseId + 41, RedcapFieldName = $"pay{baseId}", ModifiedDate = DateTime.UtcNow };
+            await db.InsertDbItem(question);
+            await db.InsertDbItem(new ParticipantSetting { AltId = Guid.NewGuid().ToString(), ParticipantId = baseId + 11, SettingId = 14, SettingValue = JsonConvert.SerializeObject(new GreenphireParticipantSettings { CardConfirmed = true }), ModifiedDate = DateTime.UtcNow });
+            return (db, new MobileQuestion(question) { QuestionSettings = new List<QuestionTemplateSetting> { setting } });
+        }
+
+        static async Task<ScheduledEvent> Event(CoreDBContext db, int eventScheduleId, DateTime when)
+        {
+            var scheduledEvent = new ScheduledEvent { AltId = Guid.NewGuid().ToString(), EventScheduleId = eventScheduleId, ScheduledTime = when, CompletedTime = when, ModifiedDate = when };
+            await db.InsertDbItem(scheduledEvent);
+            return scheduledEvent;
+        }
+
+        static async Task<CoreOSBridge> Bridge(CoreDBContext db, StudyJobAuthStorage auth, StudyJobContext ctx)
+        {
+            var bridge = new CoreOSBridge(null, auth, null, null, ctx, TestStore.Info, null, null);
+            bridge.AssignDBContext(db);
+            return bridge;
+        }
+
+        [Fact]
+        public async Task PaymentQuestionCreatesAPaymentThatAPassQueuesOnceAndPushes()
+        {
+            var (db, question) = await PaymentStudy(7400, "[paid7400] = 1");
+            var scheduledEvent = await Event(db, 7461, DateTime.UtcNow);
+            await StudyJobSeed.Answer(db, 7453, "paid7400", "1", scheduledEvent.AltId);
+
+            // As the payment question view does: the view model stores the payment on its own.
+            new PaymentQuestionViewModel(question, db) { ScheduledEventAltId = scheduledEvent.AltId };
+            Payment created = null;
+            for (var i = 0; i < 100 && created == null; i++, await Task.Delay(20))
+            {
+                created = (await db.GetPayments()).SingleOrDefault(p => p.ScheduledEventAltId == scheduledEvent.AltId);
+            }
+            Assert.NotNull(created);
+            Assert.Equal((7411, 7400, 7431, 5m), (created.ParticipantId.Value, created.StudyId, created.PaymentScheduleId.Value, created.Amount));
+            Assert.Contains(await db.GetCreatedPayments(), p => p.AltId == created.AltId);
+
+            var auth = new StudyJobAuthStorage();
+            var ctx = new StudyJobContext();
+            // An assessment with follow-ups left the assessment state free.
+            auth.SaveLogin("lordeNia_assessmentState", DateTime.MinValue.ToString(), true);
+            var processing = new PaymentProcessingService(await Bridge(db, auth, ctx), false);
+            Assert.True(await processing.InitiatePayment());
+            Assert.True(await processing.InitiatePayment());
+
+            var child = Assert.Single((await db.GetPayments()).Where(p => p.ParentPaymentAltId == created.AltId && p.AltId != created.AltId));
+            Assert.Equal((PaymentStatus.Queued.GetEnumName(), 5m), (child.Status, child.Amount));
+            Assert.Equal(new[] { "ScheduleDataSync PaymentSyncElement push:True pull:False" }, ctx.Asked);
+        }
+
+        [Fact]
+        public async Task ProcessFormulaOnAnUnansweredFieldLeavesThatPaymentUnprocessedAndMovesTheNextUp()
+        {
+            var (db, question) = await PaymentStudy(7500, "[kept7500] = 1");
+            var start = DateTime.UtcNow.AddHours(-2);
+            var events = new[] { await Event(db, 7561, start), await Event(db, 7561, start.AddHours(1)) };
+            await StudyJobSeed.Answer(db, 7553, "kept7500", "1", events[1].AltId);
+            var parents = events.Select((e, i) => new Payment { AltId = Guid.NewGuid().ToString(), StudyId = 7500, ParticipantId = 7511, ScheduledEventAltId = e.AltId, QuestionId = question.Id, PaymentScheduleGroupId = 7521, PaymentScheduleId = 7531 + i, Amount = 5 * (i + 1), Status = PaymentStatus.Created.GetEnumName(), CreatedDate = e.ScheduledTime, ModifiedDate = e.ScheduledTime }).ToList();
+            parents.ForEach(p => p.ParentPaymentAltId = p.AltId);
+            await db.AddPayments(parents);
+
+            Assert.True(await new PaymentProcessingService(await Bridge(db, new StudyJobAuthStorage(), new StudyJobContext()), false).InitiatePayment());
+
+            var children = (await db.GetPayments()).Where(p => p.ParentPaymentAltId != p.AltId).ToList();
+            Assert.Equal(PaymentStatus.Not_Processed.GetEnumName(), children.Single(c => c.ParentPaymentAltId == parents[0].AltId).Status);
+            var paid = children.Single(c => c.ParentPaymentAltId == parents[1].AltId);
+            Assert.Equal((PaymentStatus.Queued.GetEnumName(), 7531, 5m), (paid.Status, paid.PaymentScheduleId.Value, paid.Amount));
+        }
+    }
+}
