@@ -18,13 +18,13 @@ namespace CoreLogic.Tests
         /// A payment question paying from a group of two schedules (5, then 10) when its process
         /// formula holds, and the participant's confirmed card.
         /// </summary>
-        static async Task<(CoreDBContext Db, MobileQuestion Question)> PaymentStudy(int baseId, string processFormula)
+        static async Task<(CoreDBContext Db, MobileQuestion Question)> PaymentStudy(int baseId, string processFormula, string resetFormula = null)
         {
             var db = await StudyJobSeed.Select(baseId, baseId + 11);
             await db.InsertDbCollection(new List<PaymentSchedule> {
                 new PaymentSchedule { Id = baseId + 31, StudyId = baseId, PaymentScheduleGroupId = baseId + 21, Order = 1, Amount = 5, ModifiedDate = DateTime.UtcNow },
                 new PaymentSchedule { Id = baseId + 32, StudyId = baseId, PaymentScheduleGroupId = baseId + 21, Order = 2, Amount = 10, ModifiedDate = DateTime.UtcNow } });
-            var setting = new QuestionTemplateSetting { Id = baseId + 41, QuestionTemplateId = baseId + 41, SettingId = 18, SettingValue = JsonConvert.SerializeObject(new PaymentQuestionSetting { PaymentScheduleGroupId = baseId + 21, ProcessFormula = processFormula }), ModifiedDate = DateTime.UtcNow };
+            var setting = new QuestionTemplateSetting { Id = baseId + 41, QuestionTemplateId = baseId + 41, SettingId = 18, SettingValue = JsonConvert.SerializeObject(new PaymentQuestionSetting { PaymentScheduleGroupId = baseId + 21, ProcessFormula = processFormula, ResetFormula = resetFormula }), ModifiedDate = DateTime.UtcNow };
             await db.InsertDbItem(setting);
             var question = new Question { Id = baseId + 51, AssessmentId = baseId + 52, QuestionTemplateId = baseId + 41, RedcapFieldName = $"pay{baseId}", ModifiedDate = DateTime.UtcNow };
             await db.InsertDbItem(question);
@@ -37,6 +37,20 @@ namespace CoreLogic.Tests
             var scheduledEvent = new ScheduledEvent { AltId = Guid.NewGuid().ToString(), EventScheduleId = eventScheduleId, ScheduledTime = when, CompletedTime = when, ModifiedDate = when };
             await db.InsertDbItem(scheduledEvent);
             return scheduledEvent;
+        }
+
+        /// <summary>
+        /// The view model stores its payment on its own; this waits for it.
+        /// </summary>
+        static async Task<Payment> CreatedFor(CoreDBContext db, string scheduledEventAltId)
+        {
+            Payment created = null;
+            for (var i = 0; i < 100 && created == null; i++, await Task.Delay(20))
+            {
+                created = (await db.GetPayments()).SingleOrDefault(p => p.ScheduledEventAltId == scheduledEventAltId);
+            }
+            Assert.NotNull(created);
+            return created;
         }
 
         static async Task<CoreOSBridge> Bridge(CoreDBContext db, StudyJobAuthStorage auth, StudyJobContext ctx)
@@ -53,14 +67,8 @@ namespace CoreLogic.Tests
             var scheduledEvent = await Event(db, 7461, DateTime.UtcNow);
             await StudyJobSeed.Answer(db, 7453, "paid7400", "1", scheduledEvent.AltId);
 
-            // As the payment question view does: the view model stores the payment on its own.
             new PaymentQuestionViewModel(question, db) { ScheduledEventAltId = scheduledEvent.AltId };
-            Payment created = null;
-            for (var i = 0; i < 100 && created == null; i++, await Task.Delay(20))
-            {
-                created = (await db.GetPayments()).SingleOrDefault(p => p.ScheduledEventAltId == scheduledEvent.AltId);
-            }
-            Assert.NotNull(created);
+            var created = await CreatedFor(db, scheduledEvent.AltId);
             Assert.Equal((7411, 7400, 7431, 5m), (created.ParticipantId.Value, created.StudyId, created.PaymentScheduleId.Value, created.Amount));
             Assert.Contains(await db.GetCreatedPayments(), p => p.AltId == created.AltId);
 
@@ -94,6 +102,19 @@ namespace CoreLogic.Tests
             Assert.Equal(PaymentStatus.Not_Processed.GetEnumName(), children.Single(c => c.ParentPaymentAltId == parents[0].AltId).Status);
             var paid = children.Single(c => c.ParentPaymentAltId == parents[1].AltId);
             Assert.Equal((PaymentStatus.Queued.GetEnumName(), 7531, 5m), (paid.Status, paid.PaymentScheduleId.Value, paid.Amount));
+        }
+
+        [Fact]
+        public async Task ResetFormulaThatHoldsRecordsTheFirstScheduleIneligibleAndTellsTheView()
+        {
+            var (db, question) = await PaymentStudy(7600, null, "[missed7600] = 1");
+            var scheduledEvent = await Event(db, 7661, DateTime.UtcNow);
+            await StudyJobSeed.Answer(db, 7653, "missed7600", "1", scheduledEvent.AltId);
+
+            var vm = new PaymentQuestionViewModel(question, db) { ScheduledEventAltId = scheduledEvent.AltId };
+            var created = await CreatedFor(db, scheduledEvent.AltId);
+            Assert.Equal((PaymentStatus.ineligible.GetEnumName(), 7631), (created.Status, created.PaymentScheduleId.Value));
+            Assert.True(vm.Reset);
         }
     }
 }

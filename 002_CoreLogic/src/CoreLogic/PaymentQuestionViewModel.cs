@@ -74,6 +74,7 @@ namespace CoreLogic
                 var paymentSchedules = await dbContext.GetPaymentSchedulesByGroup(paymentQuestionSetting.PaymentScheduleGroupId);
                 var status = CoreValue.GetEnumName(PaymentStatus.created);
                 var reset = string.IsNullOrEmpty(paymentQuestionSetting.ResetFormula) ? false : await PaymentProcessingService.EvaluateFormula(paymentQuestionSetting.ResetFormula, ScheduledEventAltId, dbContext);
+                Reset = reset;
                 var previousEvent = await dbContext.GetPreviousEventScheduleScheduledEvent(ScheduledEventAltId);
                 PaymentSchedule nextPaymentSchedule;
                 // A reset records the first schedule as ineligible. An incomplete previous event
