@@ -112,7 +112,9 @@ namespace CoreLogic.Tests
             await StudyJobSeed.Stages(db, 7101, new StudyStage { Id = 7121, StageNumber = 1, DurationInDays = 2 }, new StudyStage { Id = 7122, StageNumber = 2 });
             var days = new EventSchedule { Id = 7131, StageId = 7121, ScheduleType = "Fixed", ContentType = "EventSchedule", DayType = "RelativeDays", FixedTimeType = "Wake_Time", TimeOffset = 60, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
             var random = new EventSchedule { Id = 7132, StageId = 7121, ScheduleType = "Random", ContentType = "EventSchedule", DayType = "RelativeDays", OccurencesPerDate = 3, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
-            await StudyJobSeed.ParticipantSchedules(db, 7101, 7111, 7141, days, random);
+            var sensor = new EventSchedule { Id = 7133, StageId = 7121, ScheduleType = "Sensor Data", ContentType = "Passive", DayType = "RelativeDays", FixedTimeType = "Sleep_Time", TimeOffset = -60, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
+            await StudyJobSeed.ParticipantSchedules(db, 7101, 7111, 7141, days, random, sensor);
+            await db.InsertDbItem(new EventScheduleSetting { Id = 7134, EventScheduleId = 7133, SettingId = (int)COREShared.CoreValue.Setting.SensorData, SettingValue = JsonConvert.SerializeObject(new SensorReadSetting { RepeatCount = 3, SensorReadSpeedInMS = 600000 }), ModifiedDate = DateTime.UtcNow });
             var ctx = new StudyJobContext();
             var scheduler = new SchedulerService(db);
             var now = DateTime.UtcNow;
@@ -134,6 +136,10 @@ namespace CoreLogic.Tests
             await scheduler.AddScheduledEventAlarms(null, ctx);
             var due = planned.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => e.AltId).OrderBy(a => a);
             Assert.Equal(due, ctx.Alarms.Where(a => a.Event.EventScheduleId == 7131 || a.Event.EventScheduleId == 7132).Select(a => a.Event.AltId).OrderBy(a => a));
+            // A sensor schedule keeps one read a day; its alarm repeats at the read interval.
+            var reads = (await db.GetScheduledEvents(now.AddDays(-1), now.AddDays(3))).Where(e => e.EventScheduleId == 7133).ToList();
+            Assert.InRange(reads.Count, 1, 3);
+            Assert.Equal(reads.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => (e.AltId, (int?)10)), ctx.Alarms.Where(a => a.Event.EventScheduleId == 7133).Select(a => (a.Event.AltId, a.RepeatMinutes)));
 
             Assert.Equal((true, true, true), await scheduler.CheckForStageChange(ctx, stage1.EndDate.Value.AddMinutes(1)));
             var stages = await db.GetParticipantStages(7111);
