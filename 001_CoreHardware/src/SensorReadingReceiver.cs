@@ -38,7 +38,7 @@ namespace CoreHardware
 
                 string thisSensorTypeString = "";
                 string thisScheduledEventAltId = "";
-                var sensorReadingList = JsonConvert.DeserializeObject<List<BelnovelSensorReading>>(intent.GetStringExtra("ExtraSensorReading"));
+                var sensorReadingList = serializedSensorReadingList == "cancel" ? new List<BelnovelSensorReading>() : JsonConvert.DeserializeObject<List<BelnovelSensorReading>>(intent.GetStringExtra("ExtraSensorReading"));
                 if(sensorReadingList.Any())
                 {
                     thisSensorTypeString = sensorReadingList[0].SensorType.ToString();

@@ -89,6 +89,10 @@ namespace CoreHardware.CoreSensor
                         // Raised once for each expired config dropped, before the next one is
                         // peeked.
                         CheckEmptyEvents?.Invoke(new object(), EventArgs.Empty);
+                        if (SensorReadList[sensor].Count == 0)
+                        {
+                            await SensorOnOff(sensor, false);
+                        }
                     }
                 }
 
