@@ -102,4 +102,71 @@ namespace Com.Lanrofen.Sdk
 
 		static readonly global::Java.Interop.JniPeerMembers _members = new XAPeerMembers ("com/lanrofen/sdk/TCRecordsUpdateListener", typeof (ITCRecordsUpdateListenerInvoker));
 	}
+
+	// Metadata.xml XPath interface reference: path="/api/package[@name='com.lanrofen.sdk']/interface[@name='TCRecordsUpdateListener']"
+	[Register ("com/lanrofen/sdk/TCRecordsUpdateListener", "", "Com.Lanrofen.Sdk.ITCRecordsUpdateListenerInvoker")]
+	public interface ITCRecordsUpdateListener : IJavaObject, global::Java.Interop.IJavaPeerable {
+
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.lanrofen.sdk']/interface[@name='TCRecordsUpdateListener']/method[@name='onRecordsUpdated' and count(parameter)=2 and parameter[1][@type='android.bluetooth.BluetoothDevice'] and parameter[2][@type='com.lanrofen.sdk.TCRecordsResult']]"
+		[Register ("onRecordsUpdated", "(Landroid/bluetooth/BluetoothDevice;Lcom/lanrofen/sdk/TCRecordsResult;)V", "GetOnRecordsUpdated_Landroid_bluetooth_BluetoothDevice_Lcom_lanrofen_sdk_TCRecordsResult_Handler:Com.Lanrofen.Sdk.ITCRecordsUpdateListenerInvoker, ZennoRex")]
+		void OnRecordsUpdated (global::Android.Bluetooth.BluetoothDevice p0, global::Com.Lanrofen.Sdk.TCRecordsResult p1);
+	}
+
+    /// <summary>
+    /// Carries the two callback arguments unchanged. P0 is the device and P1 is the records result,
+    /// in Java parameter order.
+    /// </summary>
+    public class TCRecordsUpdateEventArgs: EventArgs {
+        private global::Android.Bluetooth.BluetoothDevice p0;
+        private global::Com.Lanrofen.Sdk.TCRecordsResult p1;
+        public TCRecordsUpdateEventArgs (global::Android.Bluetooth.BluetoothDevice p0, global::Com.Lanrofen.Sdk.TCRecordsResult p1)
+        {
+            this.p0 = p0;
+            this.p1 = p1;
+        }
+        public global::Android.Bluetooth.BluetoothDevice P0 {
+            get { return p0; }
+        }
+        public global::Com.Lanrofen.Sdk.TCRecordsResult P1 {
+            get { return p1; }
+        }
+    }
+    /// <summary>
+    /// This Java class name must equal the one passed to StartCreateInstance in the constructor.
+    /// </summary>
+    [global::Android.Runtime.RegisterAttribute("mono/com/lanrofen/sdk/TCRecordsUpdateListenerImplementor")]
+    internal sealed class ITCRecordsUpdateListenerImplementor : global::Java.Lang.Object, global::Com.Lanrofen.Sdk.ITCRecordsUpdateListener {
+        object sender;
+
+        public EventHandler<TCRecordsUpdateEventArgs> Handler;
+
+        /// <summary>
+        /// Creates the Java peer through its no-argument constructor and takes ownership of the
+        /// returned local reference.
+        /// </summary>
+        public ITCRecordsUpdateListenerImplementor (object sender): base (
+            global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/com/lanrofen/sdk/TCRecordsUpdateListenerImplementor", "()V"),
+            JniHandleOwnership.TransferLocalRef)
+        {
+            global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
+            this.sender = sender;
+        }
+
+        public void OnRecordsUpdated (global::Android.Bluetooth.BluetoothDevice p0, global::Com.Lanrofen.Sdk.TCRecordsResult p1)
+        {
+            // Copying first means a handler removed between the check and the call cannot cause a
+            // null invocation.
+            var __h = Handler;
+            if (__h != null)
+                __h (sender, new TCRecordsUpdateEventArgs (p0, p1));
+        }
+
+        /// <summary>
+        /// True once every handler has been removed.
+        /// </summary>
+        internal static bool __IsEmpty (ITCRecordsUpdateListenerImplementor value)
+        {
+            return value.Handler == null;
+        }
+    }
 }

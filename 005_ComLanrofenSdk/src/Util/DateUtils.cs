@@ -3,7 +3,6 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-using Java.Text;
 using Java.Util;
 using Java.Lang;
 
