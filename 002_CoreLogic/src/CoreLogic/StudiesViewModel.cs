@@ -220,7 +220,7 @@ namespace CoreLogic
                 // Switching study drops any participant chosen under the previous one.
                 coreSetting.SelectedParticipantId = null;
 
-                var successful = await vm.COREContext.UpdateDbItem(coreSetting);
+                var successful = await vm.COREContext.EditCoreSetting(CoreSettingEnum.MobileApp, coreSetting);
                 if (successful < 0)
                     throw new Exception(vm.AppResources["StudySelectionErrorMessage"].Value);
             }

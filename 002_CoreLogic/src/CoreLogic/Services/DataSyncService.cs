@@ -291,7 +291,7 @@ namespace CoreLogic.Services
                     {
                         var t1 = InsertToServer(list);
                         t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result));
+                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -361,7 +361,7 @@ namespace CoreLogic.Services
                     {
                         var t1 = UpdateToServer(list);
                         t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result));
+                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -443,7 +443,7 @@ namespace CoreLogic.Services
                     {
                         var t1 = UpdateToServer(list);
                         t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result));
+                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -529,7 +529,7 @@ namespace CoreLogic.Services
             protected override async Task FetchData()
             {
                 ServerValue.AddRange(await this.WebServiceContext.GetEventAssessments(CurrentCoreSettingVals.SelectedStudyId.Value));
-                PhoneValue.AddRange(await CoreContext.GetEventAssessments());
+                PhoneValue.AddRange(await CoreContext.GetEventAssessments(0, true));
             }
 
             protected override Task<List<EventAssessment>> UpdateToServer(List<EventAssessment> values)
@@ -684,7 +684,7 @@ namespace CoreLogic.Services
             protected override async Task FetchData()
             {
                 ServerValue.AddRange(await this.WebServiceContext.GetStudyParticipantResponses(CurrentCoreSettingVals.SelectedStudyId.Value, CurrentCoreSettingVals.SelectedParticipantId.Value));
-                PhoneValue.AddRange(await CoreContext.GetResponses());
+                PhoneValue.AddRange(await CoreContext.GetResponses(0, false));
             }
 
             protected override Task<List<CoreAngular.Models.Respons>> UpdateToServer(List<CoreAngular.Models.Respons> values)
@@ -1184,7 +1184,7 @@ namespace CoreLogic.Services
 
             protected override Task<List<ParticipantTime>> InsertToServer(List<ParticipantTime> values)
             {
-                throw new NotImplementedException();
+                return UpdateToServer(values);
             }
 
             protected override async Task<List<ParticipantTime>> UpdateToServer(List<ParticipantTime> values)
@@ -1210,7 +1210,7 @@ namespace CoreLogic.Services
             protected override async Task FetchData()
             {
                 var serverEvents = await this.WebServiceContext.GetScheduledEvents(CurrentCoreSettingVals.SelectedStudyId.Value, CurrentCoreSettingVals.SelectedParticipantId.Value);
-                var phoneEvents = await CoreContext.GetScheduledEvents();
+                var phoneEvents = await CoreContext.GetTable<ScheduledEvent>();
                 ServerValue.AddRange(serverEvents);
                 PhoneValue.AddRange(phoneEvents);
             }
@@ -1382,7 +1382,7 @@ namespace CoreLogic.Services
 
             protected override Task<List<Payment>> UpdateToServer(List<Payment> values)
             {
-                throw new NotImplementedException();
+                return InsertToServer(values);
             }
         }
 
@@ -1473,9 +1473,7 @@ namespace CoreLogic.Services
                 var tasks = new List<Task<CoreSetting>>();
                 foreach (var value in values)
                 {
-                    // The phone is identified by the hash of PhoneID. string.GetHashCode is not
-                    // guaranteed to be stable between runs or platforms.
-                    tasks.Add(WebServiceContext.PostCoreSetting(value, CoreContext.PhoneInfo.PhoneID.GetHashCode()));
+                    tasks.Add(WebServiceContext.PostCoreSetting(value, CoreContext.PhoneInfo.Id));
                 }
                 return (await Task.WhenAll(tasks)).ToList();
             }
@@ -1485,7 +1483,7 @@ namespace CoreLogic.Services
                 var tasks = new List<Task<CoreSetting>>();
                 foreach (var value in values)
                 {
-                    tasks.Add(WebServiceContext.PostCoreSetting(value, CoreContext.PhoneInfo.PhoneID.GetHashCode()));
+                    tasks.Add(WebServiceContext.PostCoreSetting(value, CoreContext.PhoneInfo.Id));
                 }
                 return (await Task.WhenAll(tasks)).ToList();
             }
@@ -1603,12 +1601,14 @@ namespace CoreLogic.Services
 
             protected override async Task FetchData()
             {
-                // With no selected study, both lists stay empty. Otherwise each list holds exactly
-                // one study, which may be null if it is not found.
+                // With no selected study, both lists stay empty. Otherwise each list holds the
+                // study, or nothing where it is not found.
                 if (CurrentCoreSettingVals.SelectedStudyId != null)
                 {
                     ServerValue.Add(await this.WebServiceContext.GetStudy(CurrentCoreSettingVals.SelectedStudyId.Value));
                     PhoneValue.Add(await CoreContext.GetStudy(CurrentCoreSettingVals.SelectedStudyId.Value));
+                    ServerValue.RemoveAll(s => s == null);
+                    PhoneValue.RemoveAll(s => s == null);
                 }
             }
 
@@ -1845,9 +1845,10 @@ namespace CoreLogic.Services
                     _credentialStorage.SaveLogin("lordeNia_modifiedDateFilter", new DateTime(1900, 1, 1).ToString(), false);
                 }
 
-                // UnMatched tables are failure cases.
+                // UnMatched tables are failure cases: names no sync group knows, requested or not.
                 var unMatchedTables = tablesToSync
-                    .Except(Enum.GetValues(typeof(IgnoredSyncElement)).Cast<IgnoredSyncElement>().Select(x => x.ToString())).ToList();
+                    .Except(Enum.GetValues(typeof(IgnoredSyncElement)).Cast<IgnoredSyncElement>().Select(x => x.ToString()))
+                    .Except(new[] { typeof(StudySyncElement), typeof(ContentSyncElement), typeof(ParticipantSyncElement), typeof(FileSyncElement), typeof(PaymentSyncElement) }.SelectMany(Enum.GetNames)).ToList();
 
                 var syncTasks = new List<Task>();
 
@@ -1925,8 +1926,8 @@ namespace CoreLogic.Services
                     // The participant was just modified locally, so the participant table is
                     // synced again to push that change. Logs are sent last so they include the
                     // entries added during this sync.
-                    await new SyncParticipants(CoreContext, CurrentCoreSettingVals, _webServiceContext).SyncData(purgeTables, syncTime);
-                    await new SyncCoreLog(CoreContext, CurrentCoreSettingVals, _webServiceContext).SyncData(purgeTables, syncTime);
+                    await new SyncParticipants(CoreContext, CurrentCoreSettingVals, _webServiceContext).SyncData(purgeTables, DateTime.UtcNow);
+                    await new SyncCoreLog(CoreContext, CurrentCoreSettingVals, _webServiceContext).SyncData(purgeTables, DateTime.UtcNow);
                 }
 
             }
