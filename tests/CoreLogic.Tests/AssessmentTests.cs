@@ -16,7 +16,7 @@ namespace CoreLogic.Tests
         /// An event of a questionnaire with three questions; the second is asked only when the
         /// first is answered above 3. A follow-up schedule hangs off the event's schedule.
         /// </summary>
-        static async Task<(AssessmentViewModel Vm, StudyJobContext Ctx, StudyJobAuthStorage Auth, List<string> Seen)> OpenEvent(string altId, bool loadParticipantResponses)
+        static async Task<(AssessmentViewModel Vm, RecordingCoreContext Ctx, MemoryAuthStorage Auth, List<string> Seen)> OpenEvent(string altId, bool loadParticipantResponses)
         {
             var db = await StudyJobSeed.Select(7301, 7311);
             await db.InsertDbItem(new ParticipantStage { AltId = Guid.NewGuid().ToString(), ParticipantId = 7311, StageId = 7321, IsActive = true, StartDate = DateTime.UtcNow, ModifiedDate = DateTime.UtcNow });
@@ -36,10 +36,8 @@ namespace CoreLogic.Tests
                 await db.InsertDbItem(new ScheduledEvent { AltId = altId, EventScheduleId = 7331, ParticipantId = 7311, ScheduledTime = DateTime.UtcNow, ModifiedDate = DateTime.UtcNow });
             }
             var core = new COREViewModel { COREContext = db, Study = new Study { Id = 7301, AssessmentTimeout = 30 }, Participant = new Participant { Id = 7311 }, AppResources = new Dictionary<string, AppResource> { ["LastQuestionContent"] = new AppResource { Value = "Thank you" } } };
-            var ctx = new StudyJobContext();
-            var auth = new StudyJobAuthStorage();
-            var bridge = new CoreOSBridge(null, auth, null, null, ctx, TestStore.Info, null, null);
-            bridge.AssignDBContext(db);
+            var bridge = await Caller.Bridge();
+            var (ctx, auth) = ((RecordingCoreContext)bridge.coreContext, (MemoryAuthStorage)bridge.authStorage);
             var seen = new List<string>();
             var vm = new AssessmentViewModel(core, altId, false, 7311, bridge, loadParticipantResponses);
             vm.OnDataLoaded = (s, e) => seen.Add($"loaded {e.Position}");
@@ -56,7 +54,7 @@ namespace CoreLogic.Tests
             var altId = Guid.NewGuid().ToString();
             var (vm, ctx, auth, seen) = await OpenEvent(altId, false);
             Assert.Equal(new[] { 7361, 7362, 7363, 0 }, vm.Questions.Select(q => q.Id));
-            Assert.Contains($"LogGPS {altId}", ctx.Asked);
+            Assert.Contains((nameof(ICoreContext.LogGPS), (object)altId), ctx.Asked.Select(a => (a.Member, a.Args[0])));
 
             vm.Questions[0].AddParticipantRespons("2");
             await vm.Next();
@@ -78,8 +76,8 @@ namespace CoreLogic.Tests
             var followUp = Assert.Single(await db.GetScheduledEventsByEventSchedule(7332));
             Assert.InRange(followUp.ScheduledTime, DateTime.UtcNow.AddMinutes(14), DateTime.UtcNow.AddMinutes(15));
             Assert.Equal(DateTime.MinValue.ToString(), auth.GetPassword("lordeNia_assessmentState", true));
-            Assert.Contains("ScheduleAlarms True", ctx.Asked);
-            Assert.Contains("ScheduleCheckForStageChange True", ctx.Asked);
+            Assert.Contains((nameof(ICoreContext.ScheduleAlarms), (object)true), ctx.Asked.Select(a => (a.Member, a.Args[0])));
+            Assert.Contains((nameof(ICoreContext.ScheduleCheckForStageChange), (object)true), ctx.Asked.Select(a => (a.Member, a.Args[0])));
         }
 
         [Fact]
@@ -97,7 +95,7 @@ namespace CoreLogic.Tests
             Assert.True((await db.GetScheduledEventByAltId(altId)).DisabledFlag);
             Assert.Equal("5", Assert.Single(vm.Questions[0].ParticipantResponses).ResponseValue);
             Assert.Equal(new[] { "loaded 1" }, seen);
-            Assert.Contains($"LogGPS {vm.ScheduledEventAltId}", ctx.Asked);
+            Assert.Contains((nameof(ICoreContext.LogGPS), (object)vm.ScheduledEventAltId), ctx.Asked.Select(a => (a.Member, a.Args[0])));
         }
     }
 }

@@ -53,13 +53,6 @@ namespace CoreLogic.Tests
             return created;
         }
 
-        static async Task<CoreOSBridge> Bridge(CoreDBContext db, StudyJobAuthStorage auth, StudyJobContext ctx)
-        {
-            var bridge = new CoreOSBridge(null, auth, null, null, ctx, TestStore.Info, null, null);
-            bridge.AssignDBContext(db);
-            return bridge;
-        }
-
         [Fact]
         public async Task PaymentQuestionCreatesAPaymentThatAPassQueuesOnceAndPushes()
         {
@@ -72,17 +65,17 @@ namespace CoreLogic.Tests
             Assert.Equal((7411, 7400, 7431, 5m), (created.ParticipantId.Value, created.StudyId, created.PaymentScheduleId.Value, created.Amount));
             Assert.Contains(await db.GetCreatedPayments(), p => p.AltId == created.AltId);
 
-            var auth = new StudyJobAuthStorage();
-            var ctx = new StudyJobContext();
+            var bridge = await Caller.Bridge();
             // An assessment with follow-ups left the assessment state free.
-            auth.SaveLogin("lordeNia_assessmentState", DateTime.MinValue.ToString(), true);
-            var processing = new PaymentProcessingService(await Bridge(db, auth, ctx), false);
+            bridge.authStorage.SaveLogin("lordeNia_assessmentState", DateTime.MinValue.ToString(), true);
+            var processing = new PaymentProcessingService(bridge, false);
             Assert.True(await processing.InitiatePayment());
             Assert.True(await processing.InitiatePayment());
 
             var child = Assert.Single((await db.GetPayments()).Where(p => p.ParentPaymentAltId == created.AltId && p.AltId != created.AltId));
             Assert.Equal((PaymentStatus.Queued.GetEnumName(), 5m), (child.Status, child.Amount));
-            Assert.Equal(new[] { "ScheduleDataSync PaymentSyncElement push:True pull:False" }, ctx.Asked);
+            var sync = Assert.Single(((RecordingCoreContext)bridge.coreContext).Asked);
+            Assert.Equal((nameof(ICoreContext.ScheduleDataSync), typeof(Services.DataSyncService.PaymentSyncElement), false, true), (sync.Member, Assert.Single((List<Type>)sync.Args[0]), sync.Args[3], sync.Args[4]));
         }
 
         [Fact]
@@ -96,7 +89,7 @@ namespace CoreLogic.Tests
             parents.ForEach(p => p.ParentPaymentAltId = p.AltId);
             await db.AddPayments(parents);
 
-            Assert.True(await new PaymentProcessingService(await Bridge(db, new StudyJobAuthStorage(), new StudyJobContext()), false).InitiatePayment());
+            Assert.True(await new PaymentProcessingService(await Caller.Bridge(), false).InitiatePayment());
 
             var children = (await db.GetPayments()).Where(p => p.ParentPaymentAltId != p.AltId).ToList();
             Assert.Equal(PaymentStatus.Not_Processed.GetEnumName(), children.Single(c => c.ParentPaymentAltId == parents[0].AltId).Status);

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CoreAngular.Models;
-using CoreLogic.Interfaces;
 using COREShared.CoreValue;
 using COREShared.Models;
 using Newtonsoft.Json;
@@ -12,36 +10,6 @@ using Xunit;
 
 namespace CoreLogic.Tests
 {
-    /// <summary>
-    /// The study app's ICoreContext: records what the library asks of the platform.
-    /// </summary>
-    public class StudyJobContext : ICoreContext
-    {
-        public readonly ConcurrentQueue<(ScheduledEvent Event, int? RepeatMinutes)> Alarms = new ConcurrentQueue<(ScheduledEvent, int?)>();
-        public readonly ConcurrentQueue<string> Asked = new ConcurrentQueue<string>();
-        public void ScheduleEvent(ScheduledEvent scheduledEvent) => Alarms.Enqueue((scheduledEvent, null));
-        public void ScheduleEvent(ScheduledEvent scheduledEvent, int repeatMinutes) => Alarms.Enqueue((scheduledEvent, repeatMinutes));
-        public void CancelAlarm(ScheduledEvent scheduledEvent) => Asked.Enqueue($"CancelAlarm {scheduledEvent.AltId}");
-        public void LogGPS(string scheduledEventAltId) => Asked.Enqueue($"LogGPS {scheduledEventAltId}");
-        public void ScheduleCheckForStageChange(bool forceReschedule) => Asked.Enqueue($"ScheduleCheckForStageChange {forceReschedule}");
-        public void ScheduleAlarms(bool forceReschedule) => Asked.Enqueue($"ScheduleAlarms {forceReschedule}");
-        public void ScheduleDataSync(List<Type> dataTypes, bool midatecSync, bool updateDebugLog, bool allowPullFromCore, bool allowPushToCore) => Asked.Enqueue($"ScheduleDataSync {string.Join(",", dataTypes.Select(t => t.Name))} push:{allowPushToCore} pull:{allowPullFromCore}");
-        public void SendEmail(Communication email) => Asked.Enqueue($"SendEmail {email.To}");
-    }
-
-    /// <summary>
-    /// The study app's IAuthStorage: a persisted store and a separate in-memory one.
-    /// </summary>
-    public class StudyJobAuthStorage : IAuthStorage
-    {
-        readonly Dictionary<string, string> saved = new Dictionary<string, string>(), inMemory = new Dictionary<string, string>();
-        public void SaveLogin(string userName, string password, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved)[userName] = password;
-        public void DeleteLogin(string userName, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved).Remove(userName);
-        public string GetUserName() => saved.Keys.FirstOrDefault();
-        public string GetPassword(string userName, bool inMemoryOnly = false) => (inMemoryOnly ? inMemory : saved).TryGetValue(userName, out var p) ? p : null;
-        public bool LoginExists() => saved.Any();
-    }
-
     /// <summary>
     /// Rows as a sync leaves them, for the study jobs' tests.
     /// </summary>
@@ -54,11 +22,7 @@ namespace CoreLogic.Tests
         public static async Task<CoreDBContext> Select(int studyId, int participantId)
         {
             var db = await TestStore.Db;
-            var setting = new MobileCoreSetting { SelectedStudyId = studyId, SelectedParticipantId = participantId };
-            if (await db.EditCoreSetting(CoreSettingEnum.Mobile, setting) < 0)
-            {
-                await db.AddCoreSetting(CoreSettingEnum.Mobile, setting);
-            }
+            await Caller.SelectParticipant(db, studyId, participantId);
             await db.PurgeTable<ParticipantStage>();
             return db;
         }
@@ -115,7 +79,7 @@ namespace CoreLogic.Tests
             var sensor = new EventSchedule { Id = 7133, StageId = 7121, ScheduleType = "Sensor Data", ContentType = "Passive", DayType = "RelativeDays", FixedTimeType = "Sleep_Time", TimeOffset = -60, Sunday = true, Monday = true, Tuesday = true, Wednesday = true, Thursday = true, Friday = true, Saturday = true };
             await StudyJobSeed.ParticipantSchedules(db, 7101, 7111, 7141, days, random, sensor);
             await db.InsertDbItem(new EventScheduleSetting { Id = 7134, EventScheduleId = 7133, SettingId = (int)COREShared.CoreValue.Setting.SensorData, SettingValue = JsonConvert.SerializeObject(new SensorReadSetting { RepeatCount = 3, SensorReadSpeedInMS = 600000 }), ModifiedDate = DateTime.UtcNow });
-            var ctx = new StudyJobContext();
+            var ctx = new RecordingCoreContext();
             var scheduler = new SchedulerService(db);
             var now = DateTime.UtcNow;
 
@@ -135,11 +99,12 @@ namespace CoreLogic.Tests
 
             await scheduler.AddScheduledEventAlarms(null, ctx);
             var due = planned.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => e.AltId).OrderBy(a => a);
-            Assert.Equal(due, ctx.Alarms.Where(a => a.Event.EventScheduleId == 7131 || a.Event.EventScheduleId == 7132).Select(a => a.Event.AltId).OrderBy(a => a));
+            var alarms = ctx.Asked.Where(a => a.Member == nameof(ICoreContext.ScheduleEvent)).Select(a => (Event: (ScheduledEvent)a.Args[0], RepeatMinutes: a.Args.Skip(1).Cast<int?>().FirstOrDefault())).ToList();
+            Assert.Equal(due, alarms.Where(a => a.Event.EventScheduleId == 7131 || a.Event.EventScheduleId == 7132).Select(a => a.Event.AltId).OrderBy(a => a));
             // A sensor schedule keeps one read a day; its alarm repeats at the read interval.
             var reads = (await db.GetScheduledEvents(now.AddDays(-1), now.AddDays(3))).Where(e => e.EventScheduleId == 7133).ToList();
             Assert.InRange(reads.Count, 1, 3);
-            Assert.Equal(reads.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => (e.AltId, (int?)10)), ctx.Alarms.Where(a => a.Event.EventScheduleId == 7133).Select(a => (a.Event.AltId, a.RepeatMinutes)));
+            Assert.Equal(reads.Where(e => e.ScheduledTime < now.AddDays(1)).Select(e => (e.AltId, (int?)10)), alarms.Where(a => a.Event.EventScheduleId == 7133).Select(a => (a.Event.AltId, a.RepeatMinutes)));
 
             Assert.Equal((true, true, true), await scheduler.CheckForStageChange(ctx, stage1.EndDate.Value.AddMinutes(1)));
             var stages = await db.GetParticipantStages(7111);
@@ -155,7 +120,7 @@ namespace CoreLogic.Tests
             var db = await StudyJobSeed.Select(7201, 7211);
             await StudyJobSeed.Stages(db, 7201, new StudyStage { Id = 7221, StageNumber = 1, EndDateFormula = "[stagedone] = 1" }, new StudyStage { Id = 7222, StageNumber = 2 }, new StudyStage { Id = 7223, StageNumber = 3 });
             await db.InsertDbItem(new StageSetting { Id = 7231, StageId = 7221, StudyId = 7201, SettingId = 23, SettingValue = JsonConvert.SerializeObject(new StageSettingBranchingLogic { StageId = 7223, BranchingLogic = "[stagedone] = 1" }), ModifiedDate = DateTime.UtcNow });
-            var ctx = new StudyJobContext();
+            var ctx = new RecordingCoreContext();
             var scheduler = new SchedulerService(db);
 
             Assert.Equal((true, false, true), await scheduler.CheckForStageChange(ctx, DateTime.UtcNow));
