@@ -310,7 +310,9 @@ namespace CoreLogic
         public async Task<List<MobileAssessment>> GetMobileAssessments()
         {
             var assessments = await conn.Table<Assessment>().ToListAsync();
-            return assessments.Select(x => new MobileAssessment() { Assessment = x }).ToList();
+            // An assessment's stage and order are those of the first event schedule it is given in.
+            var links = (from ea in await conn.Table<EventAssessment>().ToListAsync() join es in await conn.Table<EventSchedule>().ToListAsync() on ea.EventId equals es.Id select (ea.AssessmentId, es.StageId, ea.OrderPriority)).ToList();
+            return assessments.Select(x => (x, link: links.FirstOrDefault(l => l.AssessmentId == x.Id))).Select(p => new MobileAssessment() { Assessment = p.x, StageId = p.link.StageId, OrderPriority = p.link.OrderPriority }).ToList();
         }
 
         public async Task<int?> GetMobileAssessmentTimeoutByAssessmentId(int assessmentsId)

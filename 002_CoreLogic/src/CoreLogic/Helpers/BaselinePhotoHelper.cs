@@ -7,8 +7,8 @@ using CoreLogic.Models;
 namespace CoreLogic.Helpers
 {
     /// <summary>
-    /// Records a participant's baseline photo as their setting 11 value, then uploads the photo and
-    /// its file record to the central server.
+    /// Records a participant's baseline photo as their reference image setting value, then uploads
+    /// the photo and its file record to the central server.
     /// </summary>
     class BaselinePhotoHelper
     {
@@ -19,14 +19,12 @@ namespace CoreLogic.Helpers
             // next line throws.
             var memberShip = (await db.GetGroupMembershipByParticipant(participant.Id)).FirstOrDefault();
             var groupSettings = await db.GetStudyGroupSettings(participant.StudyId, memberShip.GroupId);
-            var facialRecognitionSetting = groupSettings.FirstOrDefault(gs => gs.SettingId == 11);
+            var facialRecognitionSetting = groupSettings.FirstOrDefault(gs => gs.SettingId == (int)COREShared.CoreValue.Setting.FacialRecognitionReferenceImage);
             if(facialRecognitionSetting == null)
-                throw new Exception($"Setting FACIALRECOGNITION could not be found for participant {participant.Id} in group {participant.GroupMemberships.FirstOrDefault().GroupId}.");
+                throw new Exception($"Setting FACIALRECOGNITION could not be found for participant {participant.Id} in group {memberShip.GroupId}.");
 
-            // The whole table is read and filtered by SettingId alone, not by participant, so any
-            // participant's setting 11 row would be reused.
-            var participantSettings = await db.GetTable<ParticipantSetting>();
-            var facialRecognitionParticipantSetting = participantSettings.FirstOrDefault(ps => ps.SettingId == 11);
+            var participantSettings = await db.GetParticipantSettings(participant.Id);
+            var facialRecognitionParticipantSetting = participantSettings.FirstOrDefault(ps => ps.SettingId == facialRecognitionSetting.SettingId);
             //Let us insert it then
             if(facialRecognitionParticipantSetting == null)
             {

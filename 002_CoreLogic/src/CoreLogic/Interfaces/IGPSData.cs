@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 namespace CoreLogic.Interfaces
 {
     /// <summary>
-    /// The platform's location reader: one fix for a scheduled event.
+    /// The platform's location reader: one fix for a scheduled event, or null without one.
     /// </summary>
     public interface IGPSData
     {

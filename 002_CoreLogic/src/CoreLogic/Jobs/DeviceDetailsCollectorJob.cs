@@ -25,8 +25,8 @@ namespace CoreLogic.Jobs
 
             if (coreDbContext == null) { return true; }
 
-            // The settings object is not null-checked. SelectedParticipantId is passed through as
-            // it is, even when null.
+            // Before a study is set up there is no settings row. SelectedParticipantId is passed
+            // through as it is, even when null.
             var mobileCoreSettings = await coreDbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile);
 
             var model = new DeviceDetailsCollectorJobObject { 
@@ -43,7 +43,7 @@ namespace CoreLogic.Jobs
             // payload at the '|'.
             var message = $"DEVICEDETAILSCOLLECTORJOB|{JsonConvert.SerializeObject(model)}";
 
-            await coreDbContext.AddCoreLog(LogType.JobResult_Silent, message, mobileCoreSettings.SelectedParticipantId, "");
+            await coreDbContext.AddCoreLog(LogType.JobResult_Silent, message, mobileCoreSettings?.SelectedParticipantId, "");
 
             return true;
         }

@@ -23,7 +23,7 @@ namespace CoreLogic.Jobs
             var mobileCoreSettings = await coreDbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile);
 
             // The job does nothing unless both a participant and a study are selected.
-            if (!mobileCoreSettings.SelectedParticipantId.HasValue) { return true; }
+            if (mobileCoreSettings?.SelectedParticipantId == null) { return true; }
             if (!mobileCoreSettings.SelectedStudyId.HasValue) { return true; }
             var participantId = mobileCoreSettings.SelectedParticipantId.Value;
 

@@ -30,7 +30,7 @@ namespace CoreLogic.Services
             {
                 //get question setting image from database
                 var settingList = await db.GetTable<CoreAngular.Models.Setting>();
-                var facialRecognitionSetting = settingList.FirstOrDefault(x => x.SettingCode == COREShared.CoreValue.Setting.FacialRecognitionPhotoSource.ToString());
+                var facialRecognitionSetting = settingList.FirstOrDefault(x => x.SettingCode == COREShared.CoreValue.Setting.FacialRecognitionReferenceImage.ToString());
 
                 // Every pending record is scored against the first record's participant, so the
                 // batch is assumed to belong to one participant.

@@ -146,6 +146,7 @@ namespace CoreLogic.Services
             }
 
             var locationData = await locationFetcher.GetGPS(scheduledEventAltId).ConfigureAwait(false);
+            if (locationData == null) return;
 
             // One offset and timestamp are shared by the location row and its four readings so
             // they line up.
