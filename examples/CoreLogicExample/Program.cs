@@ -46,7 +46,8 @@ namespace CoreLogicExample
             bridge.AssignDBContext(db);
             Console.WriteLine($"Phone store: {platform.GetPath()}");
 
-            // Signed in as the sample admin user, who lists studies.
+            // Signed in as the sample admin user, who lists studies; the app's own texts stand
+            // until the study's are downloaded.
             platform.SaveLogin("insightMhealth_adminUserId", "admin-1", true);
             var app = new COREViewModel { COREContext = db, isAuthenticated = true, AppResources = new[] { "DataSyncModalMessage", "StudySelectionErrorMessage" }.ToDictionary(n => n, n => new AppResource { Name = n, Value = n }) };
             var studies = new StudiesViewModel(app, bridge);
@@ -79,7 +80,7 @@ namespace CoreLogicExample
                 Console.WriteLine($"  stage {stage.StageId}: {stage.StartDate:u} to {stage.EndDate:u}{(stage.IsActive ? ", active" : "")}");
             await scheduler.AddScheduledEventAlarms(null, platform);
 
-            // The first planned event with questions, as when its alarm is opened.
+            // The first event planned from today on, opened as when its alarm goes off.
             var planned = (await db.GetScheduledEvents()).Where(e => e.CompletedTime == null).OrderBy(e => e.ScheduledTime).ToList();
             Console.WriteLine($"Events planned: {planned.Count}");
             var scheduledEvent = planned.First(e => e.ScheduledTime >= DateTime.UtcNow.Date);
