@@ -39,8 +39,9 @@ namespace CoreLogic.Tests
         static async Task<CoreDBContext> Participant(int studyId, int participantId)
         {
             var db = await StudyJobSeed.Select(studyId, participantId);
+            // The setting as the sync brings it from the server, which never takes a setting back.
             if ((await db.GetTable<Setting>()).All(s => s.Id != ReferenceImage))
-                await db.InsertDbItem(new Setting { Id = ReferenceImage, SettingCode = COREShared.CoreValue.Setting.FacialRecognitionReferenceImage.ToString(), ModifiedDate = DateTime.UtcNow });
+                await db.InsertDbItem(new Setting { Id = ReferenceImage, SettingCode = COREShared.CoreValue.Setting.FacialRecognitionReferenceImage.ToString(), ModifiedDate = new DateTime(2025, 1, 6, 8, 0, 0, DateTimeKind.Utc) });
             await db.InsertDbItem(new Participant { Id = participantId, StudyId = studyId, ModifiedDate = DateTime.UtcNow });
             await db.InsertDbItem(new GroupMembership { Id = participantId, StudyId = studyId, ParticipantId = participantId, GroupId = studyId, ModifiedDate = DateTime.UtcNow });
             await db.InsertDbItem(new StudyGroupSetting { Id = studyId, StudyId = studyId, GroupId = studyId, SettingId = ReferenceImage, ModifiedDate = DateTime.UtcNow });
