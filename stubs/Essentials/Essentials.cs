@@ -1,10 +1,7 @@
-// Stand-in for Xamarin.Essentials (DeviceInfo, Battery), whose off-device build throws: the device
-// is the machine running the code, taken as an Android 11 virtual phone, as the Android host
-// stand-in reports itself; the charge is the machine's battery, or full when it runs on mains.
+// Stand-in for Xamarin.Essentials (DeviceInfo, Battery), whose off-device build throws: it answers
+// from the Android host stand-in (stubs/Android), a virtual phone on the machine running the code.
 using System;
-using System.Globalization;
-using System.IO;
-using System.Linq;
+using Android.OS;
 
 namespace Xamarin.Essentials
 {
@@ -29,10 +26,10 @@ namespace Xamarin.Essentials
 
     public static class DeviceInfo
     {
-        public static string Manufacturer => "CORE stand-in";
-        public static string Model => "Virtual phone";
+        public static string Manufacturer => Build.Manufacturer;
+        public static string Model => Build.Model;
         public static string Name => Environment.MachineName;
-        public static string VersionString => "11";
+        public static string VersionString => Build.VERSION.Release;
         public static DevicePlatform Platform => DevicePlatform.Android;
         public static DeviceIdiom Idiom => DeviceIdiom.Phone;
         public static DeviceType DeviceType => DeviceType.Virtual;
@@ -43,15 +40,6 @@ namespace Xamarin.Essentials
         /// <summary>
         /// 0 to 1.
         /// </summary>
-        public static double ChargeLevel
-        {
-            get
-            {
-                var capacity = Directory.Exists("/sys/class/power_supply")
-                    ? Directory.GetDirectories("/sys/class/power_supply").Select(d => Path.Combine(d, "capacity")).FirstOrDefault(File.Exists)
-                    : null;
-                return capacity == null ? 1.0 : double.Parse(File.ReadAllText(capacity).Trim(), CultureInfo.InvariantCulture) / 100;
-            }
-        }
+        public static double ChargeLevel => new BatteryManager().GetIntProperty((int)BatteryProperty.Capacity) / 100.0;
     }
 }

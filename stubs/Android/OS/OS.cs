@@ -1,5 +1,9 @@
-// Stand-in for Android.OS: the host reports Android 11 (API 30) and never restricts an app's
-// battery use.
+// Stand-in for Android.OS: the host reports Android 11 (API 30) on a virtual phone, never restricts
+// an app's battery use, and its charge is the machine's battery, or full when it runs on mains.
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
 namespace Android.OS
 {
     public class Bundle : Java.Lang.Object
@@ -12,9 +16,29 @@ namespace Android.OS
 
     public static class Build
     {
+        public static string Manufacturer => "CORE stand-in";
+        public static string Model => "Virtual phone";
+
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.R;
+            public static string Release => "11";
+        }
+    }
+
+    public enum BatteryProperty
+    {
+        Capacity = 4
+    }
+
+    public class BatteryManager : Java.Lang.Object
+    {
+        public int GetIntProperty(int id)
+        {
+            var capacity = Directory.Exists("/sys/class/power_supply")
+                ? Directory.GetDirectories("/sys/class/power_supply").Select(d => Path.Combine(d, "capacity")).FirstOrDefault(File.Exists)
+                : null;
+            return capacity == null ? 100 : int.Parse(File.ReadAllText(capacity).Trim(), CultureInfo.InvariantCulture);
         }
     }
 
