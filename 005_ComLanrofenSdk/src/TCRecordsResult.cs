@@ -12,22 +12,8 @@ namespace Com.Lanrofen.Sdk {
 	public class TCRecordsResult : global::Java.Lang.Object {
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/lanrofen/sdk/TCRecordsResult", typeof (TCRecordsResult));
 
-		internal static new IntPtr class_ref {
-			get {
-				return _members.JniPeerType.PeerReference.Handle;
-			}
-		}
-
 		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
 			get { return _members; }
-		}
-
-		protected override IntPtr ThresholdClass {
-			get { return _members.JniPeerType.PeerReference.Handle; }
-		}
-
-		protected override global::System.Type ThresholdType {
-			get { return _members.ManagedPeerType; }
 		}
 
 		protected TCRecordsResult (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)

@@ -13,22 +13,8 @@ namespace Com.Lanrofen.Sdk {
 	public class TCScheduleEntry : global::Java.Lang.Object {
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/lanrofen/sdk/TCScheduleEntry", typeof (TCScheduleEntry));
 
-		internal static new IntPtr class_ref {
-			get {
-				return _members.JniPeerType.PeerReference.Handle;
-			}
-		}
-
 		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
 			get { return _members; }
-		}
-
-		protected override IntPtr ThresholdClass {
-			get { return _members.JniPeerType.PeerReference.Handle; }
-		}
-
-		protected override global::System.Type ThresholdType {
-			get { return _members.ManagedPeerType; }
 		}
 
 		protected TCScheduleEntry (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)

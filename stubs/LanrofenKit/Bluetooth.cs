@@ -139,7 +139,7 @@ namespace android.bluetooth
         {
             this.service = service;
             this.uuid = uuid;
-            config = new BluetoothGattDescriptor(this, GattConnection.DEFAULT_CONFIG_DESCRIPTOR_UUID);
+            config = new BluetoothGattDescriptor(GattConnection.DEFAULT_CONFIG_DESCRIPTOR_UUID);
         }
 
         public Guid getUuid() => uuid;
@@ -154,13 +154,11 @@ namespace android.bluetooth
 
     public class BluetoothGattDescriptor
     {
-        internal readonly BluetoothGattCharacteristic characteristic;
         internal readonly Guid uuid;
         internal byte[] value = { 0, 0 };
 
-        internal BluetoothGattDescriptor(BluetoothGattCharacteristic characteristic, Guid uuid)
+        internal BluetoothGattDescriptor(Guid uuid)
         {
-            this.characteristic = characteristic;
             this.uuid = uuid;
         }
     }

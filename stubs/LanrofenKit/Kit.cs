@@ -2,7 +2,7 @@
 // kit's Java objects (medication manager, device monitor, scanner, Bluetooth requests) over one
 // Bluetooth adapter and hands them over as JNI references, the way the kit gives its objects to the
 // app; SimulatedCap is a medication cap in range of that adapter, a Bluetooth peripheral that keeps
-// its cap code, name, status, history records (one per opening), alarm timers and actions, and
+// its cap code, name, status, history records (one per opening) and alarm timers, and
 // answers the kit through the GATT characteristics of CapProtocol.
 using System;
 using System.Collections.Generic;
@@ -40,7 +40,6 @@ namespace LanrofenKit
 
         public IntPtr BluetoothRequests() => JavaVM.NewRef(requests);
 
-        public IntPtr BluetoothManager() => JavaVM.NewRef(bluetooth);
 
         /// <summary>Puts a cap in range of the phone.</summary>
         public SimulatedCap AddCap(string address, string name, string capCode) => new SimulatedCap(bluetooth, address, name, capCode);
@@ -73,7 +72,6 @@ namespace LanrofenKit
         /// <summary>A history record: index, close time (ms), open seconds, battery, temperature, slot, status, flags (1 initial, 2 unreliable), pad.</summary>
         public const int RecordSize = 24;
         public const int TimerSize = 7;
-        public const int ActionSize = 3;
 
         static Guid Uuid(int n) => Guid.Parse($"7a1c{n:x4}-3c5e-4b8e-9d3a-5f4c2b1e0a01");
 
@@ -88,7 +86,6 @@ namespace LanrofenKit
         readonly List<BluetoothGattCharacteristic> table = new List<BluetoothGattCharacteristic>();
         readonly List<byte[]> records = new List<byte[]>();
         readonly List<(int Weekday, int SecondsSinceMidnight)> timers = new List<(int, int)>();
-        readonly List<(int Type, int Seconds)> actions = new List<(int, int)>();
         DateTimeOffset openedAt;
         bool inRange = true;
 
@@ -111,12 +108,10 @@ namespace LanrofenKit
         public short Temperature { get; set; } = 21;
         public int Rssi { get; set; } = -60;
         public bool IsOpen { get; private set; }
-        public int RecordCount => records.Count;
 
         /// <summary>The phone the cap was linked to, and whether its clock was set then.</summary>
         public string CentralAddress { get; private set; }
         public IReadOnlyList<(int Weekday, int SecondsSinceMidnight)> Timers => timers;
-        public IReadOnlyList<(int Type, int Seconds)> Actions => actions;
         public int EarlyLimitMinutes { get; private set; }
 
         /// <summary>Out of range, the cap drops its connections and keeps recording; back in range it advertises.</summary>
@@ -206,12 +201,6 @@ namespace LanrofenKit
                 timers.Clear();
                 for (int i = 0; i + CapProtocol.TimerSize <= value.Length; i += CapProtocol.TimerSize)
                     timers.Add((value[i + 2], BitConverter.ToInt32(value, i + 3)));
-            }
-            else if (uuid == CapProtocol.AlarmActions)
-            {
-                actions.Clear();
-                for (int i = 0; i + CapProtocol.ActionSize <= value.Length; i += CapProtocol.ActionSize)
-                    actions.Add((value[i], BitConverter.ToUInt16(value, i + 1)));
             }
             else if (uuid == CapProtocol.EarlyLimit)
             {

@@ -82,9 +82,9 @@ namespace ZennoRex.Tests
 
     class Changes : Java.Lang.Object, GattObservableCallback.ICharacteristicChangedListener
     {
-        public List<(string Uuid, byte[] Value)> Seen { get; } = new List<(string, byte[])>();
+        public List<byte[]> Seen { get; } = new List<byte[]>();
 
-        public void OnCharacteristicChanged(BluetoothGattCharacteristic p0) => Seen.Add((p0.Uuid.ToString(), p0.GetValue()));
+        public void OnCharacteristicChanged(BluetoothGattCharacteristic p0) => Seen.Add(p0.GetValue());
     }
 
     class LogListener : Java.Lang.Object, TCLog.IListener

@@ -103,7 +103,7 @@ namespace ZennoRex.Tests
             requests.AddCharacteristicChangedListener(device, changes);
             TaskUtils.Wait(requests.EnableCapStatusNotification(connection));
             phone.Cap.Open();
-            Assert.Equal(TCCapStatus.CapStatusOpen, Assert.Single(TCCapStatus.ListFromInt(Assert.Single(changes.Seen).Value[0])));
+            Assert.Equal(TCCapStatus.CapStatusOpen, Assert.Single(TCCapStatus.ListFromInt(Assert.Single(changes.Seen)[0])));
             Assert.Equal(TCCapStatus.CapStatusOpen, Assert.Single(Reply.Items<TCCapStatus>(TaskUtils.Wait(requests.ReadCapStatus(connection)))));
             phone.Cap.Close();
             phone.Cap.Open();

@@ -51,8 +51,6 @@ namespace Android.Bluetooth
 
         public override JniPeerMembers JniPeerMembers => _members;
 
-        public unsafe Java.Util.UUID Uuid => GetObject<Java.Util.UUID>(_members.InstanceMethods.InvokeVirtualObjectMethod("getUuid.()Ljava/util/UUID;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
-
         public unsafe byte[] GetValue() => (byte[])JNIEnv.GetArray(_members.InstanceMethods.InvokeVirtualObjectMethod("getValue.()[B", this, null).Handle, JniHandleOwnership.TransferLocalRef, typeof(byte));
     }
 
@@ -74,16 +72,6 @@ namespace Android.Util
 
         protected Pair(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-        }
-
-        public unsafe Pair(Java.Lang.Object first, Java.Lang.Object second) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
-        {
-            const string __id = "(Ljava/lang/Object;Ljava/lang/Object;)V";
-            JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue(first == null ? IntPtr.Zero : first.Handle);
-            __args[1] = new JniArgumentValue(second == null ? IntPtr.Zero : second.Handle);
-            SetHandle(_members.InstanceMethods.StartCreateInstance(__id, GetType(), __args).Handle, JniHandleOwnership.TransferLocalRef);
-            _members.InstanceMethods.FinishCreateInstance(__id, this, __args);
         }
 
         public override JniPeerMembers JniPeerMembers => _members;

@@ -129,7 +129,6 @@ namespace Java.Util
         {
         }
 
-        public static UUID FromString(string uuid) => GetObject<UUID>(JavaVM.NewRef(Guid.Parse(uuid)), JniHandleOwnership.TransferLocalRef);
     }
 
     [Register("java/util/Date", DoNotGenerateAcw = true)]

@@ -19,8 +19,6 @@ namespace java.lang
 
         public int Ordinal { get; }
 
-        public string name() => constant;
-
         public override string ToString() => constant;
 
         /// <summary>The constants of an enum class, in declaration order.</summary>

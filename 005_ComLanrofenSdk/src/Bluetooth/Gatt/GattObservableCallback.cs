@@ -13,14 +13,6 @@ namespace Com.Lanrofen.Sdk.Bluetooth.Gatt
 			get { return _members; }
 		}
 
-		protected override IntPtr ThresholdClass {
-			get { return _members.JniPeerType.PeerReference.Handle; }
-		}
-
-		protected override global::System.Type ThresholdType {
-			get { return _members.ManagedPeerType; }
-		}
-
 		protected GattObservableCallback (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
