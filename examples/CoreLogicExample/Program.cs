@@ -55,7 +55,6 @@ namespace CoreLogicExample
             Console.WriteLine($"Studies: {string.Join(", ", studies.Studies.Select(s => $"{s.Id} {s.Name}"))}");
             var study = studies.Studies.First();
             await StudiesViewModel.SelectStudy(app, study, bridge);
-            app.Study = study;
             app.AppResources = (await db.GetAppResources(study.Id)).ToDictionary(r => r.Name);
             Console.WriteLine($"Selected {study.Name}: {(await db.GetStudyStages(study.Id)).Count} stages, {(await db.GetEventSchedules()).Count} event schedules");
 

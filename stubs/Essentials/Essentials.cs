@@ -7,20 +7,16 @@ namespace Xamarin.Essentials
 {
     public enum DevicePlatform
     {
-        Unknown,
         Android,
     }
 
     public enum DeviceIdiom
     {
-        Unknown,
         Phone,
     }
 
     public enum DeviceType
     {
-        Unknown,
-        Physical,
         Virtual,
     }
 

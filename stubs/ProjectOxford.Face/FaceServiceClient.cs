@@ -122,10 +122,9 @@ namespace Microsoft.ProjectOxford.Face
                 throw new FaceAPIException($"Person group {personGroupId} is not trained.");
             var results = faceIds.Select(faceId => new IdentifyResult
             {
-                FaceId = faceId,
                 Candidates = group.Persons
                     .Where(p => p.Value.Any())
-                    .Select(p => new Candidate { PersonId = p.Key, Confidence = p.Value.Max(f => Overlap(f, detectedFaces[faceId])) })
+                    .Select(p => new Candidate { Confidence = p.Value.Max(f => Overlap(f, detectedFaces[faceId])) })
                     .Where(c => c.Confidence >= MatchThreshold)
                     .OrderByDescending(c => c.Confidence)
                     .ToArray()
@@ -178,13 +177,11 @@ namespace Microsoft.ProjectOxford.Face.Contract
 
     public class Candidate
     {
-        public Guid PersonId { get; set; }
         public double Confidence { get; set; }
     }
 
     public class IdentifyResult
     {
-        public Guid FaceId { get; set; }
         public Candidate[] Candidates { get; set; }
     }
 }

@@ -70,10 +70,9 @@ namespace Shiny.Jobs
             this.services = services;
         }
 
-        public static JobManager Create(ShinyStartup startup, Action<IServiceCollection> platformServices = null)
+        public static JobManager Create(ShinyStartup startup)
         {
             var collection = new ServiceCollection();
-            platformServices?.Invoke(collection);
             startup.ConfigureServices(collection);
             return new JobManager(collection.BuildServiceProvider());
         }
@@ -101,24 +100,6 @@ namespace Shiny.Jobs
                 }
             }
             return results;
-        }
-
-        /// <summary>
-        /// Checks for due jobs every checkEvery until cancelled.
-        /// </summary>
-        public async Task Run(TimeSpan checkEvery, CancellationToken cancelToken)
-        {
-            while (!cancelToken.IsCancellationRequested)
-            {
-                await RunDueJobs(DateTime.UtcNow, cancelToken);
-                try
-                {
-                    await Task.Delay(checkEvery, cancelToken);
-                }
-                catch (TaskCanceledException)
-                {
-                }
-            }
         }
     }
 }

@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -118,7 +116,6 @@ namespace StudyServer
             if (builder.Configuration["urls"] == null)
                 builder.WebHost.UseUrls("http://127.0.0.1:5080");
             store = store ?? StudyStore.Load(builder.Configuration["seed"]);
-            builder.Services.AddSingleton(store);
             var app = builder.Build();
 
             foreach (var list in Lists)
@@ -145,7 +142,6 @@ namespace StudyServer
             // Every table the phone syncs, by the name its sync knows it under.
             var synced = Lists.Select(l => l.Table).Append("Studies").Distinct().ToList();
             app.MapGet(Pattern("Studies/{0}/Participants/{1}/ModifiedDates"), () => Json(store.ModifiedDates(synced)));
-            app.MapGet(Pattern("Studies/{0}/ModifiedDates"), () => Json(store.ModifiedDates(synced)));
 
             app.MapGet(Pattern("FileStorage/{0}"), (string a0) => store.GetFile(a0) is byte[] bytes ? Results.Bytes(bytes) : Results.NotFound());
             // A file and its record, as the form parts "file" and "fileStorage".

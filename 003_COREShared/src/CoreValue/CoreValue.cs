@@ -80,7 +80,6 @@ namespace COREShared.CoreValue
         EmailDestination = 1,
         EmailCCDestination = 2,
         EmailBCCDestination = 3,
-        FacialRecognitionPhotoSource = 12,
         FacialRecognitionReferenceImage = 13,
         SensorData = 33,
     }

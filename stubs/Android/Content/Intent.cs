@@ -24,13 +24,7 @@ namespace Android.Content
 
         internal Type Component { get; }
 
-        public Android.Net.Uri Data { get; private set; }
-
-        public Intent SetData(Android.Net.Uri data)
-        {
-            Data = data;
-            return this;
-        }
+        public Intent SetData(Android.Net.Uri data) => this;
 
         /// <summary>The host runs each app's activities in one task, so launch flags change nothing.</summary>
         public Intent AddFlags(ActivityFlags flags) => this;

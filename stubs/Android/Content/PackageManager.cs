@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
-using Android.Content;
 using Android.Host;
 
 namespace Android.Content.PM

@@ -2,7 +2,6 @@
 // node named for its device. A message goes to the target node's live message listeners and to its
 // app's WearableListenerServices (those with the BIND_LISTENER intent filter, created on first
 // use); a data item put by a node goes to every node's data listeners and listener services.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -23,7 +23,6 @@ namespace Android.Hardware
         RotationVector = 11,
         RelativeHumidity = 12,
         AmbientTemperature = 13,
-        GameRotationVector = 15,
         SignificantMotion = 17,
         StepDetector = 18,
         StepCounter = 19,
@@ -164,7 +163,6 @@ namespace Android.Hardware
                 case SensorType.LinearAcceleration:
                     return linear;
                 case SensorType.RotationVector:
-                case SensorType.GameRotationVector:
                     return new[] { 0f, (float)Math.Sin(swing / 2), 0f, (float)Math.Cos(swing / 2) };
                 case SensorType.HeartRate:
                     return new[] { (float)Math.Round(96 + 8 * Math.Sin(2 * Math.PI * t / 90) + Noise(1.5)) };

@@ -10,7 +10,7 @@ using Java.Interop;
 
 namespace Android.Runtime
 {
-    public partial interface IJavaObject
+    public interface IJavaObject
     {
         IntPtr Handle { get; }
     }

@@ -1,14 +1,10 @@
-// Stand-in for Android.Runtime (Mono.Android's binding runtime): the marker interface of bound
-// Java objects, and the resource id fix-up that the host does not need.
+// Stand-in for Android.Runtime (Mono.Android's binding runtime): the GeneratedEnum marker, and the
+// resource id fix-up that the host does not need.
 using System;
 
 namespace Android.Runtime
 {
-    public partial interface IJavaObject
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+    [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class GeneratedEnumAttribute : Attribute
     {
     }

@@ -15,7 +15,5 @@ namespace Android.Net
         public string Path => System.Uri.UnescapeDataString(uri.AbsolutePath);
 
         public string LastPathSegment => Path.Substring(Path.LastIndexOf('/') + 1);
-
-        public override string ToString() => uri.ToString();
     }
 }

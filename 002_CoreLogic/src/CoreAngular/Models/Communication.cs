@@ -6,9 +6,8 @@ namespace CoreAngular.Models
 	/// An e-mail sent through the server. Type and Status hold CommunicationType and
 	/// CommunicationStatus names.
 	/// </summary>
-	public class Communication : SQLiteTable, ISQLiteFromServer
+	public class Communication
     {
-        [SQLite.PrimaryKey]
         public int Id { get; set; }
         public string To { get; set; }
         public string Cc { get; set; }

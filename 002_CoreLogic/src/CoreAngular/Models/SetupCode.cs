@@ -8,10 +8,5 @@ namespace CoreAngular.Models
         public int StudyId { get; set; }
         public System.Nullable<int> ParticipantId { get; set; }
         public System.DateTime ModifiedDate { get; set; }
-
-        [SQLite.Ignore]
-        public virtual Study Study { get; set; }
-        [SQLite.Ignore]
-        public virtual Participant Participant { get; set; }
     }
 }

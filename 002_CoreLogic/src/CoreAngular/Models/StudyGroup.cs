@@ -8,8 +8,5 @@ namespace CoreAngular.Models
         public int StudyId { get; set; }
         public string Name { get; set; }
         public System.DateTime ModifiedDate { get; set; }
-
-        [SQLite.Ignore]
-        public virtual Study Study { get; set; }
     }
 }

@@ -11,10 +11,5 @@ namespace CoreAngular.Models
         public int SettingId { get; set; }
         public string SettingValue { get; set; }
         public System.DateTime ModifiedDate { get; set; }
-
-        [SQLite.Ignore]
-        public virtual Setting Setting { get; set; }
-        [SQLite.Ignore]
-        public virtual StudyGroup StudyGroup { get; set; }
     }
 }

@@ -18,8 +18,5 @@ namespace CoreAngular.Models
         public string EndDateFormula { get; set; }
         public Nullable<bool> Archived { get; set; }
         public System.DateTime ModifiedDate { get; set; }
-
-        [SQLite.Ignore]
-        public virtual Study Study { get; set; }
     }
 }

@@ -38,10 +38,7 @@ namespace CoreLogic.Interfaces
                     // SQLite-net's static constructor sets its own provider, so it runs first and
                     // the platform's provider is put in force after it.
                     RuntimeHelpers.RunClassConstructor(typeof(SQLiteConnection).TypeHandle);
-                    if (iProvider != null)
-                    {
-                        SQLitePCL.raw.SetProvider(iProvider);
-                    }
+                    SQLitePCL.raw.SetProvider(iProvider);
                     // The key goes in the connection string, so the database is opened with the
                     // key from GetDBKey.
                     privateConn = new SQLiteAsyncConnection(new SQLiteConnectionString(path, true, key: key));

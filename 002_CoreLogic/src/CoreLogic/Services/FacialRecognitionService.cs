@@ -35,7 +35,7 @@ namespace CoreLogic.Services
                 // Every pending record is scored against the first record's participant, so the
                 // batch is assumed to belong to one participant.
                 var participantId = pendingFacialRecognitionRecords.First().ParticipantId;
-                // If no FacialRecognitionPhotoSource setting exists, facialRecognitionSetting is
+                // If no FacialRecognitionReferenceImage setting exists, facialRecognitionSetting is
                 // null and this line throws instead of reaching the log below.
                 var facialRecognitionParticipantSettings = (await db.GetParticipantSettings(participantId)).Where(ps => ps.SettingId == facialRecognitionSetting.Id);
 

@@ -2,8 +2,6 @@ using CoreAngular.Models;
 using CoreLogic.Interfaces;
 using COREShared.CoreValue;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace CoreLogic.ViewModels
@@ -12,34 +10,15 @@ namespace CoreLogic.ViewModels
     /// The app-wide state the pages share: the database context, the selected study and
     /// participant, the sign-in state and the study's text resources by name.
     /// </summary>
-    public class COREViewModel : ICoreViewModel, INotifyPropertyChanged
+    public class COREViewModel : ICoreViewModel
     {
-        private Study _study;
-        private bool _busy;
-        private string _busyMessage;
-
         public CoreDBContext COREContext { get; set; }
         public Dictionary<string, AppResource> AppResources { get; set; }
         public bool isAuthenticated { get; set; }
         public Participant Participant { get; set; }
-
-        public Study Study
-        {
-            get { return _study; }
-            set { _study = value; NotifyPropertyChanged(); }
-        }
-
-        public bool Busy
-        {
-            get { return _busy; }
-            set { _busy = value; NotifyPropertyChanged(); }
-        }
-
-        public string BusyMessage
-        {
-            get { return _busyMessage; }
-            set { _busyMessage = value; NotifyPropertyChanged(); }
-        }
+        public Study Study { get; set; }
+        public bool Busy { get; set; }
+        public string BusyMessage { get; set; }
 
         /// <summary>
         /// After a study is chosen, the open context takes up the stored selection, as it does
@@ -50,12 +29,6 @@ namespace CoreLogic.ViewModels
             db.CurrentCoreSettingVals = await db.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.CurrentCoreSettings);
             db.StudyID = study.Id;
             db.ParticipantId = db.CurrentCoreSettingVals?.SelectedParticipantId;
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-        private void NotifyPropertyChanged([CallerMemberName] string propertyName = "")
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }
