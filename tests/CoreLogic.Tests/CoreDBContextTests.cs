@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using CoreAngular.Models;
-using CoreLogic;
 using COREShared.CoreValue;
 using SQLite;
 using SQLitePCL;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CoreAngular.Models;
-using CoreLogic.Models;
 using CoreLogic.Models.Data;
 using COREShared.CoreValue;
 using COREShared.Models;
