@@ -43,14 +43,17 @@ namespace CoreLogic.Tests
         }
 
         [Fact]
-        public async Task TestAssessmentsAreGroupedByTheStageOfTheirSchedulesInOrder()
+        public async Task TestAssessmentsAreGroupedByTheStageOfTheirLiveSchedulesInOrder()
         {
             var db = await TestStore.Db;
             if (await db.GetEventSchedulesByScheduleId(8411) == null)
             {
                 await db.InsertDbCollection(new List<EventSchedule> { new EventSchedule { Id = 8411, StageId = 8421, ModifiedDate = DateTime.UtcNow }, new EventSchedule { Id = 8412, StageId = 8422, ModifiedDate = DateTime.UtcNow } });
-                await db.InsertDbCollection(new[] { 8431, 8432, 8433 }.Select(id => new Assessment { Id = id, StudyId = 8401, ModifiedDate = DateTime.UtcNow }).ToList());
+                await db.InsertDbCollection(new[] { 8431, 8432, 8433, 8434 }.Select(id => new Assessment { Id = id, StudyId = 8401, ModifiedDate = DateTime.UtcNow }).ToList());
                 await db.InsertDbCollection(new List<EventAssessment> {
+                    // 8434 was moved from the first stage's schedule to the second's.
+                    new EventAssessment { Id = 8430, EventId = 8411, AssessmentId = 8434, OrderPriority = 0, Archived = true, ModifiedDate = DateTime.UtcNow },
+                    new EventAssessment { Id = 8434, EventId = 8412, AssessmentId = 8434, OrderPriority = 3, ModifiedDate = DateTime.UtcNow },
                     new EventAssessment { Id = 8431, EventId = 8411, AssessmentId = 8431, OrderPriority = 2, ModifiedDate = DateTime.UtcNow },
                     new EventAssessment { Id = 8432, EventId = 8412, AssessmentId = 8432, OrderPriority = 1, ModifiedDate = DateTime.UtcNow },
                     new EventAssessment { Id = 8433, EventId = 8411, AssessmentId = 8433, OrderPriority = 1, ModifiedDate = DateTime.UtcNow } });
@@ -62,7 +65,7 @@ namespace CoreLogic.Tests
 
             var groups = vm.AssessmentsGrouped.Where(g => g.Key > 8420 && g.Key < 8430).ToDictionary(g => g.Key, g => g.Select(a => a.Assessment.Id));
             Assert.Equal(new[] { 8433, 8431 }, groups[8421]);
-            Assert.Equal(new[] { 8432 }, groups[8422]);
+            Assert.Equal(new[] { 8432, 8434 }, groups[8422]);
         }
 
         [Fact]

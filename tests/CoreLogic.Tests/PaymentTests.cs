@@ -78,13 +78,17 @@ namespace CoreLogic.Tests
         }
 
         [Fact]
-        public async Task ProcessFormulaOnAnUnansweredFieldLeavesThatPaymentUnprocessedAndMovesTheNextUp()
+        public async Task ProcessFormulaOnAnUnansweredFieldLeavesThatPaymentUnprocessedAndMovesTheLaterOnesUpToTheLastSchedule()
         {
             var (db, question) = await PaymentStudy(7500, "[kept7500] = 1");
-            var start = DateTime.UtcNow.AddHours(-2);
-            var events = new[] { await Event(db, 7561, start), await Event(db, 7561, start.AddHours(1)) };
-            await StudyJobSeed.Answer(db, 7553, "kept7500", "1", events[1].AltId);
-            var parents = events.Select((e, i) => new Payment { AltId = Guid.NewGuid().ToString(), StudyId = 7500, ParticipantId = 7511, ScheduledEventAltId = e.AltId, QuestionId = question.Id, PaymentScheduleGroupId = 7521, PaymentScheduleId = 7531 + i, Amount = 5 * (i + 1), Status = PaymentStatus.Created.GetEnumName(), CreatedDate = e.ScheduledTime, ModifiedDate = e.ScheduledTime }).ToList();
+            var start = DateTime.UtcNow.AddHours(-4);
+            var events = new List<ScheduledEvent>();
+            for (var i = 0; i < 4; i++)
+                events.Add(await Event(db, 7561, start.AddHours(i)));
+            foreach (var e in events.Skip(1))
+                await StudyJobSeed.Answer(db, 7553, "kept7500", "1", e.AltId);
+            // As the payment question made them: the group's two schedules, then the last one again.
+            var parents = events.Select((e, i) => new Payment { AltId = Guid.NewGuid().ToString(), StudyId = 7500, ParticipantId = 7511, ScheduledEventAltId = e.AltId, QuestionId = question.Id, PaymentScheduleGroupId = 7521, PaymentScheduleId = 7531 + Math.Min(i, 1), Amount = 5 * (Math.Min(i, 1) + 1), Status = PaymentStatus.Created.GetEnumName(), CreatedDate = e.ScheduledTime, ModifiedDate = e.ScheduledTime }).ToList();
             parents.ForEach(p => p.ParentPaymentAltId = p.AltId);
             await db.AddPayments(parents);
 
@@ -92,8 +96,9 @@ namespace CoreLogic.Tests
 
             var children = (await db.GetPayments()).Where(p => p.ParentPaymentAltId != p.AltId).ToList();
             Assert.Equal(PaymentStatus.Not_Processed.GetEnumName(), children.Single(c => c.ParentPaymentAltId == parents[0].AltId).Status);
-            var paid = children.Single(c => c.ParentPaymentAltId == parents[1].AltId);
-            Assert.Equal((PaymentStatus.Queued.GetEnumName(), 7531, 5m), (paid.Status, paid.PaymentScheduleId.Value, paid.Amount));
+            var paid = parents.Skip(1).Select(p => children.Single(c => c.ParentPaymentAltId == p.AltId));
+            Assert.Equal(new[] { (7531, 5m), (7532, 10m), (7532, 10m) }, paid.Select(c => (c.PaymentScheduleId.Value, c.Amount)));
+            Assert.All(paid, c => Assert.Equal(PaymentStatus.Queued.GetEnumName(), c.Status));
         }
 
         [Fact]

@@ -310,8 +310,9 @@ namespace CoreLogic
         public async Task<List<MobileAssessment>> GetMobileAssessments()
         {
             var assessments = await conn.Table<Assessment>().ToListAsync();
-            // An assessment's stage and order are those of the first event schedule it is given in.
-            var links = (from ea in await GetEventAssessments(0, true) join es in await GetEventSchedules(false) on ea.EventId equals es.Id select (ea.AssessmentId, es.StageId, ea.OrderPriority)).ToList();
+            // An assessment's stage and order are those of the first event schedule it is given in,
+            // a live link before an archived one.
+            var links = (from ea in await GetEventAssessments(0, true) join es in await GetEventSchedules(false) on ea.EventId equals es.Id orderby ea.Archived || es.Archived select (ea.AssessmentId, es.StageId, ea.OrderPriority)).ToList();
             return assessments.Select(x => (x, link: links.FirstOrDefault(l => l.AssessmentId == x.Id))).Select(p => new MobileAssessment() { Assessment = p.x, StageId = p.link.StageId, OrderPriority = p.link.OrderPriority }).ToList();
         }
 

@@ -230,14 +230,15 @@ namespace CoreLogic
             {
                 List<PaymentSchedule> paymentSchedules = await coreOSBridge.CoreDBContext.GetPaymentSchedulesByGroup(cancelledPayment.PaymentScheduleGroupId.Value);
 
-                // The i-th later payment takes the i-th schedule of the group. With schedules of
-                // 10, 20 and 30 and two later payments, they become 10 and 20. There must be at
-                // least as many schedules as later payments.
+                // The i-th later payment takes the i-th schedule of the group, and the last one
+                // once past the end. With schedules of 10, 20 and 30, two later payments become
+                // 10 and 20, and four become 10, 20, 30 and 30.
                 for (int i = 0; i < laterPayments.Count; i++)
                 {
                     Payment payment = laterPayments[i];
-                    payment.PaymentScheduleId = paymentSchedules[i].Id;
-                    payment.Amount = paymentSchedules[i].Amount;
+                    PaymentSchedule paymentSchedule = paymentSchedules[Math.Min(i, paymentSchedules.Count - 1)];
+                    payment.PaymentScheduleId = paymentSchedule.Id;
+                    payment.Amount = paymentSchedule.Amount;
                     payment.ModifiedDate = DateTime.UtcNow;
                     await coreOSBridge.CoreDBContext.UpdateDbItem(payment);
                 }
