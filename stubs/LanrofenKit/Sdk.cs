@@ -348,7 +348,7 @@ namespace com.lanrofen.sdk
 
         public void getLinkedDevices(object callback) => Callbacks.Respond(callback, () => devices.Values.Cast<object>().ToList());
 
-        public void linkDevice(BluetoothDevice bluetoothDevice, object callback) => Callbacks.Respond(callback, () => Link(bluetoothDevice));
+        public void linkDevice(BluetoothDevice bluetoothDevice, object callback) => Callbacks.Respond(callback, () => devices.Values.FirstOrDefault(d => d.getAddress() == bluetoothDevice.getAddress()) ?? Link(bluetoothDevice));
 
         public void linkMedication(long medicationId, BluetoothDevice bluetoothDevice, object callback) => Callbacks.Respond(callback, () =>
         {
@@ -428,6 +428,7 @@ namespace com.lanrofen.sdk
             try
             {
                 GattConnection connection = Connection(device);
+                device.status = (List<object>)TaskUtils.wait(requests.readCapStatus(connection));
                 TaskUtils.wait(requests.enableCapStatusNotification(connection));
                 TaskUtils.wait(requests.enableHistoryNotification(connection));
                 if (!watchers.ContainsKey(device.capCode))

@@ -54,7 +54,10 @@ namespace ZennoRex.Tests
             phone.Monitor.Event += told;
             phone.Monitor.RecordsUpdate += (sender, e) => updates.Add(e);
             phone.Monitor.Enable(new Java.Lang.Boolean(true));
-            Assert.Null(Reply.Of(cb => phone.Monitor.LinkMedication(medication.Id, phone.FindCap(), cb)).Error);
+            TCDevice linked = ((TCLinkResult)Reply.Of(cb => phone.Monitor.LinkMedication(medication.Id, phone.FindCap(), cb)).Result).Device;
+            // Linking the linked cap again keeps its one link.
+            Assert.Same(linked, Reply.Of(cb => phone.Monitor.LinkDevice(phone.FindCap(), cb)).Result);
+            Assert.Same(linked, Assert.Single(Reply.Of(cb => phone.Monitor.GetLinkedDevices(cb)).Items<TCDevice>()));
 
             phone.Cap.Open();
             phone.Cap.Close();
@@ -67,6 +70,7 @@ namespace ZennoRex.Tests
             phone.Cap.Open();
             phone.Cap.Close();
             phone.Cap.InRange = true;
+            Assert.Equal(TCCapStatus.CapStatusClosed, Assert.Single(linked.Status));
             Assert.Equal(new[] { "NewHistoryRecords", "BatteryStatusChanged" }, events.Skip(3));
             Assert.Equal(2, updates.Count);
             Assert.Equal(1, phone.Monitor.GetLowBatteryMeasurements(phone.Cap.Address));
