@@ -19,6 +19,11 @@ namespace COREShared.Tests
             var result = await Formula.EvaluateFormula(data, "[mood] * 2 + datediff('2020-01-01', '2020-01-11', 'd', 'ymd')");
 
             Assert.Equal(new List<string> { "16" }, result);
+
+            // A text answer with a quote is read as text.
+            data.Add(new Formula.Datum { field = "note", value = "don't know", timestamp = DateTime.UtcNow });
+            Assert.Equal(new List<string> { "True" }, await Formula.EvaluateFormula(data, "[note] != ''"));
+
         }
 
         [Fact]

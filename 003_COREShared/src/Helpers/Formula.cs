@@ -129,7 +129,7 @@ namespace COREShared.Helpers
         {
             // Compiling and printing back normalises the text, so m.Value below matches the
             // substring exactly when it is replaced.
-            existingFormula = Expression.Compile(existingFormula, true).ToString(); //clean up whitespace and such
+            existingFormula = ToFormulaString(Expression.Compile(existingFormula, true)); //clean up whitespace and such
 
             var regex = new Regex("datediff\\((.+?)\\)", RegexOptions.IgnoreCase);
             var matches = regex.Matches(existingFormula);
@@ -182,7 +182,7 @@ namespace COREShared.Helpers
                         var nullDateFormula = ConfirmExpression(Expression.Compile(existingFormula, true), new List<string>() { m.Value }, replaceMissingValuesWithFalse);
                         if (nullDateFormula != null)
                         {
-                            existingFormula = nullDateFormula.ToString();
+                            existingFormula = ToFormulaString(nullDateFormula);
                         }
                     }
                     else
@@ -227,6 +227,32 @@ namespace COREShared.Helpers
                 }
             }
             return existingFormula;
+        }
+
+        /// <summary>
+        /// Prints an expression back as text that NCalc reads the same. Unlike ToString, it
+        /// escapes backslashes and quotes in text values.
+        /// </summary>
+        private static string ToFormulaString(LogicalExpression expression)
+        {
+            var serializer = new TextEscapingSerializationVisitor();
+            expression.Accept(serializer);
+            return serializer.Result.ToString().TrimEnd(' ');
+        }
+
+        private class TextEscapingSerializationVisitor : SerializationVisitor
+        {
+            public override void Visit(ValueExpression expression)
+            {
+                if (expression.Type == NCalc.Domain.ValueType.String)
+                {
+                    Result.Append("'").Append(expression.Value.ToString().Replace("\\", "\\\\").Replace("'", "\\'")).Append("' ");
+                }
+                else
+                {
+                    base.Visit(expression);
+                }
+            }
         }
 
         /// <summary>
@@ -572,16 +598,16 @@ namespace COREShared.Helpers
                                 if (float.TryParse(match.TrimStart('('), out float matchFloat))
                                 {
                                     // Numeric values go in unquoted and text values in single
-                                    // quotes; a value containing a quote is inserted as-is.
+                                    // quotes, with backslashes and quotes escaped.
                                     newBranchingLogic.Add(br.Replace(s, (match.StartsWith("(") ? "(" : "") + matchFloat.ToString()));
                                 }
                                 else if (match.StartsWith("("))
                                 {
-                                    newBranchingLogic.Add(br.Replace(s, String.Format("('{0}'", match.TrimStart('('))));
+                                    newBranchingLogic.Add(br.Replace(s, String.Format("('{0}'", match.TrimStart('(').Replace("\\", "\\\\").Replace("'", "\\'"))));
                                 }
                                 else
                                 {
-                                    newBranchingLogic.Add(br.Replace(s, String.Format("'{0}'", match)));
+                                    newBranchingLogic.Add(br.Replace(s, String.Format("'{0}'", match.Replace("\\", "\\\\").Replace("'", "\\'"))));
                                 }
                             }
                         }
@@ -604,7 +630,7 @@ namespace COREShared.Helpers
                     var nullDateFormula = ConfirmExpression(Expression.Compile(expressionString, true), nonMatchingFields, replaceMissingValuesWithFalse);
                     if (nullDateFormula != null)
                     {
-                        expressionString = nullDateFormula.ToString();
+                        expressionString = ToFormulaString(nullDateFormula);
                     }
                     else
                     {
