@@ -24,6 +24,12 @@ namespace COREShared.Tests
             data.Add(new Formula.Datum { field = "note", value = "don't know", timestamp = DateTime.UtcNow });
             Assert.Equal(new List<string> { "True" }, await Formula.EvaluateFormula(data, "[note] != ''"));
 
+            // max and min of several answers take the one largest and smallest.
+            data.Add(new Formula.Datum { field = "pain", value = "3", timestamp = DateTime.UtcNow.AddHours(-1) });
+            data.Add(new Formula.Datum { field = "pain", value = "7", timestamp = DateTime.UtcNow });
+            Assert.Equal(new List<string> { "4" }, await Formula.EvaluateFormula(data, "max([pain]) - min([pain])"));
+
+
         }
 
         [Fact]

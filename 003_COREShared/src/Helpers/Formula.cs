@@ -538,16 +538,18 @@ namespace COREShared.Helpers
 
                             if (doubleMatches.Any())
                             {
-                                // Only lowercase max/min reach Max/Min here; other casings fall
-                                // through and list every numeric value. tempDouble is computed but
-                                // never placed into matches.
+                                // Only lowercase max/min reach Max/Min here and leave the one
+                                // result, marked with "(" as for last; other casings fall through
+                                // and list every numeric value.
                                 if (res.MinOrMaxStr == "max")
                                 {
                                     tempDouble = doubleMatches.Max();
+                                    matches = new List<string> { "(" + tempDouble.ToString() };
                                 }
                                 else if (res.MinOrMaxStr == "min")
                                 {
                                     tempDouble = doubleMatches.Min();
+                                    matches = new List<string> { "(" + tempDouble.ToString() };
                                 }
                                 else
                                 {
