@@ -29,7 +29,9 @@ namespace COREShared.Tests
             data.Add(new Formula.Datum { field = "pain", value = "7", timestamp = DateTime.UtcNow });
             Assert.Equal(new List<string> { "4" }, await Formula.EvaluateFormula(data, "max([pain]) - min([pain])"));
 
-
+            // An answered date that is empty gives no result, as a missing answer does.
+            data.Add(new Formula.Datum { field = "dob", value = "", timestamp = DateTime.UtcNow });
+            Assert.Empty(await Formula.EvaluateFormula(data, "datediff([dob], '2020-01-01', 'd', 'ymd') > 3"));
         }
 
         [Fact]

@@ -123,7 +123,8 @@ namespace COREShared.Helpers
 
         /// <summary>
         /// Replaces each datediff(a, b, unit[, format][, abs][, sign]) with its numeric result. A
-        /// missing date instead prunes the terms that contain the call via ConfirmExpression.
+        /// missing date instead prunes the terms that contain the call via ConfirmExpression; null
+        /// means no term is left to evaluate.
         /// </summary>
         public static string ReplaceDateDiff(string existingFormula, bool replaceMissingValuesWithFalse)
         {
@@ -183,6 +184,10 @@ namespace COREShared.Helpers
                         if (nullDateFormula != null)
                         {
                             existingFormula = ToFormulaString(nullDateFormula);
+                        }
+                        else
+                        {
+                            return null;
                         }
                     }
                     else
@@ -640,7 +645,14 @@ namespace COREShared.Helpers
                     }
                 }
 
-                var e = new Expression(ReplaceDateDiff(expressionString, replaceMissingValuesWithFalse));
+                var dateDiffFormula = ReplaceDateDiff(expressionString, replaceMissingValuesWithFalse);
+                // A formula whose every term needs a missing date gives no result.
+                if (dateDiffFormula == null)
+                {
+                    continue;
+                }
+
+                var e = new Expression(dateDiffFormula);
                 e.EvaluateFunction += (name, args) =>
                 {
                     switch (name)
