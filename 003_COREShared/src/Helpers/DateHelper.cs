@@ -78,10 +78,10 @@ namespace COREShared.Helpers
 
         public static int GetLocalOffsetMinutes()
         {
-            // The two clock reads happen at slightly different instants. The cast truncates toward
-            // zero, so the result may be off by a minute.
+            // The two clock reads happen at slightly different instants, so the difference is
+            // rounded to the nearest minute.
             TimeSpan offset = DateTime.Now - DateTime.UtcNow;
-            return (int)offset.TotalMinutes;
+            return (int)Math.Round(offset.TotalMinutes);
         }
 
         /// <summary>

@@ -112,9 +112,10 @@ namespace COREShared.Helpers
                 r.HasDefaultValue = regexVarMatch.Groups[11].Success;
                 if (r.HasDefaultValue)
                 {
-                    // Group 11 allows an empty string or several dots, so double.Parse can throw
-                    // here, for example on ":" or "1.2.3".
-                    r.DefaultValue = double.Parse(regexVarMatch.Groups[11].Value);
+                    // Group 11 allows an empty string or several dots, for example ":" or "1.2.3";
+                    // such a default is not a number and is taken as none.
+                    r.HasDefaultValue = double.TryParse(regexVarMatch.Groups[11].Value, out double defaultValue);
+                    r.DefaultValue = defaultValue;
                 }
             }
 
@@ -602,11 +603,11 @@ namespace COREShared.Helpers
 
                             foreach (var match in matches)
                             {
-                                if (float.TryParse(match.TrimStart('('), out float matchFloat))
+                                if (double.TryParse(match.TrimStart('('), out double matchDouble))
                                 {
                                     // Numeric values go in unquoted and text values in single
                                     // quotes, with backslashes and quotes escaped.
-                                    newBranchingLogic.Add(br.Replace(s, (match.StartsWith("(") ? "(" : "") + matchFloat.ToString()));
+                                    newBranchingLogic.Add(br.Replace(s, (match.StartsWith("(") ? "(" : "") + matchDouble.ToString()));
                                 }
                                 else if (match.StartsWith("("))
                                 {
