@@ -255,6 +255,9 @@ namespace CoreLogic
             this.AssessmentBeginTime = DateTime.UtcNow;
 
             this.thisScheduledEvent = await qs;
+            // An unknown alt id loads no questions, so Count stays 0.
+            if (this.thisScheduledEvent == null)
+                return;
             this.thisEventSchedule = await this.COREViewModel.COREContext.GetEventSchedulesByScheduleId(this.thisScheduledEvent.EventScheduleId.Value);
 
             this.thisEventSchedule.EventScheduleSettings = await this.COREViewModel.COREContext.GetEventScheduleSettings(this.thisEventSchedule.Id);
@@ -546,9 +549,9 @@ namespace CoreLogic
                 this.IsForwardArrowVisible = this.Position < (this.Count - 1);
             }
 
-            // Integer division, so the result is truncated. Needs ProgressCount above zero, or
-            // DivideByZeroException is thrown.
-            this.Progress = (this.Position * 100) / this.ProgressCount;
+            // Integer division, so the result is truncated. With no counted questions, as in an
+            // assessment of SingleShot pages only, Progress stays 0.
+            this.Progress = this.ProgressCount > 0 ? (this.Position * 100) / this.ProgressCount : 0;
 
             if (this.Questions[this.Position].OnStartUp != null)
                 this.Questions[this.Position].OnStartUp(); // trigger OnStartup function for the current question
@@ -733,7 +736,7 @@ namespace CoreLogic
                 {
                     // A Value question is answered automatically with a random number in [min,
                     // max], rounded to roundTo digits. With min 1, max 5 and roundTo 1 it gives
-                    // something like 3.7. It is then skipped.
+                    // something like 3.7. It is then skipped. A later pass keeps the first answer.
                     Random rnd = new Random();
 
                     double minValue = 0;
@@ -760,7 +763,8 @@ namespace CoreLogic
                     double result = Math.Round(rnd.NextDouble() * (maxValue - minValue) + minValue, roundTo);
 
                     var currentResponse = new ParticipantRespons {ResponseValue = result.ToString(), ModifiedDate = DateTime.UtcNow, WasSkipped = false};
-                    questionItem.ParticipantResponses.Add(currentResponse);
+                    if (!questionItem.ParticipantResponses.Any())
+                        questionItem.ParticipantResponses.Add(currentResponse);
 
                     done = true;
                 }
@@ -814,6 +818,12 @@ namespace CoreLogic
             // Order matters. The answers are saved first, then CompletedTime is persisted by
             // UpdateEventMetaData, then follow-ups are scheduled, and OnComplete fires last.
             this.StartCompletion(new object(), new EventArgs());
+            // The countdown ends with the assessment, so a completed one never times out.
+            if (this.timer != null)
+            {
+                this.timer.Dispose();
+                this.timer = null;
+            }
             await this.InsertResponses();
 
             this.thisScheduledEvent.CompletedTime = DateTime.UtcNow;
@@ -865,7 +875,7 @@ namespace CoreLogic
                         EventScheduleId = followEventSchedule.Id,
                         ModifiedDate = DateTime.UtcNow,
                         ParticipantId = COREViewModel.Participant.Id,
-                        LocalOffsetMinutes = (int) (DateTime.Now - DateTime.UtcNow).TotalMinutes,
+                        LocalOffsetMinutes = (int) Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes),
                         ScheduledTime = DateTime.UtcNow.AddSeconds(offsetInSeconds)
                     };
 
