@@ -43,6 +43,14 @@ namespace CoreLogic.Tests
         }
 
         [Fact]
+        public async Task ChoosingNoStudyLeavesTheAppFree()
+        {
+            var vm = new COREViewModel { COREContext = await TestStore.Db, AppResources = new Dictionary<string, AppResource> { ["DataSyncModalMessage"] = new AppResource { Value = "Downloading your study..." } } };
+            await StudiesViewModel.SelectStudy(vm, null, await Caller.Bridge());
+            Assert.False(vm.Busy);
+        }
+
+        [Fact]
         public async Task TestAssessmentsAreGroupedByTheStageOfTheirLiveSchedulesInOrder()
         {
             var db = await TestStore.Db;

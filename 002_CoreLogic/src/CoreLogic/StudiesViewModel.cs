@@ -194,7 +194,10 @@ namespace CoreLogic
             vm.Busy = true;
 
             if (study == null)
+            {
+                vm.Busy = false;
                 return;
+            }
 
             vm.Study = study;
 
@@ -231,7 +234,7 @@ namespace CoreLogic
             // An early date, so the sync below is not limited to recently modified records.
             coreOSBridge.authStorage.SaveLogin("insightMhealth_modifiedDateFilter", new DateTime(1900, 1, 1).ToString(), false);
             // Local offset from UTC in whole minutes, for example 120 at UTC+2 and -300 at UTC-5.
-            coreOSBridge.authStorage.SaveLogin("insightMhealth_TimeZoneUTCOffsetInMinutes", (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes + "", false);
+            coreOSBridge.authStorage.SaveLogin("insightMhealth_TimeZoneUTCOffsetInMinutes", (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes) + "", false);
             coreOSBridge.authStorage.SaveLogin("insightMhealth_modifiedDateFilter", new DateTime(1900, 1, 1).ToString(), false);
 
             DataSyncService dds = new DataSyncService(coreOSBridge);
