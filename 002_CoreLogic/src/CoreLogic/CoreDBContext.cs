@@ -45,8 +45,9 @@ namespace CoreLogic
         /// <summary>
         /// This returns the one shared context and creates it on the first call. The static
         /// semaphore makes concurrent first calls build only one instance and open only one
-        /// connection. The arguments are used only on the first call; later calls return the
-        /// existing instance and ignore them.
+        /// connection. The arguments are used only until a call opens the store; later calls
+        /// return the existing instance and ignore them. A call that cannot open the store throws
+        /// and keeps no instance.
         /// </summary>
         public static async Task<CoreDBContext> GetCoreDBContext(IAuthStorage _credentialStorage, ICoreDBInfo p_connFactory, ICoreInsights p_coreInsights = null)
         {
@@ -97,6 +98,13 @@ namespace CoreLogic
 
                     }
                 }
+            }
+            catch (Exception)
+            {
+                // Without its connection the instance is not kept, so the next call opens the
+                // store again.
+                CoreDBContextInstance = null;
+                throw;
             }
             finally
             {
@@ -233,12 +241,18 @@ namespace CoreLogic
         /// This compares only times of day in local time, taken from today's ParticipantTime row.
         /// It returns true once the local time of day reaches or passes the stored SleepTime. For
         /// example, with a sleep time of 22:00 local, 21:59 gives false and 22:00 gives true.
+        /// Without a row for today there is no sleep time to pass, so the result is false.
         /// </summary>
         public async Task<bool> IsPastSleepTime(int participantId, DateTime? dateTime = null)
         {
             // The row is chosen by DateTime.Now's weekday name, such as "Monday", not by the
             // weekday of the dateTime argument.
-            var resumeCoreProcessingAfter =  (await GetParticipantTimes(participantId)).FirstOrDefault(x => x.WeekDay == DateTime.Now.DayOfWeek.ToString()).SleepTime;
+            var participantTime = (await GetParticipantTimes(participantId)).FirstOrDefault(x => x.WeekDay == DateTime.Now.DayOfWeek.ToString());
+            if (participantTime == null)
+            {
+                return false;
+            }
+            var resumeCoreProcessingAfter = participantTime.SleepTime;
             // SleepTime is stored as a full DateTime. Only its local time of day matters here.
             resumeCoreProcessingAfter = resumeCoreProcessingAfter.ToLocalTime();
             var resumeCoreProcessingAfterTimeSpan = resumeCoreProcessingAfter.TimeOfDay;
@@ -1262,11 +1276,12 @@ namespace CoreLogic
 
         /// <summary>
         /// Every distinct ResponseTemplateId of the question's responses gets its own query. An
-        /// empty dictionary means the question has no responses.
+        /// empty dictionary means the question has no responses with a ResponseTemplateId.
         /// </summary>
         public async Task<Dictionary<int, List<ResponseTemplateSetting>>> GetResponseTemplateSettingsForQuestion(int questionId)
         {
-            var responseIdList = (await conn.Table<Respons>().Where(y => y.QuestionId == questionId).ToListAsync()).Select(z => z.ResponseTemplateId).Distinct().ToArray();
+            // Responses with no ResponseTemplateId are skipped, so they add no key.
+            var responseIdList = (await conn.Table<Respons>().Where(y => y.QuestionId == questionId).ToListAsync()).Where(z => z.ResponseTemplateId != null).Select(z => z.ResponseTemplateId).Distinct().ToArray();
 
             if (responseIdList != null && responseIdList.Count() > 0)
             {
@@ -1304,14 +1319,14 @@ namespace CoreLogic
             {
                 // This takes a snapshot of the queue under the lock. Only the items in this
                 // snapshot are removed afterwards.
-                dbCurrentTask.AddRange(this.dbQueue);
+                dbCurrentTask = new List<ICoreDatum>(this.dbQueue);
             }
             try
             {
                 var res = 0;
 
                 // With runInTransaction set to true, either all items are inserted or none are. A
-                // failure leaves both lists as they were.
+                // failure leaves the queue as it was, and the next flush takes a new snapshot.
                 res = await conn.InsertAllAsync(dbCurrentTask, true);
 
                 StatusMessage = String.Format("{0} record(s) added [Time: {1})", res, DateTime.UtcNow);

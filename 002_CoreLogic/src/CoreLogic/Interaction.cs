@@ -4,12 +4,12 @@ using COREShared.CoreValue;
 namespace CoreLogic
 {
     /// <summary>
-    /// The guid field is never assigned, so GUID is Guid.Empty for every instance.
+    /// Each instance gets its own GUID when it is made.
     /// </summary>
     public class Interaction : ICoreDatum
     {
         #region ICoreDatum implementation
-        readonly Guid guid;
+        readonly Guid guid = Guid.NewGuid();
         public Guid GUID
         {
             get { return guid; }

@@ -47,9 +47,10 @@ namespace CoreLogic.Interfaces
             }
             catch (Exception ex)
             {
-                // Errors are swallowed. The method then returns null when no connection was ever
-                // opened.
+                // The error is written out and rethrown, so the caller sees why no connection was
+                // opened; the next call tries again.
                 Console.Write(ex);
+                throw;
             }
             finally
             {
