@@ -7,6 +7,7 @@ using COREShared.Helpers;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Reflection;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using NCalc;
 using COREShared.CoreValue;
@@ -345,10 +346,12 @@ namespace CoreLogic.Helpers
                             }
                             else
                             {
-                                if (float.TryParse(regexQuestion.ParticipantResponses.First().ResponseValue, out float num))
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, num.ToString());
+                                // Numbers are read and written in the invariant culture, as NCalc reads
+                                // them; text is quoted with its backslashes and quotes escaped.
+                                if (float.TryParse(regexQuestion.ParticipantResponses.First().ResponseValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float num))
+                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, num.ToString(CultureInfo.InvariantCulture));
                                 else
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, $"'{regexQuestion.ParticipantResponses.First().ResponseValue}'");
+                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, $"'{regexQuestion.ParticipantResponses.First().ResponseValue.Replace("\\", "\\\\").Replace("'", "\\'")}'");
                             }
                         }
                         else
@@ -359,9 +362,10 @@ namespace CoreLogic.Helpers
                 }
             }
             // clean up clause and join ors
+            NCalc.Domain.LogicalExpression mq = null;
             if (notInResponse.Any())
             {
-                var mq = Formula.ConfirmExpression(Expression.Compile(branchingLogicRelponse, false), notInResponse, false);
+                mq = Formula.ConfirmExpression(Expression.Compile(branchingLogicRelponse, false), notInResponse, false);
                 // A null result means nothing is left to test, so "1" makes the question shown.
                 if (mq != null)
                     branchingLogicRelponse = mq.ToString();
@@ -374,7 +378,9 @@ namespace CoreLogic.Helpers
                 branchingLogicRelponse = "1";
                        
 
-            var expr = new NCalc.Expression(branchingLogicRelponse);
+            // A reshaped clause is evaluated as it stands: its text form would put quotes in
+            // answers back unescaped.
+            var expr = mq != null ? new NCalc.Expression(mq) : new NCalc.Expression(branchingLogicRelponse);
 
             var result = expr.Evaluate();
 
