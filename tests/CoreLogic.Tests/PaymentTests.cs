@@ -108,7 +108,10 @@ namespace CoreLogic.Tests
             var scheduledEvent = await Event(db, 7661, DateTime.UtcNow);
             await StudyJobSeed.Answer(db, 7653, "missed7600", "1", scheduledEvent.AltId);
 
-            var vm = new PaymentQuestionViewModel(question, db) { ScheduledEventAltId = scheduledEvent.AltId };
+            // The page makes the view model, then gives it the event a while later.
+            var vm = new PaymentQuestionViewModel(question, db);
+            await Task.Delay(500);
+            vm.ScheduledEventAltId = scheduledEvent.AltId;
             var created = await CreatedFor(db, scheduledEvent.AltId);
             Assert.Equal((PaymentStatus.ineligible.GetEnumName(), 7631), (created.Status, created.PaymentScheduleId.Value));
             Assert.True(vm.Reset);

@@ -29,6 +29,8 @@ namespace CoreLogic
                 }
                 _scheduledEventAltId = value;
                 NotifyPropertyChanged();
+                // The payment is for this event, so it is created once the event is known.
+                CreatePayment();
             }
         }
 
@@ -54,7 +56,6 @@ namespace CoreLogic
         {
             this.dbContext = dBContext;
             Question = question;
-            CreatePayment();
         }
 
         /// <summary>
