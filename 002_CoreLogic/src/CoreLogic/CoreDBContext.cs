@@ -866,7 +866,7 @@ namespace CoreLogic
                     ParticipantId = p_participantId == null ? ParticipantId : p_participantId,
                     Value = Message,
                     ModifiedDate = DateTime.UtcNow,
-                    LocalOffsetMinutes = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes
+                    LocalOffsetMinutes = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes)
                 };
                 // Logs are inserted with IgnoreFails set. A failing insert here must not try to
                 // log again through InsertDbItem.
@@ -1301,10 +1301,9 @@ namespace CoreLogic
         public async Task QueueDatum(ICoreDatum datum)
         {
             dbQueue.Add(datum);
-            // The queue is flushed only when its oldest item is more than a minute old. The test
-            // reads the Minutes component of the TimeSpan, so it is true once at least two whole
-            // minutes have elapsed. Until then, data stays in memory only.
-            if (DateTime.UtcNow.Subtract(dbQueue[0].Timestamp).Minutes > 1)
+            // The queue is flushed only when its oldest item is more than a minute old. Until
+            // then, data stays in memory only.
+            if (DateTime.UtcNow.Subtract(dbQueue[0].Timestamp).TotalMinutes > 1)
                 await processQueue();
         }
 

@@ -49,30 +49,29 @@ namespace CoreLogic {
         };
 
         /// <summary>
-        /// Changing this constant alone does not switch environments, because every getter below
-        /// indexes Prod directly.
+        /// The environment whose address and identifiers every getter below returns.
         /// </summary>
         public const Environment CurrentEnvironment = Environment.Prod;
         public static string BaseURL {
             // The CORE_BASE_URL environment variable, when set, points every route below at
-            // another server; otherwise the Prod address is used whatever CurrentEnvironment holds.
+            // another server; otherwise the address of CurrentEnvironment is used.
             // The routes read it once, when the class is first used.
-            get { return System.Environment.GetEnvironmentVariable("CORE_BASE_URL") ?? Urls[EnvironmentConstants.Environment.Prod]; }
+            get { return System.Environment.GetEnvironmentVariable("CORE_BASE_URL") ?? Urls[CurrentEnvironment]; }
         }
         public static string FirebaseAndroidApplicationId {
-            get { return FBDroidAppIds[EnvironmentConstants.Environment.Prod]; }
+            get { return FBDroidAppIds[CurrentEnvironment]; }
         }
         public static string FirebaseAPIKey {
-            get { return FBAPIKeys[EnvironmentConstants.Environment.Prod]; }
+            get { return FBAPIKeys[CurrentEnvironment]; }
         }
         public static string GCMSenderId {
-            get { return GCMSenderIds[EnvironmentConstants.Environment.Prod]; }
+            get { return GCMSenderIds[CurrentEnvironment]; }
         }
         public static string HockeyAppId {
-            get { return HockeyAppIds[EnvironmentConstants.Environment.Prod]; }
+            get { return HockeyAppIds[CurrentEnvironment]; }
         }
         public static string HockeyAppSecret {
-            get { return HockeyAppSecrets[EnvironmentConstants.Environment.Prod]; }
+            get { return HockeyAppSecrets[CurrentEnvironment]; }
         }
 
         // Core

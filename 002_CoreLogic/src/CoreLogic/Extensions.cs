@@ -18,7 +18,7 @@ namespace CoreLogic
         /// </summary>
         public static void AddParticipantRespons(this MobileQuestion mobileQuestion, string responseValue, int? responseId = null)
         {
-            mobileQuestion.ParticipantResponses.Add(new ParticipantRespons { ResponseId = responseId, ModifiedDate = DateTime.UtcNow, AltId = Guid.NewGuid().ToString(), LocalOffsetMinutes = (int?)(DateTime.Now - DateTime.UtcNow).TotalMinutes, ResponseValue = responseValue, QuestionId = mobileQuestion.Id });
+            mobileQuestion.ParticipantResponses.Add(new ParticipantRespons { ResponseId = responseId, ModifiedDate = DateTime.UtcNow, AltId = Guid.NewGuid().ToString(), LocalOffsetMinutes = (int?)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes), ResponseValue = responseValue, QuestionId = mobileQuestion.Id });
         }
 
 

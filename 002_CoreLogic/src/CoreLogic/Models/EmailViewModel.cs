@@ -76,9 +76,10 @@ namespace CoreLogic.Models
             {
                 await coreOSBridge.CoreDBContext.AddCoreLog(LogType.Warning, "Error Sending Email: " + ex.ToString());
 
-                // On any failure, including before all fields are set, the possibly partly filled
-                // e-mail is still queued.
-                coreOSBridge.coreContext.SendEmail(email);// schedule the email to be sent with shiny
+                // Only an e-mail built in full (its dates are set last) is queued when sending
+                // fails; a failure while building it is only logged.
+                if (email.CreatedDate != default(DateTime))
+                    coreOSBridge.coreContext.SendEmail(email);// schedule the email to be sent with shiny
             }
         }
     }

@@ -43,9 +43,8 @@ namespace CoreLogic.Models.Intervention
                 {
                     var now = System.DateTime.UtcNow;
                     var timestamp = _InterventionSettings.deviceConnectivityMessageTimestamps[message.Device];
-                    // .Minutes is only the minutes component of the TimeSpan, not the total
-                    // minutes. For example, 1 hour 2 minutes gives 2, which fails the >= 5 check.
-                    if (now.Subtract(timestamp).Minutes >= 5)
+                    // The timestamp is refreshed once at least five minutes have passed in all.
+                    if (now.Subtract(timestamp).TotalMinutes >= 5)
                     {
                         _InterventionSettings.deviceConnectivityMessageTimestamps[message.Device] = System.DateTime.UtcNow;
                     }
