@@ -161,6 +161,21 @@ namespace CoreHardware.Tests
         }
 
         [Fact]
+        public void Request_GameRotationVector_StartsThatWatchSensor_AndReportsItsReadings()
+        {
+            Request(Config("game", Sensor.GameRotationVector, 1, 1));
+
+            Assert.True(WaitFor(() => HostSaid("[phone] message /start/15 to watch: sent"), 40));
+            // The host's watch has no game rotation vector sensor, so the watch app is handed a sample
+            // as that sensor would hand it over.
+            WelveDex.DeviceClient.getInstance(fixture.Watch.Context).SendSensorData(Android.Hardware.SensorType.GameRotationVector,
+                Android.Hardware.SensorStatus.AccuracyHigh, 1000, new[] { 0f, 0.6f, 0f, 0.8f });
+            Assert.True(WaitFor(() => HostSaid("[phone] message /stop/15 to watch: sent"), 10));
+            var reading = Assert.Single(ReadingsFor("game"));
+            Assert.Equal(new[] { 0m, 0.6m, 0m, 0.8m }, JsonConvert.DeserializeObject<AndroidWearSensor>(reading.SerializedValue).values);
+        }
+
+        [Fact]
         public void ExpiredRequest_YieldsNoReadings_AndStopsWatchSensor()
         {
             var config = Config("expired", Sensor.Pressure, 1, 5);

@@ -88,7 +88,7 @@ namespace CoreHardware.CoreSensor
                 { SensorType.MotionDetect, Sensor.MotionDetect },
                 { SensorType.Pressure, Sensor.Pressure },
                 { SensorType.RelativeHumidity, Sensor.RelativeHumidity },
-                { SensorType.RotationVector, Sensor.GameRotationVector },
+                { SensorType.GameRotationVector, Sensor.GameRotationVector },
                 { SensorType.SignificantMotion, Sensor.SignificantMotion },
                 { SensorType.StationaryDetect, Sensor.StationaryDetect },
                 { SensorType.StepCounter, Sensor.StepCounter },

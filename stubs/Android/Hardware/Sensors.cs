@@ -23,6 +23,7 @@ namespace Android.Hardware
         RotationVector = 11,
         RelativeHumidity = 12,
         AmbientTemperature = 13,
+        GameRotationVector = 15,
         SignificantMotion = 17,
         StepDetector = 18,
         StepCounter = 19,
