@@ -5,11 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Host;
 using Android.Widget;
 using Core.Droid.Belnovel;
 using CoreAngular.Models;
+using CoreHardware.CoreSensor;
 using CoreLogic;
 using CoreLogic.Models.Sensors;
 using COREShared.CoreValue;
@@ -173,6 +175,38 @@ namespace CoreHardware.Tests
             Assert.True(WaitFor(() => HostSaid("[phone] message /stop/15 to watch: sent"), 10));
             var reading = Assert.Single(ReadingsFor("game"));
             Assert.Equal(new[] { 0m, 0.6m, 0m, 0.8m }, JsonConvert.DeserializeObject<AndroidWearSensor>(reading.SerializedValue).values);
+        }
+
+        [Fact]
+        public void ConnectionSuspended_WhileSendWaits_SendsToTheWatchItHad()
+        {
+            var device = AndroidWearDevice.GetAndroidWearDevice(fixture.Phone.Context).Result;
+            var connects = fixture.Logs.Count(l => l == "Belnovel AndroidWearDevice OnConnected");
+            if (device.Connect().Result == ConnectionStatus.NewlyConnected)
+            {
+                Assert.True(WaitFor(() => fixture.Logs.Count(l => l == "Belnovel AndroidWearDevice OnConnected") > connects, 20));
+            }
+
+            // Another send holds the device's semaphore, so this one waits after finding the watch node.
+            var semaphore = (SemaphoreSlim)typeof(AndroidWearDevice).GetField("wearDeviceSemaphore", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            semaphore.Wait();
+            Task send;
+            try
+            {
+                send = device.SensorOnOff(Sensor.StepCounter, false);
+                device.OnConnectionSuspended(1);
+            }
+            finally
+            {
+                semaphore.Release();
+            }
+            Assert.Null(Record.Exception(() => send.Wait(5000)));
+            Assert.True(HostSaid("[phone] message /stop/19 to watch: sent"));
+
+            // The connection comes back, as Play Services reports it, so later requests reach the watch.
+            connects = fixture.Logs.Count(l => l == "Belnovel AndroidWearDevice OnConnected");
+            device.OnConnected(null);
+            Assert.True(WaitFor(() => fixture.Logs.Count(l => l == "Belnovel AndroidWearDevice OnConnected") > connects, 20));
         }
 
         [Fact]

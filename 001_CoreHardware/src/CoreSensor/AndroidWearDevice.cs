@@ -245,7 +245,9 @@ namespace CoreHardware.CoreSensor
         /// <returns></returns>
         private async Task sendQueuedMessages()
         {
-            if (localNode == null)
+            // Read once, as OnConnectionSuspended may clear the field while a send is awaited.
+            var node = localNode;
+            if (node == null)
             {
                 return;
             }
@@ -268,14 +270,14 @@ namespace CoreHardware.CoreSensor
                             if (peekedSensorVal.Value)
                             {
                                 result = await WearableClass.MessageApi.SendMessageAsync(GoogleApiClient,
-                                    localNode.Id,
+                                    node.Id,
                                     "/" + AndroidWearConstants.START_MEASUREMENT + "/" + ((int)remappedSensorName.First().Key).ToString(),
                                     Encoding.ASCII.GetBytes("gimme"));
                             }
                             else
                             {
                                 result = await WearableClass.MessageApi.SendMessageAsync(GoogleApiClient,
-                                    localNode.Id,
+                                    node.Id,
                                     "/" + AndroidWearConstants.STOP_MEASUREMENT + "/" + ((int)remappedSensorName.First().Key).ToString(),
                                     Encoding.ASCII.GetBytes("gimme"));
                             }
