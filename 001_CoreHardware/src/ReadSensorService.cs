@@ -44,8 +44,8 @@ namespace CoreHardware
         public async override void OnCreate()
         {
             base.OnCreate();
-            db = await CoreDBContext.GetCoreDBContext(null, new AndroidSQLiteConnectionFactory());
             CreateInsightChannel(this);
+            db = await CoreDBContext.GetCoreDBContext(null, new AndroidSQLiteConnectionFactory());
             SensorLog.Send(this.ApplicationContext, "ReadSensorService OnCreate");
         }
 
