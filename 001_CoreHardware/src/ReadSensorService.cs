@@ -94,11 +94,11 @@ namespace CoreHardware
                 foreach (var newSensorReading in newSensorReadingList)
                 {
                     await BindDevice(newSensorReading.Device);
+                    await CoreDevices[newSensorReading.Device].CoreDeviceSemaphor.WaitAsync();
                     if (!CoreDevices[newSensorReading.Device].SensorReadList.ContainsKey(newSensorReading.SensorType))
                     {
                         CoreDevices[newSensorReading.Device].SensorReadList.Add(newSensorReading.SensorType, new Queue<BelnovelSensorReading>());
                     }
-                    await CoreDevices[newSensorReading.Device].CoreDeviceSemaphor.WaitAsync();
                     if (!CoreDevices[newSensorReading.Device].SensorReadList[newSensorReading.SensorType].Any(x => x.ValuesMatch(newSensorReading)))
                     {
                         CoreDevices[newSensorReading.Device].SensorReadList[newSensorReading.SensorType].Enqueue(newSensorReading);
