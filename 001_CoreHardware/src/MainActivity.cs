@@ -35,6 +35,7 @@ namespace CoreHardware
             base.OnCreate(savedInstanceState);
             AppCenter.Start("APP_CENTER_SECRET_PLACEHOLDER", typeof(Crashes));
             sensorReadingReceiver = new SensorReadingReceiver();
+            RegisterReceiver(sensorReadingReceiver, new IntentFilter("com.galvelin.corehardware.readsensorbroadcast"));
             // Set our view from the "main" layout resource
 
             SetContentView(Resource.Layout.activity_main);
@@ -73,8 +74,6 @@ namespace CoreHardware
         {
             base.OnResume();
 
-            RegisterReceiver(sensorReadingReceiver, new IntentFilter("com.galvelin.corehardware.readsensorbroadcast"));
-
             if (!haveFetchedPermissions)
             {
                 getPermissions();
@@ -82,6 +81,12 @@ namespace CoreHardware
             SensorLog.Send(this.ApplicationContext, "MainActivity OnResume");
 
             ScheduleDailyLaunch();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            UnregisterReceiver(sensorReadingReceiver);
         }
 
         protected void getPermissions()

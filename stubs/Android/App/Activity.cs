@@ -28,6 +28,10 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnDestroy()
+        {
+        }
+
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
         }

@@ -27,6 +27,8 @@ namespace Android.Content
 
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => Process.RegisterReceiver(receiver, filter);
 
+        public void UnregisterReceiver(BroadcastReceiver receiver) => Process.UnregisterReceiver(receiver);
+
         public void StartActivity(Intent intent) => Process.StartActivity(intent);
 
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));

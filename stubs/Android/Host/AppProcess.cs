@@ -155,6 +155,8 @@ namespace Android.Host
             }
         });
 
+        internal void UnregisterReceiver(BroadcastReceiver receiver) => Post(() => receivers.RemoveAll(r => r.receiver == receiver));
+
         internal void StartActivity(Intent intent) => Post(() =>
         {
             var type = Resolve(intent, typeof(Activity));
