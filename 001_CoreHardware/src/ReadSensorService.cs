@@ -187,7 +187,7 @@ namespace CoreHardware
                 while (deviceIndex >= 0)
                 {
                     Device device = deviceKeys[deviceIndex];
-                    foreach (var senorType in CoreDevices[device].QueuedSensorReadings)
+                    foreach (var senorType in CoreDevices[device].SensorReadList)
                     {
                         await CoreDevices[device].SensorOnOff(senorType.Key, false);
                     }

@@ -151,10 +151,13 @@ namespace CoreHardware.Tests
         public void Cancel_StopsReadingsAndService()
         {
             Request(Config("cancelled", Sensor.Light, 1, 1000));
-            Assert.True(WaitFor(() => ReadingsFor("cancelled").Count > 0, 40));
+            // The host's watch has no step detector, so this request still waits for its first reading.
+            Request(Config("cancelledEarly", Sensor.StepDetector, 1, 1));
+            Assert.True(WaitFor(() => ReadingsFor("cancelled").Count > 0 && HostSaid("[phone] message /start/18 to watch: sent"), 40));
 
             Request("cancel");
-            Assert.True(WaitFor(() => HostSaid("[watch] sensor Light off") && !fixture.Phone.Services.ContainsKey(typeof(ReadSensorService)), 10));
+            Assert.True(WaitFor(() => HostSaid("[watch] sensor Light off") && HostSaid("[phone] message /stop/18 to watch: sent")
+                && !fixture.Phone.Services.ContainsKey(typeof(ReadSensorService)), 10));
             Thread.Sleep(500);
             var count = ReadingsFor("cancelled").Count;
             Thread.Sleep(1000);
