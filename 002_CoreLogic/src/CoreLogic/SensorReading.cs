@@ -4,13 +4,12 @@ namespace CoreLogic
     using COREShared.CoreValue;
 
     /// <summary>
-    /// Readings sort by Timestamp, earliest first. GUID is always Guid.Empty because guid is never
-    /// set.
+    /// Readings sort by Timestamp, earliest first. Each reading gets its own GUID when it is made.
     /// </summary>
     public class SensorReading : IComparable<SensorReading>, ICoreDatum
     {
         #region ICoreDatum implementation
-        readonly Guid guid;
+        readonly Guid guid = Guid.NewGuid();
         public Guid GUID
         {
             get { return guid; }
