@@ -22,7 +22,7 @@ namespace CoreLogic.Helpers
         private CreatePersonResult personMe;
 
         /// <summary>
-        /// Ends up true after every construction, even when creating the group or person fails.
+        /// False when creating the group or the person fails.
         /// </summary>
         public Boolean SuccessfulInit;
 
@@ -68,6 +68,7 @@ namespace CoreLogic.Helpers
             returnFaceCompare.participantId = _participantId.ToString();
             returnFaceCompare.fsClient = new FaceServiceClient("YOUR_FACE_API_KEY", "https://eastus2.api.cognitive.microsoft.com/face/v1.0/");
             returnFaceCompare.coreFile = p_coreFile;
+            returnFaceCompare.SuccessfulInit = true;
             try
             {
                 await returnFaceCompare.fsClient.CreatePersonGroupAsync(returnFaceCompare.participantId, "Identity Testing");
@@ -78,8 +79,7 @@ namespace CoreLogic.Helpers
             }
             try
             {
-                // If this fails personMe stays null, and later comparisons and cleanup will throw
-                // when reading PersonId.
+                // If this fails personMe stays null.
                 var personResult = await returnFaceCompare.fsClient.CreatePersonAsync(returnFaceCompare.participantId, "Me");
                 returnFaceCompare.personMe = personResult;
             }
@@ -87,8 +87,6 @@ namespace CoreLogic.Helpers
             {
                 returnFaceCompare.SuccessfulInit = false;
             }
-            // Overwrites the false set by either catch above.
-            returnFaceCompare.SuccessfulInit = true;
             return returnFaceCompare;
         }
 
@@ -116,12 +114,12 @@ namespace CoreLogic.Helpers
                 //call the remote ML service to detect faces
                 try
                 {
-                    // A service error leaves faceRes null, which the next block treats the same as
-                    // no face found.
+                    // A service error says nothing of the face, so the result is unknown.
                     faceRes = await fsClient.DetectAsync(ms);
                 }
                 catch (FaceAPIException)
                 {
+                    return (coreFaceCompareResults.unknown, -1.0);
                 }
             }
 
@@ -137,6 +135,11 @@ namespace CoreLogic.Helpers
 
             if (haveFace)
             {
+                // Without the person, created at init, there is no one to add the face to.
+                if (personMe == null)
+                {
+                    return (coreFaceCompareResults.baselineFaceNotAdded, -6.0);
+                }
                 // A fresh stream is opened because the one used for detection was read to its end
                 // and disposed.
                 using (MemoryStream ms = coreFile.GetFileMemoryStream(picturePath1))
@@ -230,7 +233,10 @@ namespace CoreLogic.Helpers
         public async Task ClearOutServerValues()
         {
             //Delete your group and person
-            await fsClient.DeletePersonAsync(participantId, personMe.PersonId);
+            if (personMe != null)
+            {
+                await fsClient.DeletePersonAsync(participantId, personMe.PersonId);
+            }
             await fsClient.DeletePersonGroupAsync(participantId);
         }
 

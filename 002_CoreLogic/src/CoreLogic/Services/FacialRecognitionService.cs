@@ -97,7 +97,7 @@ namespace CoreLogic.Services
                                     ScheduledEventAltId = photo.ScheduledEventAltId,
                                     ParticipantResponseAltId = photo.ParticipantResponseAltId,
                                     ModifiedDate = DateTime.UtcNow,
-                                    LocalOffsetMinutes = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes
+                                    LocalOffsetMinutes = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes)
                                 });
                             }
                         }
