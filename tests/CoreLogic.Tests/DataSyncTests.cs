@@ -121,6 +121,27 @@ namespace CoreLogic.Tests
         }
 
         [Fact]
+        public async Task AFileThatFailsToDownloadFailsTheSyncAndArrivesWithTheNextOne()
+        {
+            var (server, bridge, db) = await AsParticipant();
+            Assert.True(await new DataSyncService(bridge).SyncData(StudyContentAndParticipant));
+            // Files other tests made on the phone have no bytes in this phone's folder.
+            await db.PurgeTable<FileStorage>();
+            var files = new List<Type> { typeof(DataSyncService.FileSyncElement) };
+            var file = new FileStorage { GUID = Guid.NewGuid(), FileName = "diary-5.txt", Extension = ".txt", CreatedDate = DateTime.UtcNow, ModifiedDate = DateTime.UtcNow };
+            file.FileStorageRelationships.Add(new FileStorageRelationship { AltId = Guid.NewGuid(), FileGUID = file.GUID, ParticipantId = 5, CreatedDate = DateTime.UtcNow, ModifiedDate = DateTime.UtcNow });
+            server.Upsert("FileStorage", JObject.FromObject(file));
+
+            // The server has the record but not yet the file's bytes.
+            Assert.False(await new DataSyncService(bridge).SyncData(files));
+            Assert.Null(bridge.fileSystem.GetPath(file.FileName));
+
+            server.PutFile(file.GUID.ToString(), new byte[] { 1, 2, 3 });
+            Assert.True(await new DataSyncService(bridge).SyncData(files));
+            Assert.Equal(new byte[] { 1, 2, 3 }, System.IO.File.ReadAllBytes(bridge.fileSystem.GetPath(file.FileName)));
+        }
+
+        [Fact]
         public async Task SyncWithTheServerDownReturnsFalse()
         {
             await StudyServerHost.Stop();

@@ -783,8 +783,6 @@ namespace CoreLogic.Services
                 var newFromServer = ServerValue.Except(intersection.Select(i => i.sv)).ToList();
                 var newFromPhone = PhoneValue.Where(x => x.Id == 0 && x.ModifiedDate < SyncTime).Except(intersection.Select(i => i.pv)).ToList();
 
-                await CoreContext.InsertDbCollection(newFromServer);
-
                 foreach (var file in newFromPhone)
                 {
                     // Each new phone file is uploaded one at a time from its local path, and the
@@ -822,70 +820,66 @@ namespace CoreLogic.Services
                 var fileRelationshipsForPhone = updatesForPhone.SelectMany(x => x.FileStorageRelationships).ToList();
                 var fileTagAssignmentsForPhone = updatesForPhone.SelectMany(y => y.FileTagAssignments).ToList();
 
+                var t1List = new List<Task>();
+
+                // Downloads run in parallel; each continuation's store task is awaited through
+                // the unwrapped continuation.
+                foreach (var fs in newFromServer)
+                {
+                    await SyncMaxOutboundThreadsSemaphore.WaitAsync();
+                    try
+                    {
+                        var t1 = WebServiceContext.DownloadFile(fs);
+                        t1List.Add(t1);
+                        var t2 = t1.ContinueWith((result) =>
+                        {
+                            // A download that returns null, or a store that fails, fails the
+                            // sync before the file's row is written, so the next sync
+                            // downloads the file again.
+                            if (result != null && result.Result != null)
+                            {
+                                return _fileSystem.StoreFileAsync(result.Result, fs.FileName);
+                            }
+                            throw new Exception($"File {fs.GUID} was not downloaded.");
+                        }).Unwrap();
+                        t1List.Add(t2);
+                    }
+                    finally
+                    {
+                        SyncMaxOutboundThreadsSemaphore.Release();
+                    }
+                }
+
+                foreach (var fs in updatesForPhone)
+                {
+                    await SyncMaxOutboundThreadsSemaphore.WaitAsync();
+                    try
+                    {
+                        var t1 = WebServiceContext.DownloadFile(fs);
+                        t1List.Add(t1);
+                        var t2 = t1.ContinueWith((result) =>
+                        {
+                            if (result != null && result.Result != null)
+                            {
+                                return _fileSystem.StoreFileAsync(result.Result, fs.FileName);
+                            }
+                            throw new Exception($"File {fs.GUID} was not downloaded.");
+                        }).Unwrap();
+
+                        t1List.Add(t2);
+                    }
+                    finally
+                    {
+                        SyncMaxOutboundThreadsSemaphore.Release();
+                    }
+                }
+
+                await Task.WhenAll(t1List);
+
+                await CoreContext.InsertDbCollection(newFromServer);
                 await CoreContext.UpdateDbCollection(updatesForPhone);
                 await CoreContext.UpdateDbCollection(fileRelationshipsForPhone);
                 await CoreContext.UpdateDbCollection(fileTagAssignmentsForPhone);
-
-                try
-                {
-                    var t1List = new List<Task>();
-
-                    // Downloads run in parallel. t1List grows from inside the continuations, so a
-                    // store task added after WhenAll has taken its snapshot is not awaited.
-                    foreach (var fs in newFromServer)
-                    {
-                        await SyncMaxOutboundThreadsSemaphore.WaitAsync();
-                        try
-                        {
-                            var t1 = WebServiceContext.DownloadFile(fs);
-                            t1List.Add(t1);
-                            var t2 = t1.ContinueWith((result) =>
-                            {
-                                // A download that returns null, or a continuation whose task
-                                // faulted, skips storing the file. Any exception thrown here is
-                                // swallowed by the catch at line 812, so a failed download does
-                                // not fail the sync.
-                                if (result != null && result.Result != null)
-                                {
-                                    var t3 = _fileSystem.StoreFileAsync(result.Result, fs.FileName);
-                                    t1List.Add(t3);
-                                }
-                            });
-                            t1List.Add(t2);
-                        }
-                        finally
-                        {
-                            SyncMaxOutboundThreadsSemaphore.Release();
-                        }
-                    }
-
-                    foreach (var fs in updatesForPhone)
-                    {
-                        await SyncMaxOutboundThreadsSemaphore.WaitAsync();
-                        try
-                        {
-                            var t1 = WebServiceContext.DownloadFile(fs);
-                            t1List.Add(t1);
-                            var t2 = t1.ContinueWith((result) =>
-                            {
-                                if (result != null && result.Result != null)
-                                {
-                                    var t3 = _fileSystem.StoreFileAsync(result.Result, fs.FileName);
-                                    t1List.Add(t3);
-                                }
-                            });
-
-                            t1List.Add(t2);
-                        }
-                        finally
-                        {
-                            SyncMaxOutboundThreadsSemaphore.Release();
-                        }
-                    }
-
-                    await Task.WhenAll(t1List);
-                }
-                catch (Exception) { }
 
                 foreach (var fs in updatesForServer)
                 {
