@@ -1555,11 +1555,7 @@ namespace CoreLogic.Services
 
             protected override async Task<List<Participant>> UpdateToServer(List<Participant> values)
             {
-                // Only the first participant is posted. A batch always comes back as a
-                // single-element list.
-                var value = await WebServiceContext.PostParticipant(values.First());
-
-                return new List<Participant>() { value };
+                return (await Task.WhenAll(values.Select(value => WebServiceContext.PostParticipant(value)))).ToList();
             }
         }
 
