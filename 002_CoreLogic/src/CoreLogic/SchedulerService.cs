@@ -76,7 +76,7 @@ namespace CoreLogic
                             AltId = Guid.NewGuid().ToString(),
                             IsActive = true,
                             ModifiedDate = scheduleTime,
-                            StartLocalOffsetMinutes = (int)(DateTime.Now - scheduleTime).TotalMinutes,
+                            StartLocalOffsetMinutes = (int)(scheduleTime.ToLocalTime() - scheduleTime).TotalMinutes,
                             ParticipantId = participantId,
                             StageId = firstStudyStage.Id,
                             StartDate = scheduleTime
@@ -907,6 +907,7 @@ namespace CoreLogic
                     {
                         p_schedulerService.ScheduleEvent(eventItem);
                     });
+                    currentCoreScheduleSettingValue.LastScheduledDate = currentCoreScheduleSettingValue.MaxScheduleDate;
                     if (noContext)
                     {
                         await db.EditCoreSetting<ScheduledEventSetting>(CoreSettingEnum.Scheduled_Event, currentCoreScheduleSettingValue);
@@ -932,7 +933,7 @@ namespace CoreLogic
                                     AltId = raItem.AltId,
                                     ModifiedDate = DateTime.UtcNow,
                                     ParticipantId = participantId,
-                                    LocalOffsetMinutes = (int)(DateTime.Now - DateTime.UtcNow).TotalMinutes,
+                                    LocalOffsetMinutes = (int)Math.Round((DateTime.Now - DateTime.UtcNow).TotalMinutes),
                                     EventScheduleId = repeatingEventSchedule.Id,
                                     ScheduledTime = raItem.ScheduledTime.ToLocalTime().AddMilliseconds(i * sensorReadSetting.SensorReadSpeedInMS),
                                 };
