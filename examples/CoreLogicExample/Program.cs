@@ -1,4 +1,4 @@
-// Example caller of 002_CoreLogic, the study app's shared logic: it hands in the platform services
+// Example caller of CoreLogic, the study app's shared logic: it hands in the platform services
 // through CoreOSBridge, points CoreLogic at the study server stand-in (started here on a free port,
 // unless CORE_BASE_URL names one already running), signs in as the sample admin user, lists and
 // selects a study, chooses its participant and syncs, runs the stage check and plans the alarms,

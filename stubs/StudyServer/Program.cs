@@ -1,4 +1,4 @@
-// Stand-in for the study server that 002_CoreLogic's WebServiceContext talks to (the real one can't
+// Stand-in for the study server that CoreLogic's WebServiceContext talks to (the real one can't
 // be had): the routes of EnvironmentConstants that the client calls, on the framework's own server
 // on 127.0.0.1. It stores what the phone posts and answers GETs from what it holds.
 using System.Collections.Generic;

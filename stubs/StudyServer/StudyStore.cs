@@ -1,4 +1,4 @@
-// Stand-in for the study server that 002_CoreLogic's WebServiceContext talks to (the real one can't
+// Stand-in for the study server that CoreLogic's WebServiceContext talks to (the real one can't
 // be had): the rows the server holds, by table, seeded from a JSON file and changed by what the
 // phone posts.
 using System;
