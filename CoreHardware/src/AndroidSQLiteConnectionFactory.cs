@@ -25,11 +25,11 @@ namespace CoreHardware
 
         public ISQLite3Provider GetProvider() 
         {
-            ISQLite3Provider sqlcp = new SQLite3Provider_sqlite3mc();
-            raw.SetProvider(sqlcp);
+            ISQLite3Provider provider = new SQLite3Provider_sqlite3mc();
+            raw.SetProvider(provider);
             Batteries_V2.Init();
 
-            return sqlcp;
+            return provider;
         }
 
         async Task<string> ICoreDBInfo.GetDBKey() 

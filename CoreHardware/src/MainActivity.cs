@@ -63,7 +63,7 @@ namespace CoreHardware
             }
 
             var wearButton = FindViewById<Button>(Resource.Id.buttonToWearable);
-            wearButton.Click += (object e, EventArgs s) =>
+            wearButton.Click += (object sender, EventArgs e) =>
             {
                 StartActivity(typeof(AndroidWearActivity));
             };
@@ -145,11 +145,10 @@ namespace CoreHardware
         private void ScheduleDailyLaunch()
         {
             AlarmManager alarmManager = AlarmManager.FromContext(Application.Context);
-            Intent intent = new Intent(Application.Context, typeof(MainActivity)).AddFlags(default(ActivityFlags));
-            intent.AddFlags(default(ActivityFlags));
+            Intent intent = new Intent(Application.Context, typeof(MainActivity));
             intent.PutExtra(LaunchedFromAlarm, true);
             PendingIntent pendingIntent = PendingIntent.GetActivity(Application.Context, 1, intent, PendingIntentFlags.UpdateCurrent);
-            double triggerTime = (DateTime.Today.AddDays(1)).ToUniversalTime().Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds;
+            double triggerTime = DateTime.Today.AddDays(1).ToUniversalTime().Subtract(DateTime.UnixEpoch).TotalMilliseconds;
 
             alarmManager.SetExact(AlarmType.RtcWakeup, (long)triggerTime, pendingIntent);
         }

@@ -30,7 +30,7 @@ namespace CoreHardware
     {
         private Dictionary<Device, CoreDeviceHandler> CoreDevices = new Dictionary<Device, CoreDeviceHandler>();
         private SemaphoreSlim SensorReadingSemaphoreSlim = new SemaphoreSlim(1, 1);
-        SemaphoreSlim coredDevicesSempahpore = new SemaphoreSlim(1, 1);
+        SemaphoreSlim coreDevicesSemaphore = new SemaphoreSlim(1, 1);
         private CoreDBContext db;
 
         public const int SERVICE_RUNNING_NOTIFICATION_ID = 105167;
@@ -66,7 +66,7 @@ namespace CoreHardware
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            var task = Task.Run(async () => await StartReadSensorService(intent, flags, startId));
+            Task.Run(async () => await StartReadSensorService(intent, flags, startId));
             return StartCommandResult.NotSticky;
         }
 
@@ -94,7 +94,7 @@ namespace CoreHardware
                 foreach (var newSensorReading in newSensorReadingList)
                 {
                     await BindDevice(newSensorReading.Device);
-                    await CoreDevices[newSensorReading.Device].CoreDeviceSemaphor.WaitAsync();
+                    await CoreDevices[newSensorReading.Device].CoreDeviceSemaphore.WaitAsync();
                     if (!CoreDevices[newSensorReading.Device].SensorReadList.ContainsKey(newSensorReading.SensorType))
                     {
                         CoreDevices[newSensorReading.Device].SensorReadList.Add(newSensorReading.SensorType, new Queue<BelnovelSensorReading>());
@@ -103,7 +103,7 @@ namespace CoreHardware
                     {
                         CoreDevices[newSensorReading.Device].SensorReadList[newSensorReading.SensorType].Enqueue(newSensorReading);
                     }
-                    CoreDevices[newSensorReading.Device].CoreDeviceSemaphor.Release();
+                    CoreDevices[newSensorReading.Device].CoreDeviceSemaphore.Release();
 
                     var connected = await ModifyDeviceConnection(newSensorReading.Device, true);
                     if (connected)
@@ -130,7 +130,7 @@ namespace CoreHardware
         {
             if (!CoreDevices.ContainsKey(device))
             {
-                await coredDevicesSempahpore.WaitAsync();
+                await coreDevicesSemaphore.WaitAsync();
                 try
                 {
                     switch (device)
@@ -141,7 +141,7 @@ namespace CoreHardware
                 }
                 finally
                 {
-                    coredDevicesSempahpore.Release();
+                    coreDevicesSemaphore.Release();
                 }
                 CoreDevices[device].SensorReadList = new Dictionary<Sensor, Queue<BelnovelSensorReading>>();
                 CoreDevices[device].SensorReadCount = new Dictionary<Sensor, int>();
@@ -159,7 +159,7 @@ namespace CoreHardware
             SensorLog.Send(this.ApplicationContext, "ReadSensorService OnDestroy");
         }
 
-        private async void NeedsUnbinding(object sender, EventReadingHandlertArgs args)
+        private async void NeedsUnbinding(object sender, EventReadingHandlerArgs args)
         {
             await StopOngoingReadings(args.Device);
         }
@@ -187,9 +187,9 @@ namespace CoreHardware
                 while (deviceIndex >= 0)
                 {
                     Device device = deviceKeys[deviceIndex];
-                    foreach (var senorType in CoreDevices[device].SensorReadList)
+                    foreach (var sensorReads in CoreDevices[device].SensorReadList)
                     {
-                        await CoreDevices[device].SensorOnOff(senorType.Key, false);
+                        await CoreDevices[device].SensorOnOff(sensorReads.Key, false);
                     }
 
                     ModifyDeviceEventBindings(device, false);
@@ -219,14 +219,14 @@ namespace CoreHardware
             }
         }
 
-        private async void NewReadingEvent(object sender, EventReadingHandlertArgs args)
+        private async void NewReadingEvent(object sender, EventReadingHandlerArgs args)
         {
             if (args.BaseReadingConfig.CacheLocal)
             {
                 var newSensorReadingList = new List<EventReading>();
                 foreach(var newSensorReading in args.SensorReadingList)
                 {
-                    EventReading newSensorReadingPortable = new EventReading()
+                    EventReading newEventReading = new EventReading()
                     {
                         AltId = Guid.NewGuid().ToString(),
                         ReadingType = $"{args.BaseReadingConfig.Device}" + "," + $"{args.BaseReadingConfig.SensorType}",
@@ -234,7 +234,7 @@ namespace CoreHardware
                         ScheduledEventAltId = args.BaseReadingConfig.ScheduledEventAltId,
                         ModifiedDate = newSensorReading.Value
                     };
-                    newSensorReadingList.Add(newSensorReadingPortable);
+                    newSensorReadingList.Add(newEventReading);
                 }
                 if (db == null)
                 {

@@ -27,12 +27,12 @@ namespace CoreHardware
             if (intent.HasExtra("ExtraSensorReading"))
             {
                 var serializedSensorReadingList = intent.GetStringExtra("ExtraSensorReading"); 
-                var serivceIntent = new Intent(context, typeof(ReadSensorService))
+                var serviceIntent = new Intent(context, typeof(ReadSensorService))
                     .AddFlags(ActivityFlags.NewTask)
                     .PutExtra("ExtraSensorReading", serializedSensorReadingList);
 
 
-                PendingIntent pendingIntent = PendingIntent.GetService(Android.App.Application.Context, serializedSensorReadingList.GetHashCode(), serivceIntent, PendingIntentFlags.UpdateCurrent);
+                PendingIntent pendingIntent = PendingIntent.GetService(Android.App.Application.Context, serializedSensorReadingList.GetHashCode(), serviceIntent, PendingIntentFlags.UpdateCurrent);
                 AlarmManager alarmManager = AlarmManager.FromContext(Android.App.Application.Context);
                 alarmManager.Set(AlarmType.RtcWakeup, Java.Lang.JavaSystem.CurrentTimeMillis(), pendingIntent);
 

@@ -36,10 +36,10 @@ namespace CoreHardware.CoreSensor
         private readonly GoogleApiClient GoogleApiClient;
 
         /// <summary>
-        /// Despite the name, OnConnected stores the first connected node other than the local one,
-        /// and messages are sent to it.
+        /// The first connected node other than the local one, stored by OnConnected; messages are
+        /// sent to it.
         /// </summary>
-        private INode localNode;
+        private INode remoteNode;
 
         private readonly Context context;
 
@@ -50,7 +50,7 @@ namespace CoreHardware.CoreSensor
         /// Maps an Android SensorType id sent by the watch to the app's Sensor value; both outgoing
         /// paths and incoming data are matched through it.
         /// </summary>
-        private readonly Dictionary<SensorType, Sensor> belnovelToAndroidMapping;
+        private readonly Dictionary<SensorType, Sensor> androidToBelnovelMapping;
 
         public override bool UnbindDeviceOnFinishReading => false;
 
@@ -77,7 +77,7 @@ namespace CoreHardware.CoreSensor
                     .AddConnectionCallbacks(this)
                     .Build();
 
-            belnovelToAndroidMapping = new Dictionary<SensorType, Sensor>
+            androidToBelnovelMapping = new Dictionary<SensorType, Sensor>
             {
                 { SensorType.Accelerometer, Sensor.Accelerometer },
                 { SensorType.AmbientTemperature, Sensor.AmbientTemperature },
@@ -141,12 +141,8 @@ namespace CoreHardware.CoreSensor
 
         public async Task<string> GetDeviceName()
         {
-            var NodeResult = await WearableClass.NodeApi.GetLocalNodeAsync(GoogleApiClient);
-            var nodeId = NodeResult.Node.Id;
-
-            var displayName = NodeResult.Node.DisplayName;
-
-            return nodeId;
+            var nodeResult = await WearableClass.NodeApi.GetLocalNodeAsync(GoogleApiClient);
+            return nodeResult.Node.Id;
         }
 
         public override void AddBindings()
@@ -174,9 +170,9 @@ namespace CoreHardware.CoreSensor
 
             if (!GoogleApiClient.IsConnected)
             {
-                var Result = GoogleApiClient.BlockingConnect(30, TimeUnit.Seconds);
+                var result = GoogleApiClient.BlockingConnect(30, TimeUnit.Seconds);
 
-                if (Result.IsSuccess)
+                if (result.IsSuccess)
                 {
                     SensorLog.Send(context, "AndroidWearDevice Connect", LogType.Debug);
                     return ConnectionStatus.NewlyConnected;
@@ -208,7 +204,7 @@ namespace CoreHardware.CoreSensor
             SensorLog.Send(context, "AndroidWearDevice OnConnectionSuspended", LogType.Debug);
             // Clearing the node makes sendQueuedMessages return early, so commands stay queued
             // until OnConnected finds a node again.
-            AndroidWearDeviceInstance.localNode = null;
+            AndroidWearDeviceInstance.remoteNode = null;
         }
 
         /// <summary>
@@ -222,16 +218,14 @@ namespace CoreHardware.CoreSensor
             await WearableClass.DataApi.AddListenerAsync(GoogleApiClient, this);
             await WearableClass.MessageApi.AddListenerAsync(GoogleApiClient, this);
             await Task.Delay(TimeSpan.FromSeconds(10));
-            var AllNodes = await WearableClass.NodeApi.GetConnectedNodesAsync(GoogleApiClient);
+            var allNodes = await WearableClass.NodeApi.GetConnectedNodesAsync(GoogleApiClient);
 
-            var local = await WearableClass.NodeApi.GetLocalNodeAsync(GoogleApiClient);
-            //we store the localnode here so we can send sensor on/off information to the wear device
-            var localNodeResult = local;
-            var remoteNodes = AllNodes.Nodes.Where(x => x.Id != localNodeResult.Node.Id);
+            var localNodeResult = await WearableClass.NodeApi.GetLocalNodeAsync(GoogleApiClient);
+            var remoteNodes = allNodes.Nodes.Where(x => x.Id != localNodeResult.Node.Id);
 
             if (remoteNodes.Any())
             {
-                localNode = remoteNodes.First();
+                remoteNode = remoteNodes.First();
             }
 
             await sendQueuedMessages();
@@ -246,7 +240,7 @@ namespace CoreHardware.CoreSensor
         private async Task sendQueuedMessages()
         {
             // Read once, as OnConnectionSuspended may clear the field while a send is awaited.
-            var node = localNode;
+            var node = remoteNode;
             if (node == null)
             {
                 return;
@@ -263,7 +257,7 @@ namespace CoreHardware.CoreSensor
                     {
                         // Finds the Android SensorType id whose path is sent to the watch; sensors
                         // with no mapping are dropped from the queue.
-                        var remappedSensorName = belnovelToAndroidMapping.Where(x => x.Value == peekedSensorVal.Key);
+                        var remappedSensorName = androidToBelnovelMapping.Where(x => x.Value == peekedSensorVal.Key);
                         if (remappedSensorName.Any())
                         {
                             Android.Gms.Wearable.IMessageApiSendMessageResult result;
@@ -290,7 +284,7 @@ namespace CoreHardware.CoreSensor
                             // the next call.
                             if (result.Status.IsSuccess)
                             {
-                                sensorOnOffQueue.TryDequeue(out KeyValuePair<Sensor, bool> dequeuedSensorval);
+                                sensorOnOffQueue.TryDequeue(out _);
                             }
                             else
                             {
@@ -365,30 +359,30 @@ namespace CoreHardware.CoreSensor
             {
                 // Items are frozen before the buffer is released, since the buffer's items are not
                 // valid after Release.
-                IList foo = FreezableUtils.FreezeIterable(dataEvents);
+                IList frozenEvents = FreezableUtils.FreezeIterable(dataEvents);
                 dataEvents.Release();
-                foreach (Java.Lang.Object item in foo)
+                foreach (Java.Lang.Object item in frozenEvents)
                 {
                     var ev = item.JavaCast<IDataEvent>();
                     if (ev.Type == DataEvent.TypeChanged)
                     {
-                        var item2 = ev.DataItem;
+                        var dataItem = ev.DataItem;
 
-                        var uridata = item2.Uri;
+                        var uri = dataItem.Uri;
 
-                        if (uridata.Path.StartsWith("/sensors/"))
+                        if (uri.Path.StartsWith("/sensors/"))
                         {
                             //get the sensor reason we get this is to know which sensor (they all trigger the same DataPath event)
-                            SensorType sensorType = (SensorType)(int.Parse(uridata.LastPathSegment));
+                            SensorType sensorType = (SensorType)(int.Parse(uri.LastPathSegment));
 
                             SensorLog.Send(context, "AndroidWearDevice OnDataChanged " + sensorType.GetEnumName(), LogType.Debug);
 
-                            if (belnovelToAndroidMapping.ContainsKey(sensorType))
+                            if (androidToBelnovelMapping.ContainsKey(sensorType))
                             {
-                                DataMapItem dataMapItem = DataMapItem.FromDataItem(item2);
+                                DataMapItem dataMapItem = DataMapItem.FromDataItem(dataItem);
                                 DataMap map = dataMapItem.DataMap;
 
-                                await unpackSensorData(belnovelToAndroidMapping[sensorType], map);
+                                await unpackSensorData(androidToBelnovelMapping[sensorType], map);
                             }
                         }
                     }

@@ -12,7 +12,7 @@ using Xamarin.Essentials;
 
 namespace CoreHardware.CoreSensor
 {
-    public delegate void EventReadingHandler(object sender, EventReadingHandlertArgs args);
+    public delegate void EventReadingHandler(object sender, EventReadingHandlerArgs args);
     /// <summary>
     /// Base for a device that collects sensor readings; CheckAndLaunchReadingEvent batches incoming
     /// readings against a per-sensor queue of read configs and raises events.
@@ -27,7 +27,7 @@ namespace CoreHardware.CoreSensor
         /// Guards the three dictionaries below; CheckAndLaunchReadingEvent holds it for its whole
         /// run, so only one reading is processed at a time.
         /// </summary>
-        public SemaphoreSlim CoreDeviceSemaphor = new SemaphoreSlim(1, 1);
+        public SemaphoreSlim CoreDeviceSemaphore = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Per sensor, the read configs still waiting; the head of the queue is the one being
@@ -64,7 +64,7 @@ namespace CoreHardware.CoreSensor
                 return;
             }
 
-            await CoreDeviceSemaphor.WaitAsync();
+            await CoreDeviceSemaphore.WaitAsync();
             try
             {
                 BelnovelSensorReading currentReadConfig = null;
@@ -143,7 +143,7 @@ namespace CoreHardware.CoreSensor
                         // The list passed is the same one cleared just after, so handlers must
                         // copy it if they keep it past the call.
                         NewReadingEvent?.Invoke(new object(),
-                            new EventReadingHandlertArgs(ThisDevice,
+                            new EventReadingHandlerArgs(ThisDevice,
                                                         sensor,
                                                         QueuedSensorReadings[sensor],
                                                         currentReadConfig));
@@ -160,7 +160,7 @@ namespace CoreHardware.CoreSensor
                     if (UnbindDeviceOnFinishReading)
                     {
                         NeedsUnbinding?.Invoke(new object(),
-                                                        new EventReadingHandlertArgs(ThisDevice,
+                                                        new EventReadingHandlerArgs(ThisDevice,
                                                         sensor,
                                                         null,
                                                         null));
@@ -175,7 +175,7 @@ namespace CoreHardware.CoreSensor
             }
             finally
             {
-                CoreDeviceSemaphor.Release();
+                CoreDeviceSemaphore.Release();
             }
 
         }

@@ -8,7 +8,7 @@ namespace CoreHardware.CoreSensor
     /// <summary>
     /// Event payload for a batch of readings; for NeedsUnbinding the list and config are null.
     /// </summary>
-    public class EventReadingHandlertArgs : EventArgs
+    public class EventReadingHandlerArgs : EventArgs
     {
         public Device Device { get; set; }
 
@@ -21,7 +21,7 @@ namespace CoreHardware.CoreSensor
 
         public BelnovelSensorReading BaseReadingConfig { get; set; }
 
-        public EventReadingHandlertArgs(Device device, 
+        public EventReadingHandlerArgs(Device device, 
                                         Sensor sensor, 
                                         List<KeyValuePair<string, DateTime>> sensorReadingList, 
                                         BelnovelSensorReading baseReadingConfig)
