@@ -73,14 +73,14 @@ namespace WelveDex
         {
             // The loop stops while no phone node is known, which leaves messages queued until a
             // later call finds one.
-            while (phoneListenerNode != null && !pendingTestMessages.IsEmpty && pendingTestMessages.TryDequeue(out var result))
+            while (phoneListenerNode != null && !pendingTestMessages.IsEmpty && pendingTestMessages.TryDequeue(out var message))
             {
                 // A message is dequeued before this check, so it is dropped if the connection
                 // cannot be restored.
                 if (validateConnection())
                 {
-                    var sendMessageResult = await WearableClass.MessageApi.SendMessageAsync(
-                        googleApiClient, phoneListenerNode.Id, "/testmessage", Encoding.ASCII.GetBytes(result));
+                    await WearableClass.MessageApi.SendMessageAsync(
+                        googleApiClient, phoneListenerNode.Id, "/testmessage", Encoding.ASCII.GetBytes(message));
 
                 }
             }
@@ -92,7 +92,7 @@ namespace WelveDex
         /// </summary>
         private async Task SendSensorDataInBackground(int sensorType, int accuracy, long timestamp, float[] values)
         {
-            var request = PutDataMapRequest.Create("/sensors/" + sensorType);;
+            var request = PutDataMapRequest.Create("/sensors/" + sensorType);
             request.DataMap.PutInt(DataMapKeys.ACCURACY, accuracy);
             request.DataMap.PutLong(DataMapKeys.TIMESTAMP, timestamp);
             request.DataMap.PutFloatArray(DataMapKeys.VALUES, values);

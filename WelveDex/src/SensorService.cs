@@ -23,7 +23,7 @@ namespace WelveDex
     {
         private readonly ConcurrentDictionary<SensorType, Sensor> SensorDict = new ConcurrentDictionary<SensorType, Sensor>();
         private SensorManager mSensorManager;
-        private SemaphoreSlim CoreDeviceSemaphor = new SemaphoreSlim(1, 1);
+        private SemaphoreSlim CoreDeviceSemaphore = new SemaphoreSlim(1, 1);
         private DeviceClient client;
 
         public override void OnCreate()
@@ -44,7 +44,7 @@ namespace WelveDex
                     // A missing type falls back to Accelerometer, but HasExtra above already
                     // requires one.
                     var sensorType = (SensorType) intent.GetIntExtra(AndroidWearConstants.SensorTypeExtra, (int)SensorType.Accelerometer);
-                    startMeasurementAsync(sensorType, startSensor);
+                    startMeasurement(sensorType, startSensor);
                 }
             }
 
@@ -56,7 +56,7 @@ namespace WelveDex
         {
             base.OnDestroy();
             // Stops every registered sensor so no listener outlives the service.
-            startMeasurementAsync(SensorType.All, false);
+            startMeasurement(SensorType.All, false);
         }
 
         public override IBinder OnBind(Intent intent)
@@ -64,10 +64,10 @@ namespace WelveDex
             return null;
         }
 
-        protected void startMeasurementAsync(SensorType sensorType, bool startSensor)
+        protected void startMeasurement(SensorType sensorType, bool startSensor)
         {
-            // Blocks the calling thread, usually the main thread, despite the Async name.
-            CoreDeviceSemaphor.Wait();
+            // Blocks the calling thread, usually the main thread.
+            CoreDeviceSemaphore.Wait();
             try
             {
                 mSensorManager = (SensorManager)GetSystemService(Context.SensorService);
@@ -113,7 +113,7 @@ namespace WelveDex
             }
             finally
             {
-                CoreDeviceSemaphor.Release();
+                CoreDeviceSemaphore.Release();
             }
             return;
         }
