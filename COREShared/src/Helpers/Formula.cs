@@ -82,7 +82,7 @@ namespace COREShared.Helpers
 
             if (regexVarMatch.Groups.Count == 12)
             {
-                r.IsMinMaxOrLast = regexVarMatch.Groups[1].Success; ;
+                r.IsMinMaxOrLast = regexVarMatch.Groups[1].Success;
                 if (r.IsMinMaxOrLast)
                 {
                     r.MinOrMaxStr = regexVarMatch.Groups[1].Value;
@@ -280,7 +280,7 @@ namespace COREShared.Helpers
                     {
                         return d.ToLocalTime().ToString(formatString);
                     }
-                    catch (FormatException e)
+                    catch (FormatException)
                     {
                         return string.Empty;
                     }
@@ -361,18 +361,18 @@ namespace COREShared.Helpers
         /// nonMatchingFields, so the remaining logic can still run. Matching is substring-based, so
         /// a name can also hit longer names that contain it.
         /// </summary>
-        public static LogicalExpression ConfirmExpression(LogicalExpression p_iterateExpression, List<string> nonMatchingFields, bool replaceMatchingFieldsWIthFalse = false)
+        public static LogicalExpression ConfirmExpression(LogicalExpression p_iterateExpression, List<string> nonMatchingFields, bool replaceMatchingFieldsWithFalse = false)
         {
             if (p_iterateExpression is UnaryExpression)
             {
-                UnaryExpression unaryExper = (UnaryExpression)p_iterateExpression;
-                if (nonMatchingFields.Any(nmf => unaryExper.ToString().Contains(nmf)))
+                UnaryExpression unaryExpression = (UnaryExpression)p_iterateExpression;
+                if (nonMatchingFields.Any(nmf => unaryExpression.ToString().Contains(nmf)))
                 {
-                    // A negated term becomes a constant. With replaceMatchingFieldsWIthFalse true,
+                    // A negated term becomes a constant. With replaceMatchingFieldsWithFalse true,
                     // the negation yields 0, otherwise 1.
-                    if (unaryExper.Type == UnaryExpressionType.Not || unaryExper.Type == UnaryExpressionType.BitwiseNot)
+                    if (unaryExpression.Type == UnaryExpressionType.Not || unaryExpression.Type == UnaryExpressionType.BitwiseNot)
                     {
-                        if (replaceMatchingFieldsWIthFalse)
+                        if (replaceMatchingFieldsWithFalse)
                         {
                             return Expression.Compile("0", false);
                         }
@@ -381,11 +381,11 @@ namespace COREShared.Helpers
                             return Expression.Compile("1", false);
                         }
                     }
-                    return unaryExper;
+                    return unaryExpression;
                 }
                 else
                 {
-                    return unaryExper;
+                    return unaryExpression;
                 }
             }
             else if (p_iterateExpression is BinaryExpression)
@@ -393,8 +393,8 @@ namespace COREShared.Helpers
                 BinaryExpression iterateExpression = (BinaryExpression)p_iterateExpression;
                 if (iterateExpression.Type == BinaryExpressionType.And || iterateExpression.Type == BinaryExpressionType.Or)
                 {
-                    var leftExpression = ConfirmExpression(iterateExpression.LeftExpression, nonMatchingFields, replaceMatchingFieldsWIthFalse);
-                    var rightExpression = ConfirmExpression(iterateExpression.RightExpression, nonMatchingFields, replaceMatchingFieldsWIthFalse);
+                    var leftExpression = ConfirmExpression(iterateExpression.LeftExpression, nonMatchingFields, replaceMatchingFieldsWithFalse);
+                    var rightExpression = ConfirmExpression(iterateExpression.RightExpression, nonMatchingFields, replaceMatchingFieldsWithFalse);
 
                     // When one side is removed, the other side stands alone; if both are gone,
                     // null tells the caller to drop the whole term.
@@ -417,7 +417,7 @@ namespace COREShared.Helpers
                 {
                     if (nonMatchingFields.Any(nmf => iterateExpression.ToString().Contains(nmf)))
                     {
-                        if (replaceMatchingFieldsWIthFalse)
+                        if (replaceMatchingFieldsWithFalse)
                         {
                             return Expression.Compile("0", false);
                         }
@@ -586,7 +586,6 @@ namespace COREShared.Helpers
                         matches = matches.Distinct().ToList();
 
                         var newBranchingLogic = new List<string>();
-                        newBranchingLogic.Clear();
 
                         foreach (var br in branchingLogicStrings)
                         {
@@ -635,10 +634,10 @@ namespace COREShared.Helpers
                 {
                     // Terms that mention missing fields are pruned. If nothing is left, the
                     // formula becomes "1".
-                    var nullDateFormula = ConfirmExpression(Expression.Compile(expressionString, true), nonMatchingFields, replaceMissingValuesWithFalse);
-                    if (nullDateFormula != null)
+                    var prunedFormula = ConfirmExpression(Expression.Compile(expressionString, true), nonMatchingFields, replaceMissingValuesWithFalse);
+                    if (prunedFormula != null)
                     {
-                        expressionString = ToFormulaString(nullDateFormula);
+                        expressionString = ToFormulaString(prunedFormula);
                     }
                     else
                     {
