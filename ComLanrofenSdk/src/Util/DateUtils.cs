@@ -54,9 +54,8 @@ namespace Com.Lanrofen.Sdk.Util
 		{
 			const string __id = "timeSinceMidnight.(Ljava/util/Date;)J";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-			// Casting to Java.Lang.Object makes the null test a plain reference check. A null date
-			// is passed as a null Java reference.
-			__args [0] = new JniArgumentValue (((global::Java.Lang.Object) date) == null ? IntPtr.Zero : ((global::Java.Lang.Object) date).Handle);
+			// A null date is passed as a null Java reference.
+			__args [0] = new JniArgumentValue (date == null ? IntPtr.Zero : ((global::Java.Lang.Object) date).Handle);
 			var __rm = _members.StaticMethods.InvokeInt64Method (__id, __args);
 			return __rm;
 		}
@@ -68,7 +67,7 @@ namespace Com.Lanrofen.Sdk.Util
 			const string __id = "weekday.(Ljava/util/Date;)I";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 			// Same null handling as TimeSinceMidnight.
-			__args [0] = new JniArgumentValue (((global::Java.Lang.Object) date) == null ? IntPtr.Zero : ((global::Java.Lang.Object) date).Handle);
+			__args [0] = new JniArgumentValue (date == null ? IntPtr.Zero : ((global::Java.Lang.Object) date).Handle);
 			var __rm = _members.StaticMethods.InvokeInt32Method (__id, __args);
 			return __rm;
 		}}
