@@ -131,7 +131,7 @@ namespace Com.Lanrofen.Sdk
 		public virtual unsafe void GetHistory (long medicationId, global::Com.Lanrofen.Sdk.ICallback callback)
 		{
 			// The J before the callback in this signature is what separates it from the
-			// parameterless getHistory overload.
+			// callback-only getHistory overload.
 			const string __id = "getHistory.(JLcom/lanrofen/sdk/Callback;)V";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 			// The id is passed by value; zero and negative ids reach Java unchanged.
