@@ -662,7 +662,7 @@ namespace CoreLogic
                                         gpsTrackingScheduledEvent.ScheduledTime = currentDay.Date.AddMinutes(i);
                                         {
                                             gpsTrackingScheduledEvent.ScheduledTime = gpsTrackingScheduledEvent.ScheduledTime.ToUniversalTime();
-                                            if (isSensorScheduleNewTimeValid(gpsTrackingScheduledEvent.ScheduledTime))
+                                            if (isScheduledTimeValid(gpsTrackingScheduledEvent.ScheduledTime))
                                             {
                                                 //don't allow two GPS tracking events at the same time
                                                 if (!eventHasAssessments)
@@ -696,7 +696,7 @@ namespace CoreLogic
                                 {
                                     // Setting id 33 holds the sensor read pattern. Without it, a
                                     // sensor schedule produces nothing.
-                                    var eventSchedulesSettingsInterval = currentEventSchedule.EventScheduleSettings.Where(ess => ess.SettingId == 33);
+                                    var eventSchedulesSettingsInterval = currentEventSchedule.EventScheduleSettings.Where(ess => ess.SettingId == (int)COREShared.CoreValue.Setting.SensorData);
                                     if (!eventSchedulesSettingsInterval.Any()) return;
                                     var sensorReadSetting = eventSchedulesSettingsInterval.Select(ess => (SensorReadSetting)JsonConvert.DeserializeObject(ess.SettingValue, typeof(SensorReadSetting))).First();
                                     int numSensorEvents = 0;
@@ -714,7 +714,7 @@ namespace CoreLogic
                                             EventScheduleId = currentEventSchedule.Id,
                                             ScheduledTime = scheduledEvent.ScheduledTime.AddMilliseconds(i * sensorReadSetting.SensorReadSpeedInMS)
                                         };
-                                        if (isSensorScheduleNewTimeValid(sensorScheduledEvent.ScheduledTime))
+                                        if (isScheduledTimeValid(sensorScheduledEvent.ScheduledTime))
                                         {
                                             if (!eventHasAssessments)
                                             {
@@ -748,7 +748,7 @@ namespace CoreLogic
                                     break;
                                 }
                                 //only add if it is valid
-                                if (isSensorScheduleNewTimeValid(scheduledEvent.ScheduledTime))
+                                if (isScheduledTimeValid(scheduledEvent.ScheduledTime))
                                 {
                                     insertList.Add(scheduledEvent);
                                     await db.AddCoreLog(LogType.INFO, $"Fixed Event created for {scheduledEvent.ScheduledTime.ToLocalTime()}  altId: {scheduledEvent.AltId}");
@@ -784,7 +784,7 @@ namespace CoreLogic
                                     // Keeps at least RandomMinuteBuffer minutes after the previous
                                     // pick. For example, a pick at 200 with a buffer of 30 moves
                                     // the next epoch's start from 210 to 230.
-                                    if (epochNum > 1 && currMin < lastMinuteScheduled + bufferMinutes) { currMin = (int)(lastMinuteScheduled + bufferMinutes); }
+                                    if (epochNum > 1 && currMin < lastMinuteScheduled + bufferMinutes) { currMin = lastMinuteScheduled + bufferMinutes; }
                                     // Once the buffer pushes an epoch's start to its end or
                                     // beyond, this and all later epochs for the day are dropped.
                                     if (currMin > totalMinutes || currMin >= currMax) { return; }
@@ -801,7 +801,7 @@ namespace CoreLogic
                                         ScheduledTime = minTime.AddMinutes(lastMinuteScheduled)
                                     };
                                     scheduledEventRandom.ScheduledTime = scheduledEventRandom.ScheduledTime.ToUniversalTime();
-                                    if (isSensorScheduleNewTimeValid(scheduledEventRandom.ScheduledTime))
+                                    if (isScheduledTimeValid(scheduledEventRandom.ScheduledTime))
                                     {
                                         insertList.Add(scheduledEventRandom);
                                         await db.AddCoreLog(LogType.INFO, $"Random Event created for {scheduledEventRandom.ScheduledTime.ToLocalTime()}  altId: {scheduledEventRandom.AltId}");
@@ -814,7 +814,7 @@ namespace CoreLogic
 
                 // The time must lie strictly after the planning start and strictly before the
                 // stage end. Events exactly on either edge are dropped.
-                bool isSensorScheduleNewTimeValid(DateTime newSEDateTime)
+                bool isScheduledTimeValid(DateTime newSEDateTime)
                 {
                     return newSEDateTime.ToLocalTime() > startOrLastScheduleDate.ToLocalTime() && newSEDateTime.ToLocalTime() < currentStage.EndDate.Value.ToLocalTime();
                 }
@@ -828,12 +828,12 @@ namespace CoreLogic
         /// Registers alarms for events between the last registered time and one day from now. The
         /// static semaphore keeps two runs from registering the same events.
         /// </summary>
-        public async Task AddScheduledEventAlarms(ScheduledEventSetting currentCoreScheduleSettingValue, ICoreContext p_schedulerService)
+        public async Task AddScheduledEventAlarms(ScheduledEventSetting currentCoreScheduleSettingValue, ICoreContext p_coreContext)
         {
             await addSchedulesSemaphore.WaitAsync();
             try
             {
-                bool noContext = false;
+                bool noSettingPassed = false;
                 // With no setting passed in, it is loaded or created here. In that case it is also
                 // saved once alarms are registered, and only in that case.
                 if (currentCoreScheduleSettingValue == null)
@@ -849,7 +849,7 @@ namespace CoreLogic
                         };
                         await db.AddCoreSetting<ScheduledEventSetting>(CoreSettingEnum.Scheduled_Event, currentCoreScheduleSettingValue);
                     };
-                    noContext = true;
+                    noSettingPassed = true;
                 }
                 DateTime? startDate = null;
                 // When the last registration is in the past, or missing, registration restarts
@@ -905,10 +905,10 @@ namespace CoreLogic
                     var parallelOptions = new ParallelOptions { MaxDegreeOfParallelism = 3 };
                     Parallel.ForEach(currentScheduleItems, parallelOptions, eventItem =>
                     {
-                        p_schedulerService.ScheduleEvent(eventItem);
+                        p_coreContext.ScheduleEvent(eventItem);
                     });
                     currentCoreScheduleSettingValue.LastScheduledDate = currentCoreScheduleSettingValue.MaxScheduleDate;
-                    if (noContext)
+                    if (noSettingPassed)
                     {
                         await db.EditCoreSetting<ScheduledEventSetting>(CoreSettingEnum.Scheduled_Event, currentCoreScheduleSettingValue);
                     }
@@ -923,7 +923,7 @@ namespace CoreLogic
                         var repeatingEventSchedule = excludedEventSchedules.First(es => es.Id == raItem.EventScheduleId.Value);
                         if (repeatingEventSchedule.ScheduleType == "Sensor Data")
                         {
-                            var eventSchedulesSettingsInterval = repeatingEventSchedule.EventScheduleSettings.Where(ess => ess.SettingId == 33);
+                            var eventSchedulesSettingsInterval = repeatingEventSchedule.EventScheduleSettings.Where(ess => ess.SettingId == (int)COREShared.CoreValue.Setting.SensorData);
                             if (!eventSchedulesSettingsInterval.Any()) continue;
                             var sensorReadSetting = eventSchedulesSettingsInterval.Select(ess => (SensorReadSetting)JsonConvert.DeserializeObject(ess.SettingValue, typeof(SensorReadSetting))).First();
                             for (int i = 0; i < sensorReadSetting.RepeatCount; i++)
@@ -944,7 +944,7 @@ namespace CoreLogic
                                 // stored AltId is reused.
                                 if (sensorScheduledEvent.ScheduledTime >= DateTime.UtcNow)
                                 {
-                                    p_schedulerService.ScheduleEvent(sensorScheduledEvent, (int)(sensorReadSetting.SensorReadSpeedInMS / 60000));
+                                    p_coreContext.ScheduleEvent(sensorScheduledEvent, sensorReadSetting.SensorReadSpeedInMS / 60000);
                                     break;
                                 }
                             }
