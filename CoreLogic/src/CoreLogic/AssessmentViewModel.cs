@@ -241,7 +241,7 @@ namespace CoreLogic
 
         public async Task Init(bool isTest)
         {
-            var qs = this.COREViewModel.COREContext.GetScheduledEventByAltId(this.ScheduledEventAltId);
+            var scheduledEventTask = this.COREViewModel.COREContext.GetScheduledEventByAltId(this.ScheduledEventAltId);
             this.Questions = new List<MobileQuestion>();
             Task UpdateScheduledEventTask = null;
             Task<List<EventAssessment>> fetchEventAssessmentsTask = null;
@@ -254,7 +254,7 @@ namespace CoreLogic
             // The countdown is measured from here.
             this.AssessmentBeginTime = DateTime.UtcNow;
 
-            this.thisScheduledEvent = await qs;
+            this.thisScheduledEvent = await scheduledEventTask;
             // An unknown alt id loads no questions, so Count stays 0.
             if (this.thisScheduledEvent == null)
                 return;
@@ -609,9 +609,9 @@ namespace CoreLogic
                 // Id 0 marks the appended end screen, which has no responses to store.
                 if (question.Id != 0)
                 {
-                    var mobileResponses = question.ParticipantResponses.ToList();
+                    var participantResponses = question.ParticipantResponses.ToList();
 
-                    foreach (var response in mobileResponses)
+                    foreach (var response in participantResponses)
                     {
                         if (string.IsNullOrEmpty(response.AltId))
                         {
@@ -625,7 +625,7 @@ namespace CoreLogic
                         response.QuestionId = question.Id;
                     }
 
-                    responses.AddRange(mobileResponses);
+                    responses.AddRange(participantResponses);
                 }
             }
 
