@@ -181,11 +181,11 @@ namespace CoreLogic
             if (questions.Count > 0 && responses.Count > 0)
             {
                 var fetchDbVal = FormulaEvaluation.FetchDBVal.GetFetchDBVal(COREContext);
-                var o = await FormulaEvaluation.EvaluateFormula(questions, responses, formula, false, fetchDbVal);
+                var results = await FormulaEvaluation.EvaluateFormula(questions, responses, formula, false, fetchDbVal);
 
-                if (o.Count() > 0)
+                if (results.Count() > 0)
                 {
-                    if (o.All(x => x == "True"))
+                    if (results.All(x => x == "True"))
                     {
                         return true;
                     }

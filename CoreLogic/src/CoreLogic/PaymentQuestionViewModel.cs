@@ -70,8 +70,8 @@ namespace CoreLogic
             {
                 // Setting 18 must exist. Otherwise the dereference below throws, and only a log
                 // entry is written.
-                var paymentQuestionSettingStr = Question.QuestionSettings.FirstOrDefault(x => x.SettingId == 18);
-                var paymentQuestionSetting = JsonConvert.DeserializeAnonymousType(paymentQuestionSettingStr.SettingValue, new PaymentQuestionSetting());
+                var paymentQuestionTemplateSetting = Question.QuestionSettings.FirstOrDefault(x => x.SettingId == 18);
+                var paymentQuestionSetting = JsonConvert.DeserializeAnonymousType(paymentQuestionTemplateSetting.SettingValue, new PaymentQuestionSetting());
                 var paymentSchedules = await dbContext.GetPaymentSchedulesByGroup(paymentQuestionSetting.PaymentScheduleGroupId);
                 var status = CoreValue.GetEnumName(PaymentStatus.created);
                 var reset = string.IsNullOrEmpty(paymentQuestionSetting.ResetFormula) ? false : await PaymentProcessingService.EvaluateFormula(paymentQuestionSetting.ResetFormula, ScheduledEventAltId, dbContext);
@@ -160,9 +160,9 @@ namespace CoreLogic
 
 
             var allPayments = await dbContext.GetPayments();
-            var finalStatus = CoreValue.GetEnumName(PaymentStatus.created);
+            var createdStatus = CoreValue.GetEnumName(PaymentStatus.created);
             var ineligible = CoreValue.GetEnumName(PaymentStatus.ineligible);
-            var lastPayment = allPayments.Where(x => x.Status == finalStatus || x.Status == ineligible)
+            var lastPayment = allPayments.Where(x => x.Status == createdStatus || x.Status == ineligible)
                                           .Where(x => x.PaymentScheduleGroupId == paymentScheduleGroupId)
                                           .OrderByDescending(x => x.CreatedDate)
                                           .FirstOrDefault();
@@ -177,12 +177,10 @@ namespace CoreLogic
         async Task<bool> LastPaymentCancelled(string scheduledEventAltId)
         {
             var allPayments = await dbContext.GetPayments();
-            var lastPayment = allPayments.Where(x => x.ScheduledEventAltId == scheduledEventAltId)
+            return allPayments.Where(x => x.ScheduledEventAltId == scheduledEventAltId)
                                            .OrderBy(x => x.CreatedDate)
                                            .ToList()
                                            .Any(x => x.Status == CoreValue.GetEnumName(PaymentStatus.cancelled) || x.Status == CoreValue.GetEnumName(PaymentStatus.ineligible));
-
-            return lastPayment;
         }
         
 
