@@ -144,13 +144,13 @@ namespace CoreLogic
                 BusyMessage = "Fetching studies...";
 
                 
-                string key = coreOSBridge.authStorage.GetPassword("insightMhealth_adminUserId", true);
+                string adminUserId = coreOSBridge.authStorage.GetPassword("insightMhealth_adminUserId", true);
 
                 WebServiceContext webapi = new WebServiceContext(this.coreOSBridge);
 
                 // A stored admin user id takes precedence, and studyId is then ignored.
-                if ( key != null)
-                    Studies = await webapi.GetUserStudies((string)key);
+                if ( adminUserId != null)
+                    Studies = await webapi.GetUserStudies(adminUserId);
                 else if (studyId.HasValue)
                 {
                     // Adds to the current list rather than replacing it.
