@@ -156,10 +156,10 @@ namespace CoreLogic.Helpers
                                 // including none, is placed between the labels as a separator. For
                                 // example, $concat([colors], ', ')$ with answers 1 and 3 gives
                                 // "label1, label3".
-                                int listDelimeter =
+                                int listDelimiter =
                                     string.Equals(concatMatch.Groups[5].Value, "unordered") ? 0 :
                                     (string.Equals(concatMatch.Groups[5].Value, "ordered") ? 1 : 2);
-                                string concatRes = (listDelimeter == 0) ? "<ul>" : ((listDelimeter == 1) ? "<ol>" : string.Empty);
+                                string concatRes = (listDelimiter == 0) ? "<ul>" : ((listDelimiter == 1) ? "<ol>" : string.Empty);
 
                                 // Used only to find the last answer, so no separator follows it.
                                 var lastResponse = q.ParticipantResponses.Last();
@@ -170,14 +170,13 @@ namespace CoreLogic.Helpers
                                         "{0}" +
                                         "{1}" +
                                         "{2}",
-                                        ((listDelimeter == 0 | listDelimeter == 1) ? "<li>" : string.Empty),
+                                        ((listDelimiter == 0 | listDelimiter == 1) ? "<li>" : string.Empty),
                                         q.MobileResponses.First(mqr => mqr.Value == responseVal).Text,
-                                        ((listDelimeter == 0 | listDelimeter == 1) ? "</li>" : ((q.ParticipantResponses.Count == 1 | response.Equals(lastResponse)) ? string.Empty : concatMatch.Groups[5].Value))
+                                        ((listDelimiter == 0 | listDelimiter == 1) ? "</li>" : ((q.ParticipantResponses.Count == 1 | response.Equals(lastResponse)) ? string.Empty : concatMatch.Groups[5].Value))
                                         );
                                 }
-                                string bls = concatRes;
-                                string ces = ((listDelimeter == 0) ? "</ul>" : ((listDelimeter == 1) ? "</ol>" : "")) + "";
-                                concatRes = bls + ces;
+                                string ces = ((listDelimiter == 0) ? "</ul>" : ((listDelimiter == 1) ? "</ol>" : "")) + "";
+                                concatRes += ces;
                                 qText = qText.Replace(concatMatch.Value, concatRes);
 
                             }
@@ -309,15 +308,15 @@ namespace CoreLogic.Helpers
         {
             bool skip = false;
 
-            string branchingLogicRelponse = "1";
+            string branchingLogicResponse = "1";
 
-            branchingLogicRelponse = question.BranchingLogic;
+            branchingLogicResponse = question.BranchingLogic;
 
             List<string> notInResponse = new List<string>();
 
             // Each RedcapFieldRegex match is replaced throughout the string. Repeats of a field
             // already handled find nothing left to replace.
-            var Matches = Regex.Matches(branchingLogicRelponse, Formula.RedcapFieldRegex);
+            var Matches = Regex.Matches(branchingLogicResponse, Formula.RedcapFieldRegex);
 
             foreach (Match regexVarMatch in Matches)
             {
@@ -340,23 +339,23 @@ namespace CoreLogic.Helpers
                             if (regexVarMatch.Groups.Count > 2 && regexVarMatch.Groups[2].Value != string.Empty)
                             {
                                 if (regexQuestion.ParticipantResponses.Select(pr => pr.ResponseValue).Contains(regexVarMatch.Groups[2].Value))
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, "1");
+                                    branchingLogicResponse = branchingLogicResponse.Replace(regexVarMatch.Value, "1");
                                 else
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, "0");
+                                    branchingLogicResponse = branchingLogicResponse.Replace(regexVarMatch.Value, "0");
                             }
                             else
                             {
                                 // Numbers are read and written in the invariant culture, as NCalc reads
                                 // them; text is quoted with its backslashes and quotes escaped.
                                 if (float.TryParse(regexQuestion.ParticipantResponses.First().ResponseValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float num))
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, num.ToString(CultureInfo.InvariantCulture));
+                                    branchingLogicResponse = branchingLogicResponse.Replace(regexVarMatch.Value, num.ToString(CultureInfo.InvariantCulture));
                                 else
-                                    branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, $"'{regexQuestion.ParticipantResponses.First().ResponseValue.Replace("\\", "\\\\").Replace("'", "\\'")}'");
+                                    branchingLogicResponse = branchingLogicResponse.Replace(regexVarMatch.Value, $"'{regexQuestion.ParticipantResponses.First().ResponseValue.Replace("\\", "\\\\").Replace("'", "\\'")}'");
                             }
                         }
                         else
                         {
-                            branchingLogicRelponse = branchingLogicRelponse.Replace(regexVarMatch.Value, $"'{string.Empty}'");
+                            branchingLogicResponse = branchingLogicResponse.Replace(regexVarMatch.Value, $"'{string.Empty}'");
                         }
                     }
                 }
@@ -365,22 +364,22 @@ namespace CoreLogic.Helpers
             NCalc.Domain.LogicalExpression mq = null;
             if (notInResponse.Any())
             {
-                mq = Formula.ConfirmExpression(Expression.Compile(branchingLogicRelponse, false), notInResponse, false);
+                mq = Formula.ConfirmExpression(Expression.Compile(branchingLogicResponse, false), notInResponse, false);
                 // A null result means nothing is left to test, so "1" makes the question shown.
                 if (mq != null)
-                    branchingLogicRelponse = mq.ToString();
+                    branchingLogicResponse = mq.ToString();
                 else
-                    branchingLogicRelponse = "1";
+                    branchingLogicResponse = "1";
             }
 
             // Empty logic always evaluates to "1", so the question is shown.
-            if (branchingLogicRelponse.Trim() == string.Empty)
-                branchingLogicRelponse = "1";
+            if (branchingLogicResponse.Trim() == string.Empty)
+                branchingLogicResponse = "1";
                        
 
             // A reshaped clause is evaluated as it stands: its text form would put quotes in
             // answers back unescaped.
-            var expr = mq != null ? new NCalc.Expression(mq) : new NCalc.Expression(branchingLogicRelponse);
+            var expr = mq != null ? new NCalc.Expression(mq) : new NCalc.Expression(branchingLogicResponse);
 
             var result = expr.Evaluate();
 
