@@ -40,7 +40,7 @@ namespace CoreLogic.Helpers
         public enum coreFaceCompareResults
         {
             unknown = -1,
-            baslinePictureDoesNotExist = -2,
+            baselinePictureDoesNotExist = -2,
             comparisonPictureDoesNotExist = -3,
             baselineFaceNotDetected = -4,
             compareFaceNotDetected = -5,
@@ -80,8 +80,7 @@ namespace CoreLogic.Helpers
             try
             {
                 // If this fails personMe stays null.
-                var personResult = await returnFaceCompare.fsClient.CreatePersonAsync(returnFaceCompare.participantId, "Me");
-                returnFaceCompare.personMe = personResult;
+                returnFaceCompare.personMe = await returnFaceCompare.fsClient.CreatePersonAsync(returnFaceCompare.participantId, "Me");
             }
             catch (FaceAPIException)
             {
@@ -96,7 +95,7 @@ namespace CoreLogic.Helpers
             //Does the first photo exist?!
             if (!System.IO.File.Exists(picturePath1))
             {
-                return (coreFaceCompareResults.baslinePictureDoesNotExist, -2.0);
+                return (coreFaceCompareResults.baselinePictureDoesNotExist, -2.0);
             }
 
             //Does the second photo exist?!
