@@ -153,9 +153,9 @@ namespace CoreLogic
                     };
 
                     //add bluetooth menu option if feature is selected
-                    var tempOption = await GetBluetoothOption();
-                    if (tempOption != null)
-                        Options.Add(tempOption);
+                    var bluetoothOption = await GetBluetoothOption();
+                    if (bluetoothOption != null)
+                        Options.Add(bluetoothOption);
 
                 }
             }
@@ -190,9 +190,9 @@ namespace CoreLogic
                         getOptionFromDatabase(MenuOption.MenuOptionEnum.PrivacyPolicy),
                     };
                     //add bluetooth menu option if feature is selected
-                    var tempOption = await GetBluetoothOption();
-                    if (tempOption != null)
-                        Options.Add(tempOption);
+                    var bluetoothOption = await GetBluetoothOption();
+                    if (bluetoothOption != null)
+                        Options.Add(bluetoothOption);
                 }
             }
         }

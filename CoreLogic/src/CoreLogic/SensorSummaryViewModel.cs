@@ -59,9 +59,7 @@ namespace CoreLogic
             // stays null.
             if (vm.responseSummarySetting != null)
             {
-                var responses = await vm.GetParticipantResponses();
-
-                vm.ParticipantResponses = responses;
+                vm.ParticipantResponses = await vm.GetParticipantResponses();
             }
 
             return vm;

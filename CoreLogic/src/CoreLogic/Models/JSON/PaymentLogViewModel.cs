@@ -30,8 +30,7 @@ namespace CoreLogic.Models.JSON
         /// </summary>
         public async Task<string> GetJSON()
         {
-            var coreSettings = await dbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile).ConfigureAwait(false);
-            currentCoreSettingVals = coreSettings;
+            currentCoreSettingVals = await dbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile).ConfigureAwait(false);
             var selectedStudyId = currentCoreSettingVals.SelectedStudyId.Value;
             PaymentLog.StudySettings = await dbContext.GetStudySettings(selectedStudyId);
             PaymentLog.EventSchedules = await dbContext.GetEventSchedules(true);

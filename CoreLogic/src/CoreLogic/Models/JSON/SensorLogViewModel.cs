@@ -32,8 +32,7 @@ namespace CoreLogic.Models.JSON
 
             try
             {
-                var coreSettings = await dbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile).ConfigureAwait(false);
-                currentCoreSettingVals = coreSettings;
+                currentCoreSettingVals = await dbContext.GetCoreSetting<MobileCoreSetting>(CoreSettingEnum.MobileCore_Mobile).ConfigureAwait(false);
                 // The reading type is a comma-joined pair of enum names, so only readings of that
                 // device and sensor combination are exported.
                 var sensorType = CoreValue.GetEnumName(Device.MicrosoftBand) + "," + CoreValue.GetEnumName(Sensor.Height);
