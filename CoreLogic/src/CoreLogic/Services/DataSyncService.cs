@@ -481,8 +481,8 @@ namespace CoreLogic.Services
 
         private class SyncAssessments : SyncClassFromServer<Assessment>
         {
-            public SyncAssessments(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncAssessments(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -501,8 +501,8 @@ namespace CoreLogic.Services
 
         private class SyncAssessmentType : SyncClassFromServer<AssessmentType>
         {
-            public SyncAssessmentType(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncAssessmentType(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -521,8 +521,8 @@ namespace CoreLogic.Services
 
         private class SyncEventAssessment : SyncClassFromServer<EventAssessment>
         {
-            public SyncEventAssessment(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncEventAssessment(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -540,8 +540,8 @@ namespace CoreLogic.Services
 
         private class SyncEventSchedule : SyncClassFromServer<EventSchedule>
         {
-            public SyncEventSchedule(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncEventSchedule(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -559,8 +559,8 @@ namespace CoreLogic.Services
 
         private class SyncGroupEventSchedule : SyncClassFromServer<GroupEventSchedule>
         {
-            public SyncGroupEventSchedule(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncGroupEventSchedule(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -579,8 +579,8 @@ namespace CoreLogic.Services
 
         private class SyncMessage : SyncClassFromServer<Message>
         {
-            public SyncMessage(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncMessage(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -599,8 +599,8 @@ namespace CoreLogic.Services
 
         private class SyncMessageBin : SyncClassFromServer<MessageBin>
         {
-            public SyncMessageBin(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncMessageBin(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -619,8 +619,8 @@ namespace CoreLogic.Services
 
         private class SyncQuestions : SyncClassFromServer<Question>
         {
-            public SyncQuestions(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncQuestions(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -638,8 +638,8 @@ namespace CoreLogic.Services
 
         private class SyncQuestionTemplateSetting : SyncClassFromServer<QuestionTemplateSetting>
         {
-            public SyncQuestionTemplateSetting(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncQuestionTemplateSetting(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -657,8 +657,8 @@ namespace CoreLogic.Services
 
         private class SyncQuestionTypes : SyncClassFromServer<QuestionType>
         {
-            public SyncQuestionTypes(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncQuestionTypes(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -676,8 +676,8 @@ namespace CoreLogic.Services
 
         private class SyncResponses : SyncClassFromServer<CoreAngular.Models.Respons>
         {
-            public SyncResponses(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncResponses(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -695,8 +695,8 @@ namespace CoreLogic.Services
 
         private class SyncResponseTemplateSetting : SyncClassFromServer<ResponseTemplateSetting>
         {
-            public SyncResponseTemplateSetting(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncResponseTemplateSetting(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -714,8 +714,8 @@ namespace CoreLogic.Services
 
         private class SyncEventScheduleSetting : SyncClassFromServer<EventScheduleSetting>
         {
-            public SyncEventScheduleSetting(CoreDBContext cOREContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOREContext, currentCoreSettingVals, web)
+            public SyncEventScheduleSetting(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -733,8 +733,8 @@ namespace CoreLogic.Services
 
         private class SyncStageSetting : SyncClassFromServer<StageSetting>
         {
-            public SyncStageSetting(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncStageSetting(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -759,12 +759,12 @@ namespace CoreLogic.Services
             private readonly WebServiceContext _web;
 
             public SyncFileStorage(
-                           CoreDBContext cOreContext,
+                           CoreDBContext coreContext,
                            MobileCoreSetting currentCoreSettingVals,
                            WebServiceContext web,
                            IFileSystem fileSystem
             )
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
                 _fileSystem = fileSystem;
                 _web = web;
@@ -945,11 +945,11 @@ namespace CoreLogic.Services
 
         private class SyncFileTag : SyncClassFromServer<FileTag>
         {
-            public SyncFileTag(CoreDBContext cOreContext,
+            public SyncFileTag(CoreDBContext coreContext,
                            MobileCoreSetting currentCoreSettingVals,
                            WebServiceContext web
             )
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
 
             }
@@ -972,10 +972,10 @@ namespace CoreLogic.Services
 
         private class SyncAppointments : SyncClassFromServer<Appointment>
         {
-            public SyncAppointments(CoreDBContext cOreContext,
+            public SyncAppointments(CoreDBContext coreContext,
                                     MobileCoreSetting currentCoreSettingVals,
                                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -993,10 +993,10 @@ namespace CoreLogic.Services
 
         private class SyncCoreLog : SyncClassFromPhoneOrServer<CoreLog>
         {
-            public SyncCoreLog(CoreDBContext cOreContext,
+            public SyncCoreLog(CoreDBContext coreContext,
                                MobileCoreSetting currentCoreSettingVals,
                                WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1021,10 +1021,10 @@ namespace CoreLogic.Services
 
         private class SyncEventReading : SyncClassFromPhoneOrServer<EventReading>
         {
-            public SyncEventReading(CoreDBContext cOreContext,
+            public SyncEventReading(CoreDBContext coreContext,
                                     MobileCoreSetting currentCoreSettingVals,
                                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1058,10 +1058,10 @@ namespace CoreLogic.Services
 
         private class SyncParticipantResponses : SyncClassFromPhoneOrServer<ParticipantRespons>
         {
-            public SyncParticipantResponses(CoreDBContext cOreContext,
+            public SyncParticipantResponses(CoreDBContext coreContext,
                                          MobileCoreSetting currentCoreSettingVals,
                                          WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1087,10 +1087,10 @@ namespace CoreLogic.Services
 
         private class SyncParticipantSettings : SyncClassFromPhoneOrServer<ParticipantSetting>
         {
-            public SyncParticipantSettings(CoreDBContext cOreContext,
+            public SyncParticipantSettings(CoreDBContext coreContext,
                                                MobileCoreSetting currentCoreSettingVals,
                                                WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1126,10 +1126,10 @@ namespace CoreLogic.Services
 
         private class SyncParticipantStages : SyncClassFromPhoneOrServer<ParticipantStage>
         {
-            public SyncParticipantStages(CoreDBContext cOreContext,
+            public SyncParticipantStages(CoreDBContext coreContext,
                                          MobileCoreSetting currentCoreSettingVals,
                                          WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1163,10 +1163,10 @@ namespace CoreLogic.Services
 
         private class SyncParticipantTimes : SyncClassFromPhoneOrServer<ParticipantTime>
         {
-            public SyncParticipantTimes(CoreDBContext cOreContext,
+            public SyncParticipantTimes(CoreDBContext coreContext,
                                         MobileCoreSetting currentCoreSettingVals,
                                         WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1194,10 +1194,10 @@ namespace CoreLogic.Services
 
         private class SyncScheduledEvent : SyncClassFromPhoneOrServer<ScheduledEvent>
         {
-            public SyncScheduledEvent(CoreDBContext cOreContext,
+            public SyncScheduledEvent(CoreDBContext coreContext,
                                       MobileCoreSetting currentCoreSettingVals,
                                       WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1222,10 +1222,10 @@ namespace CoreLogic.Services
 
         private class SyncPedometer : SyncClassFromPhoneOrServer<Pedometer>
         {
-            public SyncPedometer(CoreDBContext cOreContext,
+            public SyncPedometer(CoreDBContext coreContext,
                                  MobileCoreSetting currentCoreSettingVals,
                                  WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1253,10 +1253,10 @@ namespace CoreLogic.Services
 
         private class SyncAccelerometer : SyncClassFromPhoneOrServer<Accelerometer>
         {
-            public SyncAccelerometer(CoreDBContext cOreContext,
+            public SyncAccelerometer(CoreDBContext coreContext,
                                  MobileCoreSetting currentCoreSettingVals,
                                  WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1279,10 +1279,10 @@ namespace CoreLogic.Services
 
         private class SyncHeartRate : SyncClassFromPhoneOrServer<HeartRate>
         {
-            public SyncHeartRate(CoreDBContext cOreContext,
+            public SyncHeartRate(CoreDBContext coreContext,
                                  MobileCoreSetting currentCoreSettingVals,
                                  WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             { }
 
             protected override async Task FetchData()
@@ -1308,10 +1308,10 @@ namespace CoreLogic.Services
 
         private class SyncPaymentScheduleGroup : SyncClassFromServer<PaymentScheduleGroup>
         {
-            public SyncPaymentScheduleGroup(CoreDBContext cOreContext,
+            public SyncPaymentScheduleGroup(CoreDBContext coreContext,
                                             MobileCoreSetting currentCoreSettingVals,
                                             WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1329,10 +1329,10 @@ namespace CoreLogic.Services
 
         private class SyncPaymentSchedule : SyncClassFromServer<PaymentSchedule>
         {
-            public SyncPaymentSchedule(CoreDBContext cOreContext,
+            public SyncPaymentSchedule(CoreDBContext coreContext,
                                        MobileCoreSetting currentCoreSettingVals,
                                        WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1350,10 +1350,10 @@ namespace CoreLogic.Services
 
         private class SyncPayment : SyncClassFromPhoneOrServer<Payment>
         {
-            public SyncPayment(CoreDBContext cOREContext,
+            public SyncPayment(CoreDBContext coreContext,
                                       MobileCoreSetting currentCoreSettingVals,
                                       WebServiceContext web)
-                : base(cOREContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             { }
 
             protected override async Task FetchData()
@@ -1386,10 +1386,10 @@ namespace CoreLogic.Services
 
         private class SyncAppResource : SyncClassFromServer<AppResource>
         {
-            public SyncAppResource(CoreDBContext cOreContext,
+            public SyncAppResource(CoreDBContext coreContext,
                                    MobileCoreSetting currentCoreSettingVals,
                                    WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1407,10 +1407,10 @@ namespace CoreLogic.Services
 
         private class SyncFeature : SyncClassFromServer<Feature>
         {
-            public SyncFeature(CoreDBContext cOreContext,
+            public SyncFeature(CoreDBContext coreContext,
                                MobileCoreSetting currentCoreSettingVals,
                                WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1428,10 +1428,10 @@ namespace CoreLogic.Services
 
         private class SyncCompensationMode : SyncClassFromServer<CompensationMode>
         {
-            public SyncCompensationMode(CoreDBContext cOreContext,
+            public SyncCompensationMode(CoreDBContext coreContext,
                                         MobileCoreSetting currentCoreSettingVals,
                                         WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1449,10 +1449,10 @@ namespace CoreLogic.Services
 
         private class SyncCoreSettings : SyncClassFromPhoneOrServer<CoreSetting>
         {
-            public SyncCoreSettings(CoreDBContext cOreContext,
+            public SyncCoreSettings(CoreDBContext coreContext,
                                     MobileCoreSetting currentCoreSettingVals,
                                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1485,10 +1485,10 @@ namespace CoreLogic.Services
 
         private class SyncGroupFeature : SyncClassFromServer<GroupFeature>
         {
-            public SyncGroupFeature(CoreDBContext cOreContext,
+            public SyncGroupFeature(CoreDBContext coreContext,
                                     MobileCoreSetting currentCoreSettingVals,
                                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1517,10 +1517,10 @@ namespace CoreLogic.Services
 
         private class SyncGroupMembership : SyncClassFromServer<GroupMembership>
         {
-            public SyncGroupMembership(CoreDBContext cOreContext,
+            public SyncGroupMembership(CoreDBContext coreContext,
                                        MobileCoreSetting currentCoreSettingVals,
                                        WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1561,10 +1561,10 @@ namespace CoreLogic.Services
 
         private class SyncSetting : SyncClassFromServer<CoreAngular.Models.Setting>
         {
-            public SyncSetting(CoreDBContext cOreContext,
+            public SyncSetting(CoreDBContext coreContext,
                     MobileCoreSetting currentCoreSettingVals,
                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1610,10 +1610,10 @@ namespace CoreLogic.Services
 
         private class SyncStudyFeature : SyncClassFromServer<StudyFeature>
         {
-            public SyncStudyFeature(CoreDBContext cOreContext,
+            public SyncStudyFeature(CoreDBContext coreContext,
                     MobileCoreSetting currentCoreSettingVals,
                     WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1631,8 +1631,8 @@ namespace CoreLogic.Services
 
         private class SyncGroups : SyncClassFromServer<StudyGroup>
         {
-            public SyncGroups(CoreDBContext cOreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+            public SyncGroups(CoreDBContext coreContext, MobileCoreSetting currentCoreSettingVals, WebServiceContext web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1650,10 +1650,10 @@ namespace CoreLogic.Services
 
         private class SyncStudyGroupSetting : SyncClassFromServer<StudyGroupSetting>
         {
-            public SyncStudyGroupSetting(CoreDBContext cOreContext,
+            public SyncStudyGroupSetting(CoreDBContext coreContext,
                         MobileCoreSetting currentCoreSettingVals,
                         WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1671,10 +1671,10 @@ namespace CoreLogic.Services
 
         private class SyncStudyStages : SyncClassFromServer<StudyStage>
         {
-            public SyncStudyStages(CoreDBContext cOreContext,
+            public SyncStudyStages(CoreDBContext coreContext,
                                        MobileCoreSetting currentCoreSettingVals,
                                        WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
@@ -1692,10 +1692,10 @@ namespace CoreLogic.Services
 
         private class SyncStudySetting : SyncClassFromServer<StudySetting>
         {
-            public SyncStudySetting(CoreDBContext cOreContext,
+            public SyncStudySetting(CoreDBContext coreContext,
                                        MobileCoreSetting currentCoreSettingVals,
                                        WebServiceContext web)
-                : base(cOreContext, currentCoreSettingVals, web)
+                : base(coreContext, currentCoreSettingVals, web)
             {
             }
 
