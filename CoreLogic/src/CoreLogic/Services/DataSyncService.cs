@@ -393,12 +393,7 @@ namespace CoreLogic.Services
                 // rows with Id 0 never match any server row.
                 var intersection = ServerValue.Join(PhoneValue, sv => sv.Id, pv => pv.Id, (sv, pv) => new { sv, pv }).ToList();
                 var newFromServer = ServerValue.Except(intersection.Select(i => i.sv)).ToList();
-                // newFromPhone and the first batches value are computed but never uploaded here.
                 // In this class the phone only sends updates to rows that already exist.
-                var newFromPhone = PhoneValue.Where(x => x.Id == 0 && x.ModifiedDate < SyncTime).Except(intersection.Select(i => i.pv)).ToList();
-
-                // This value is overwritten at line 382 before it is used.
-                var batches = (int) Math.Ceiling((double)newFromPhone.Count() / batchSize);
                 var updatesForServer = new List<T>();
                 var updatesForPhone = new List<T>();
 
@@ -433,7 +428,7 @@ namespace CoreLogic.Services
 
 
                 // Update To Server
-                batches = (int) Math.Ceiling((double)updatesForServer.Count() / batchSize);
+                var batches = (int) Math.Ceiling((double)updatesForServer.Count() / batchSize);
                 var t1List = new List<Task>();
                 var taskList = Enumerable.Range(0, batches).Select(async batchIterator =>
                 {
