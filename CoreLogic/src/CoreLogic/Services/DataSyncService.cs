@@ -282,16 +282,16 @@ namespace CoreLogic.Services
 
                 // Update To Server
                 var batches =  (int) Math.Ceiling((double)newFromPhone.Count() / batchSize);
-                var t1List = new List<Task>();
+                var uploadTasks = new List<Task>();
                 var taskList = Enumerable.Range(0, batches).Select(async batchIterator =>
                 {
                     var list = newFromPhone.Skip(batchIterator * batchSize).Take(batchSize).ToList();
                     await DataSyncService.SyncMaxOutboundThreadsSemaphore.WaitAsync();
                     try
                     {
-                        var t1 = InsertToServer(list);
-                        t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
+                        var uploadTask = InsertToServer(list);
+                        uploadTasks.Add(uploadTask);
+                        return uploadTask.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -299,9 +299,9 @@ namespace CoreLogic.Services
                     }
                 });
 
-                // t1List is filled only as the lazy Select runs, and that happens at line 274, so
-                // this WhenAll sees an empty list. Waiting on the batches is left to line 274.
-                await Task.WhenAll(t1List);
+                // uploadTasks is filled only as the lazy Select runs, and that happens in the next
+                // WhenAll, so this WhenAll sees an empty list. Waiting on the batches is left to it.
+                await Task.WhenAll(uploadTasks);
                 // The outer WhenAll yields the continuation tasks, one per batch, and the second
                 // WhenAll waits for each batch's local update to finish. The semaphore is released
                 // as soon as the request is started, not when it completes, so it limits only how
@@ -348,7 +348,7 @@ namespace CoreLogic.Services
                 await CoreContext.UpdateDbCollection(updatesForPhone);
                 // The list is reused for the update pass. It is cleared so that the awaits below
                 // do not wait on the insert tasks again.
-                t1List.Clear();
+                uploadTasks.Clear();
 
 
                 // Update to Server
@@ -359,9 +359,9 @@ namespace CoreLogic.Services
                     await DataSyncService.SyncMaxOutboundThreadsSemaphore.WaitAsync();
                     try
                     {
-                        var t1 = UpdateToServer(list);
-                        t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
+                        var uploadTask = UpdateToServer(list);
+                        uploadTasks.Add(uploadTask);
+                        return uploadTask.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -369,7 +369,7 @@ namespace CoreLogic.Services
                     }
                 });
 
-                await Task.WhenAll(t1List);
+                await Task.WhenAll(uploadTasks);
                 await Task.WhenAll(await Task.WhenAll(taskList));
             }
         }
@@ -429,16 +429,16 @@ namespace CoreLogic.Services
 
                 // Update To Server
                 var batches = (int) Math.Ceiling((double)updatesForServer.Count() / batchSize);
-                var t1List = new List<Task>();
+                var uploadTasks = new List<Task>();
                 var taskList = Enumerable.Range(0, batches).Select(async batchIterator =>
                 {
                     var list = updatesForServer.Skip(batchIterator * batchSize).Take(batchSize).ToList();
                     await DataSyncService.SyncMaxOutboundThreadsSemaphore.WaitAsync();
                     try
                     {
-                        var t1 = UpdateToServer(list);
-                        t1List.Add(t1);
-                        return t1.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
+                        var uploadTask = UpdateToServer(list);
+                        uploadTasks.Add(uploadTask);
+                        return uploadTask.ContinueWith(result => CoreContext.UpdateDbCollection(result.Result)).Unwrap();
                     }
                     finally
                     {
@@ -446,9 +446,9 @@ namespace CoreLogic.Services
                     }
                 });
 
-                await Task.WhenAll(t1List);
+                await Task.WhenAll(uploadTasks);
                 // This follows the same two-stage wait as the base class. The returned
-                // continuations, not t1List, are what make sure the local writes have finished.
+                // continuations, not uploadTasks, are what make sure the local writes have finished.
                 await Task.WhenAll(await Task.WhenAll(taskList));
             }
         }
@@ -804,7 +804,7 @@ namespace CoreLogic.Services
                     else if (phone.ModifiedDate > server.ModifiedDate)
                     {
                         // A file whose phone copy is newer is posted here, inside the loop, and
-                        // again at line 816 through the updatesForServer list.
+                        // again after the downloads through the updatesForServer list.
                         await WebServiceContext.PostFileStorage(phone);
                         updatesForServer.Add(phone);
                     }
@@ -815,7 +815,7 @@ namespace CoreLogic.Services
                 var fileRelationshipsForPhone = updatesForPhone.SelectMany(x => x.FileStorageRelationships).ToList();
                 var fileTagAssignmentsForPhone = updatesForPhone.SelectMany(y => y.FileTagAssignments).ToList();
 
-                var t1List = new List<Task>();
+                var fileTasks = new List<Task>();
 
                 // Downloads run in parallel; each continuation's store task is awaited through
                 // the unwrapped continuation.
@@ -824,9 +824,9 @@ namespace CoreLogic.Services
                     await SyncMaxOutboundThreadsSemaphore.WaitAsync();
                     try
                     {
-                        var t1 = WebServiceContext.DownloadFile(fs);
-                        t1List.Add(t1);
-                        var t2 = t1.ContinueWith((result) =>
+                        var downloadTask = WebServiceContext.DownloadFile(fs);
+                        fileTasks.Add(downloadTask);
+                        var storeTask = downloadTask.ContinueWith((result) =>
                         {
                             // A download that returns null, or a store that fails, fails the
                             // sync before the file's row is written, so the next sync
@@ -837,7 +837,7 @@ namespace CoreLogic.Services
                             }
                             throw new Exception($"File {fs.GUID} was not downloaded.");
                         }).Unwrap();
-                        t1List.Add(t2);
+                        fileTasks.Add(storeTask);
                     }
                     finally
                     {
@@ -850,9 +850,9 @@ namespace CoreLogic.Services
                     await SyncMaxOutboundThreadsSemaphore.WaitAsync();
                     try
                     {
-                        var t1 = WebServiceContext.DownloadFile(fs);
-                        t1List.Add(t1);
-                        var t2 = t1.ContinueWith((result) =>
+                        var downloadTask = WebServiceContext.DownloadFile(fs);
+                        fileTasks.Add(downloadTask);
+                        var storeTask = downloadTask.ContinueWith((result) =>
                         {
                             if (result != null && result.Result != null)
                             {
@@ -861,7 +861,7 @@ namespace CoreLogic.Services
                             throw new Exception($"File {fs.GUID} was not downloaded.");
                         }).Unwrap();
 
-                        t1List.Add(t2);
+                        fileTasks.Add(storeTask);
                     }
                     finally
                     {
@@ -869,7 +869,7 @@ namespace CoreLogic.Services
                     }
                 }
 
-                await Task.WhenAll(t1List);
+                await Task.WhenAll(fileTasks);
 
                 await CoreContext.InsertDbCollection(newFromServer);
                 await CoreContext.UpdateDbCollection(updatesForPhone);
@@ -1353,10 +1353,10 @@ namespace CoreLogic.Services
 
             protected override async Task FetchData()
             {
-                var serverEvents = await this.WebServiceContext.GetPayments(CurrentCoreSettingVals.SelectedStudyId.Value, CurrentCoreSettingVals.SelectedParticipantId.Value);
-                var phoneEvents = await CoreContext.GetPayments();
-                ServerValue.AddRange(serverEvents);
-                PhoneValue.AddRange(phoneEvents);
+                var serverPayments = await this.WebServiceContext.GetPayments(CurrentCoreSettingVals.SelectedStudyId.Value, CurrentCoreSettingVals.SelectedParticipantId.Value);
+                var phonePayments = await CoreContext.GetPayments();
+                ServerValue.AddRange(serverPayments);
+                PhoneValue.AddRange(phonePayments);
             }
 
             protected override async Task<List<Payment>> InsertToServer(List<Payment> values)
