@@ -62,8 +62,7 @@ namespace CoreLogic
                     // The phone info reported by the platform is the default. The stored row
                     // replaces it below when one exists with a positive Id.
                     CoreDBContextInstance.PhoneInfo = CoreDBContextInstance.connFactory.GetPhoneInfo();
-                    var _sqlite = await ISQLiteConnectionFactory.GetAsyncConnection(CoreDBContextInstance.connFactory);
-                    CoreDBContextInstance.conn = _sqlite;
+                    CoreDBContextInstance.conn = await ISQLiteConnectionFactory.GetAsyncConnection(CoreDBContextInstance.connFactory);
 
                     // Tables must exist before the reads below. Otherwise the first launch would
                     // fail the PhoneInfo and CoreSetting queries.
@@ -355,9 +354,8 @@ namespace CoreLogic
             // This throws if no scheduled event has this AltId, because the next query reads its
             // EventScheduleId.
             var schEvent = await conn.Table<ScheduledEvent>().Where(x => x.AltId == _scheduledEventAltId).FirstOrDefaultAsync();
-            var scheduledE = schEvent;
             // Archived EventAssessment rows are included here, unlike in the ById variant below.
-            return (await conn.Table<EventAssessment>().Where(x => x.EventId == scheduledE.EventScheduleId).ToListAsync()).Select(x => x.AssessmentId).Distinct().ToArray();
+            return (await conn.Table<EventAssessment>().Where(x => x.EventId == schEvent.EventScheduleId).ToListAsync()).Select(x => x.AssessmentId).Distinct().ToArray();
         }
 
         public async Task<int[]> GetAssessmentIdsForScheduledEventByScheduledEventId(int eventScheduleid)
@@ -694,8 +692,7 @@ namespace CoreLogic
 
         public async Task<EventSchedule> GetEventScheduleFromScheduledEvent(string scheduledEventAltId)
         {
-            var currentScheduledEventQuery = await conn.Table<ScheduledEvent>().Where(se => se.AltId == scheduledEventAltId).FirstOrDefaultAsync();
-            var scheduledEvent = currentScheduledEventQuery;
+            var scheduledEvent = await conn.Table<ScheduledEvent>().Where(se => se.AltId == scheduledEventAltId).FirstOrDefaultAsync();
             return await conn.Table<EventSchedule>().Where(es => es.Id == scheduledEvent.EventScheduleId).FirstOrDefaultAsync();
         }
 
@@ -968,8 +965,7 @@ namespace CoreLogic
             var lastScheduledEventAltId = responses.FirstOrDefault().ScheduledEventAltId;
             // ScheduledEventAltId must not be null on any matching response, because Equals is
             // called on it.
-            var lastResponseSet = responses.Where(res => res.ScheduledEventAltId.Equals(lastScheduledEventAltId)).ToList();
-            return lastResponseSet;
+            return responses.Where(res => res.ScheduledEventAltId.Equals(lastScheduledEventAltId)).ToList();
         }
 
         public async Task<List<ParticipantRespons>> GetFacialRecognitionParticipantResponses(bool onlyUnValidated = true)
@@ -1006,8 +1002,7 @@ namespace CoreLogic
 
             var getQuestionList = await questionsQuery.ToListAsync();
             var questionIds = getQuestionList.Select(x => x.Id).Distinct().ToList();
-            var allResponses = await conn.Table<ParticipantRespons>().Where(x => x.ResponseValue != string.Empty && questionIds.Contains(x.QuestionId)).ToListAsync();
-            return allResponses;
+            return await conn.Table<ParticipantRespons>().Where(x => x.ResponseValue != string.Empty && questionIds.Contains(x.QuestionId)).ToListAsync();
         }
 
         /// <summary>
@@ -1029,14 +1024,12 @@ namespace CoreLogic
                 query = query.Where(x => x.ModifiedDate <= endDate.Value);
             }
 
-            var allResponses = await query.ToListAsync();
-            return allResponses;
+            return await query.ToListAsync();
         }
 
         public async Task<List<ParticipantRespons>> GetParticipantResponsesByScheduledEvent(string scheduledEventAltId)
         {
-            var matchingResponses = await conn.Table<ParticipantRespons>().Where(x => x.ScheduledEventAltId == scheduledEventAltId).ToListAsync();
-            return matchingResponses;
+            return await conn.Table<ParticipantRespons>().Where(x => x.ScheduledEventAltId == scheduledEventAltId).ToListAsync();
         }
 
 
@@ -1045,10 +1038,8 @@ namespace CoreLogic
             var questionList = await conn.Table<Question>().Where(x => x.RedcapFieldName == fieldName).ToListAsync();
             var questionIds = questionList.Select(x => x.Id).Distinct().ToList();
             //Load All That Match this ScheduledAltEventId
-            var matchingResponses = await conn.Table<ParticipantRespons>().Where(x => x.ScheduledEventAltId == scheduledEventAltId)
+            return await conn.Table<ParticipantRespons>().Where(x => x.ScheduledEventAltId == scheduledEventAltId)
                 .Where(x => questionIds.Contains(x.QuestionId)).FirstOrDefaultAsync();
-
-            return matchingResponses;
         }
 
         public async Task<int> deleteParticipantResponsesByScheduledEvent(string scheduledEventAltId)
@@ -1322,11 +1313,9 @@ namespace CoreLogic
             }
             try
             {
-                var res = 0;
-
                 // With runInTransaction set to true, either all items are inserted or none are. A
                 // failure leaves the queue as it was, and the next flush takes a new snapshot.
-                res = await conn.InsertAllAsync(dbCurrentTask, true);
+                var res = await conn.InsertAllAsync(dbCurrentTask, true);
 
                 StatusMessage = String.Format("{0} record(s) added [Time: {1})", res, DateTime.UtcNow);
 
@@ -1361,12 +1350,12 @@ namespace CoreLogic
             var query = conn.Table<Accelerometer>();
             // Each bound is optional. The start bound applies to StartDate and the end bound to
             // EndDate, so a reading must fall fully inside the range.
-            if (startDate != null && startDate != null)
+            if (startDate != null)
             {
                 query = query.Where(x => x.StartDate >= startDate);
             }
 
-            if (endDate != null && endDate != null)
+            if (endDate != null)
             {
                 query = query.Where(x => x.EndDate <= endDate);
             }
@@ -1378,12 +1367,12 @@ namespace CoreLogic
         public async Task<List<GPSLocation>> GetGPSReadings(DateTime? startDate = null, DateTime? endDate = null)
         {
             var query = conn.Table<GPSLocation>();
-            if (startDate != null && startDate != null)
+            if (startDate != null)
             {
                 query = query.Where(x => x.CreatedDate >= startDate);
             }
 
-            if (endDate != null && endDate != null)
+            if (endDate != null)
             {
                 query = query.Where(x => x.CreatedDate <= endDate);
             }
@@ -1394,12 +1383,12 @@ namespace CoreLogic
         public async Task<List<HeartRate>> GetHeartRateReadings(DateTime? startDate = null, DateTime? endDate = null)
         {
             var query = conn.Table<HeartRate>();
-            if (startDate != null && startDate != null)
+            if (startDate != null)
             {
                 query = query.Where(x => x.StartDate >= startDate);
             }
 
-            if (endDate != null && endDate != null)
+            if (endDate != null)
             {
                 query = query.Where(x => x.EndDate <= endDate);
             }
@@ -1410,12 +1399,12 @@ namespace CoreLogic
         public async Task<List<Pedometer>> GetPedometerReadings(DateTime? startDate = null, DateTime? endDate = null)
         {
             var query = conn.Table<Pedometer>();
-            if (startDate != null && startDate != null)
+            if (startDate != null)
             {
                 query = query.Where(x => x.StartDate >= startDate);
             }
 
-            if (endDate != null && endDate != null)
+            if (endDate != null)
             {
                 query = query.Where(x => x.EndDate <= endDate);
             }
@@ -1877,8 +1866,7 @@ namespace CoreLogic
             var type = Type.GetType(tableType);
             if (typeof(SQLiteTable).IsAssignableFrom(type))
             {
-                var value = await conn.ExecuteScalarAsync<DateTime>("select Max(ModifiedDate) from " + tableType);
-                return value;
+                return await conn.ExecuteScalarAsync<DateTime>("select Max(ModifiedDate) from " + tableType);
             }
             return null;
         }
