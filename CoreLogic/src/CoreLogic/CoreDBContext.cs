@@ -329,9 +329,9 @@ namespace CoreLogic
             return assessments.Select(x => (x, link: links.FirstOrDefault(l => l.AssessmentId == x.Id))).Select(p => new MobileAssessment() { Assessment = p.x, StageId = p.link.StageId, OrderPriority = p.link.OrderPriority }).ToList();
         }
 
-        public async Task<int?> GetMobileAssessmentTimeoutByAssessmentId(int assessmentsId)
+        public async Task<int?> GetMobileAssessmentTimeoutByAssessmentId(int assessmentId)
         {
-            var assessment = await conn.Table<Assessment>().Where(a => a.Id == assessmentsId).FirstOrDefaultAsync();
+            var assessment = await conn.Table<Assessment>().Where(a => a.Id == assessmentId).FirstOrDefaultAsync();
             if (assessment == null)
             {
                 return null;
@@ -372,14 +372,14 @@ namespace CoreLogic
             try
             {
                 var compareString = coreSettingEnum.ToString();
-                var matchingRespons = await conn.Table<CoreSetting>().Where(s => s.SettingName == compareString).FirstOrDefaultAsync();
+                var matchingSetting = await conn.Table<CoreSetting>().Where(s => s.SettingName == compareString).FirstOrDefaultAsync();
 
-                if (matchingRespons == null)
+                if (matchingSetting == null)
                 {
                     return default(T);
                 }
 
-                return JsonConvert.DeserializeObject<T>(matchingRespons?.SettingValue);
+                return JsonConvert.DeserializeObject<T>(matchingSetting?.SettingValue);
             }
             catch (Exception)
             {
@@ -403,27 +403,27 @@ namespace CoreLogic
             newEntry.PhoneInfoId = PhoneInfo.Id;
             newEntry.AltId = Guid.NewGuid().ToString();
 
-            // Insert failures are not logged here, because IgnoreFails is false only in name. The
-            // return value is -1 on failure.
+            // IgnoreFails is false, so InsertDbItem logs an insert failure. The return value is -1
+            // on failure.
             return await InsertDbItem(newEntry, false);
         }
 
         public async Task<int> EditCoreSetting<T>(CoreSettingEnum coreSettingEnum, T newObject)
         {
             var compareString = coreSettingEnum.ToString();
-            var matchingRespons = await conn.Table<CoreSetting>().Where(s => s.SettingName == compareString).FirstOrDefaultAsync();
+            var matchingSetting = await conn.Table<CoreSetting>().Where(s => s.SettingName == compareString).FirstOrDefaultAsync();
 
             // -1 means the setting does not exist yet. The caller must call AddCoreSetting in that
             // case.
-            if (matchingRespons == null)
+            if (matchingSetting == null)
             {
                 return -1;
             }
 
-            matchingRespons.SettingValue = JsonConvert.SerializeObject(newObject);
-            matchingRespons.ModifiedDate = DateTime.UtcNow;
+            matchingSetting.SettingValue = JsonConvert.SerializeObject(newObject);
+            matchingSetting.ModifiedDate = DateTime.UtcNow;
 
-            return await UpdateDbCollection(new List<CoreSetting>() { matchingRespons });
+            return await UpdateDbCollection(new List<CoreSetting>() { matchingSetting });
         }
 
         public async Task<List<EventSchedule>> GetEventSchedules(bool excludeArchived = true)
@@ -624,9 +624,9 @@ namespace CoreLogic
             {
                 return await conn.Table<ScheduledEvent>()
                     .Where(x => x.ScheduledTime > minDate && x.ScheduledTime < maxDate.Value && (x.DisabledFlag == null || x.DisabledFlag == false  || includeDisabled == true)).ToListAsync();
-            }catch(Exception e2)
+            }catch(Exception ex)
             {
-                await this.AddCoreLog(LogType.Error, CoreUtil.StringifyException(e2));
+                await this.AddCoreLog(LogType.Error, CoreUtil.StringifyException(ex));
                 // On a query failure, this returns null instead of an empty list, so callers must
                 // check for null.
                 return null;
@@ -948,9 +948,9 @@ namespace CoreLogic
         {
             var getQuestionList = await conn.Table<Question>().Where(qItem => qItem.RedcapFieldName == redcapFieldName).ToListAsync();
             var responses = new List<ParticipantRespons>();
-            foreach (var quesId in getQuestionList)
+            foreach (var question in getQuestionList)
             {
-                var allResponses = await conn.Table<ParticipantRespons>().Where(rItem => rItem.ResponseValue != string.Empty && quesId.Id == rItem.QuestionId).ToListAsync();
+                var allResponses = await conn.Table<ParticipantRespons>().Where(rItem => rItem.ResponseValue != string.Empty && question.Id == rItem.QuestionId).ToListAsync();
                 if (allResponses.Count > 0)
                 {
                     responses.AddRange(allResponses);
@@ -1086,10 +1086,10 @@ namespace CoreLogic
                 var queued = PaymentStatus.Queued.GetEnumName();
                 var notProcessed = PaymentStatus.Not_Processed.GetEnumName();
 
-                var includedIds = (await conn.Table<Payment>().Where(x => x.Status == initiated || x.Status == cancelled || x.Status == queued || x.Status == notProcessed).ToListAsync()).Select(x => x.ScheduledEventAltId).ToList(); ;
+                var excludedIds = (await conn.Table<Payment>().Where(x => x.Status == initiated || x.Status == cancelled || x.Status == queued || x.Status == notProcessed).ToListAsync()).Select(x => x.ScheduledEventAltId).ToList();
 
 
-                return (await conn.Table<Payment>().Where(x => x.Status == created && !includedIds.Contains(x.ScheduledEventAltId)).OrderBy(x => x.CreatedDate).ToListAsync()).ToList();
+                return (await conn.Table<Payment>().Where(x => x.Status == created && !excludedIds.Contains(x.ScheduledEventAltId)).OrderBy(x => x.CreatedDate).ToListAsync()).ToList();
             }
             else
             {
@@ -1240,9 +1240,9 @@ namespace CoreLogic
 
             var responseSettingIds = responses.Select(z => z.ResponseTemplateId).Distinct().ToList();
             var ResponseTemplateSettings = new List<ResponseTemplateSetting>();
-            var batchGroupSize = (int)Math.Ceiling((double)responseSettingIds.Count() / (double)batchSize);
+            var settingBatchCount = (int)Math.Ceiling((double)responseSettingIds.Count() / (double)batchSize);
             var ResponseTemplateSettingTaskList = new List<Task<List<ResponseTemplateSetting>>>();
-            foreach (var r in Enumerable.Range(0, batchGroupSize))
+            foreach (var r in Enumerable.Range(0, settingBatchCount))
             {
                 var batchGroup = responseSettingIds.Skip(r * batchSize).Take(batchSize).ToList();
                 ResponseTemplateSettingTaskList.Add(conn.Table<ResponseTemplateSetting>().Where(y => batchGroup.Contains(y.ResponseTemplateId)).ToListAsync());
@@ -1711,9 +1711,9 @@ namespace CoreLogic
         /// </summary>
         public async Task<int> PurgeTable<T>() where T : SQLiteTable, new()
         {
-            var out1 = await conn.DropTableAsync<T>();
+            var result = await conn.DropTableAsync<T>();
             await conn.CreateTableAsync<T>();
-            return out1;
+            return result;
         }
 
         public async Task<int> DeleteDbItem<T>(T dbItem)
