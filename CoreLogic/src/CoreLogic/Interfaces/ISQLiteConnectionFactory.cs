@@ -11,10 +11,10 @@ namespace CoreLogic.Interfaces
 
         private static SQLiteAsyncConnection privateConn;
 
-        private ISQLiteConnectionFactory(SQLiteAsyncConnection p_lockConn)
+        private ISQLiteConnectionFactory(SQLiteAsyncConnection p_conn)
         {
 
-            privateConn = p_lockConn;
+            privateConn = p_conn;
         }
 
         static SemaphoreSlim getConnectionSemaphore = new SemaphoreSlim(1, 1);
@@ -31,8 +31,7 @@ namespace CoreLogic.Interfaces
             {
                 if (privateConn == null)
                 {
-                    var keyTask = connFactory.GetDBKey();
-                    var key = await keyTask;
+                    var key = await connFactory.GetDBKey();
                     var path = connFactory.GetPath();
                     var iProvider = connFactory.GetProvider();
                     // SQLite-net's static constructor sets its own provider, so it runs first and
