@@ -379,7 +379,7 @@ namespace CoreLogic
                     return default(T);
                 }
 
-                return JsonConvert.DeserializeObject<T>(matchingSetting?.SettingValue);
+                return JsonConvert.DeserializeObject<T>(matchingSetting.SettingValue);
             }
             catch (Exception)
             {
@@ -1226,8 +1226,8 @@ namespace CoreLogic
 
             int batchSize = 50;
 
-            var batchTimes = (int)Math.Ceiling((double)questionIdList.Count() / (double)batchSize);
-            foreach (var r in Enumerable.Range(0, batchTimes))
+            var questionBatchCount = (int)Math.Ceiling((double)questionIdList.Count() / batchSize);
+            foreach (var r in Enumerable.Range(0, questionBatchCount))
             {
                 var batchGroup = questionIdList.Skip(r * batchSize).Take(batchSize).ToList();
                 responseTaskList.Add(conn.Table<Respons>().Where(y => batchGroup.Contains(y.QuestionId)).ToListAsync());
@@ -1240,7 +1240,7 @@ namespace CoreLogic
 
             var responseSettingIds = responses.Select(z => z.ResponseTemplateId).Distinct().ToList();
             var ResponseTemplateSettings = new List<ResponseTemplateSetting>();
-            var settingBatchCount = (int)Math.Ceiling((double)responseSettingIds.Count() / (double)batchSize);
+            var settingBatchCount = (int)Math.Ceiling((double)responseSettingIds.Count() / batchSize);
             var ResponseTemplateSettingTaskList = new List<Task<List<ResponseTemplateSetting>>>();
             foreach (var r in Enumerable.Range(0, settingBatchCount))
             {
