@@ -7,8 +7,7 @@ using System.Threading.Tasks;
 namespace CoreLogic.Models.Data
 {
     /// <summary>
-    /// Adds mobile state to a Question. The members declared new hide the base members, so code
-    /// reading through a Question reference sees the base values instead.
+    /// Adds mobile state to a Question.
     /// </summary>
     public class MobileQuestion : CoreAngular.Models.Question
     {
@@ -26,10 +25,10 @@ namespace CoreLogic.Models.Data
             }
         }
         public string OriginalQuestionText = string.Empty;
-        public new bool Enabled { get; set; }
-        public new List<QuestionTemplateSetting> QuestionSettings { get; set; }
-        public new Dictionary<int, List<ResponseTemplateSetting>> ResponseSettings { get; set; }
-        public new List<MobileResponse> MobileResponses { get; set; }
+        public bool Enabled { get; set; }
+        public List<QuestionTemplateSetting> QuestionSettings { get; set; }
+        public Dictionary<int, List<ResponseTemplateSetting>> ResponseSettings { get; set; }
+        public List<MobileResponse> MobileResponses { get; set; }
 
         public MobileQuestion()
         {
@@ -38,7 +37,7 @@ namespace CoreLogic.Models.Data
         }
 
         /// <summary>
-        /// Copies only scalar fields. The hidden lists and dictionaries start out null, and Enabled
+        /// Copies only scalar fields. The added lists and dictionaries start out null, and Enabled
         /// is reset to true.
         /// </summary>
         public MobileQuestion(CoreAngular.Models.Question q)

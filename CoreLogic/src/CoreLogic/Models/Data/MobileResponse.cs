@@ -5,8 +5,8 @@ namespace CoreLogic.Models.Data
 {
     public class MobileResponse : CoreAngular.Models.Respons
     {
-        public new List<ResponseTemplateSetting> ResponseTemplateSettings { get; set; }
-        public new bool Enabled { get; set; }
+        public List<ResponseTemplateSetting> ResponseTemplateSettings { get; set; }
+        public bool Enabled { get; set; }
 
         /// <summary>
         /// Copies scalar fields and shares the navigation references with the source object.
